@@ -1,0 +1,6 @@
+using UnityEngine;
+
+//Scrollview'in Grid parentına eklenecek.
+public class AchievementListUI : MonoBehaviour
+{
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ButtonSound : MonoBehaviour {
+	
+	[SerializeField] private AudioClip clip;
+	
+	void OnValidate () {
+        var btns = GetComponentsInChildren<UIButton>(true); 
+		foreach(var btn in btns) {
+            var stl = NGUITools.AddMissingComponent<PlayUISound>(btn.gameObject);
+			stl.audioClip = clip;
+		}
+	}
+}

@@ -1,0 +1,77 @@
+using UnityEngine;
+
+public class ChangeGraphicQualityButton : MonoBehaviour
+{
+	private enum ButtonActionType
+	{
+		Prev,
+		Next
+	}
+
+	[SerializeField]
+	private ButtonActionType buttonAction;
+
+	private UIButton m_button;
+
+	private Color normalColor;
+
+	public bool isActive = true;
+
+	private UIButton button
+	{
+		get
+		{
+			if (m_button == null)
+			{
+				m_button = GetComponent<UIButton>();
+				normalColor = Color.white;
+			}
+			return m_button;
+		}
+	}
+
+	private void OnEnable()
+	{
+		CheckButton();
+	}
+
+	private void OnClick()
+	{
+		if (isActive)
+		{
+			if (buttonAction == ButtonActionType.Next)
+			{
+				OptionsController.Instance.NextGraphicQuality();
+			}
+			else
+			{
+				OptionsController.Instance.PrevGraphicQuality();
+			}
+		}
+	}
+
+	public void CheckButton()
+	{
+		if (OptionsController.Instance == null)
+		{
+			return;
+		}
+		if (buttonAction == ButtonActionType.Next)
+		{
+			isActive = (OptionsController.Instance.currentGraphicQuality < OptionsController.Instance.graphQualityCount - 1);
+		}
+		else
+		{
+			isActive = (OptionsController.Instance.currentGraphicQuality > 0);
+		}
+		if (isActive)
+		{
+			button.defaultColor = normalColor;
+			button.ResetDefaultColor();
+		}
+		else
+		{
+			button.defaultColor = button.disabledColor;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ClosePopupButton : MonoBehaviour 
+{
+	void OnClick()
+	{
+		MenuManager.Instance.ShowMainScreen(true);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class FontSetter : MonoBehaviour { 
+
+	[ExecuteInEditMode]
+	void OnEnable () {
+	}
+}

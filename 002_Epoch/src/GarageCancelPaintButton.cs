@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GarageCancelPaintButton : MonoBehaviour
+{
+    
+
+    private void OnClick()
+    {
+        GarageUIManager.Instance.Paint(false);
+        GarageBase.Instance.DefaultVehicleStyle();
+    }
+}

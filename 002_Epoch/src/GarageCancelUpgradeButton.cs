@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GarageCancelUpgradeButton : MonoBehaviour
+{
+    
+
+    private void OnClick()
+    {
+        GarageUIManager.Instance.Upgrade(false);
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class GarageOpenPaintPanelButton : MonoBehaviour
+{
+    private UIButton button;
+
+    private void Awake()
+    {
+        this.button = base.GetComponent<UIButton>();
+    }
+
+    private void OnEnable()
+    {
+        this.button.isEnabled = GarageBase.Instance.canPaintVehicle;
+    }
+
+    private void OnClick()
+    {
+        if (!GarageBase.Instance.canPaintVehicle)
+        {
+            this.button.isEnabled = false;
+            return;
+        }
+        GarageUIManager.Instance.Paint(true);
+    }
+}

@@ -1,0 +1,24 @@
+public class GaragePaintButton : MenuButton
+{
+    private const string ParanYokFunc = "ParanYok";
+
+    public override void OnClick()
+    {
+        if (!GaragePaintList.Instance.Paint())
+        {
+            TopMsgUI.Instance.Message(TopMsgType.Error, "ERROR", "Insufficient funds", string.Empty, true);
+            if (this.windowUI != null)
+            {
+                base.Invoke("ParanYok", 1f);
+                return;
+            }
+            GarageBase.Instance.DefaultVehicleStyle();
+        }
+    }
+
+    private void ParanYok()
+    {
+        base.OnClick();
+    }
+
+}

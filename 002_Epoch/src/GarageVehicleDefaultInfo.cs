@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class GarageVehicleDefaultInfo : MonoBehaviour
+{
+
+    [SerializeField]
+    private UILabel vehicleName;
+    [SerializeField]
+    private UILabel levelNum;
+    [SerializeField]
+    private GameObject upgradeButton;
+    [SerializeField]
+    private GameObject price;
+
+    private UILabel priceLabel;
+
+    private void OnEnable()
+    {
+        if (this.price != null)
+        {
+            this.priceLabel = this.price.GetComponentInChildren<UILabel>();
+        }
+        Vehicle currentVehicle = GarageBase.Instance.currentVehicle;
+        if (currentVehicle != null)
+        {
+            this.vehicleName.text = string.Format("{0} {1}", currentVehicle.firstName, currentVehicle.lastName);
+            int num = 0;
+            if (GarageBase.Instance.isOwned)
+            {
+                num = GameManager.Instance.GetUserVehicleLastUpgradeLevel(currentVehicle.vehicleId);
+                if (this.upgradeButton != null)
+                {
+                    this.upgradeButton.SetActive(true);
+                }
+                if (this.price != null)
+                {
+                    this.price.SetActive(false);
+                }
+            }
+            else
+            {
+                num = currentVehicle.level;
+                if (this.upgradeButton != null)
+                {
+                    this.upgradeButton.SetActive(false);
+                }
+                if (this.price != null)
+                {
+                    this.priceLabel.text = Custom.ToCurrency(currentVehicle.price);
+                    this.price.SetActive(true);
+                }
+            }
+            if (this.levelNum != null)
+            {
+                this.levelNum.text = Custom.ToString(num, false, false);
+            }
+        }
+    }
+}

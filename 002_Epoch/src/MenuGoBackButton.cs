@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MenuGoBackButton : MonoBehaviour {
+
+	void OnClick() {
+		MenuManager.Instance.GoBack(true);
+	}
+}

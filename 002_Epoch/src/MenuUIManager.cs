@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+internal class MenuUIManager : MonoBehaviour
+{
+	public Cubemap cubemap;
+
+	[SerializeField]
+	protected GameObject intro;
+
+	[SerializeField]
+	protected GameObject backButton;
+
+	[SerializeField]
+	protected GameObject popupHeader;
+
+	[SerializeField]
+	protected GameObject mainMenuPanel;
+
+	[SerializeField]
+	protected GameObject mainHeader;
+
+	[SerializeField]
+	protected GameObject baseBg;
+
+	[SerializeField]
+	protected GameObject garagePanel;
+
+	[SerializeField]
+	protected GameObject garageObj;
+
+	[SerializeField]
+	protected GameObject header;
+
+	[SerializeField]
+	protected GameObject syncWindow;
+
+	public GameObject storePanel;
+
+	protected List<MenuWindow> allWindows = new List<MenuWindow>();
+
+	protected GameObject menuTitleObj;
+
+	protected UILabel menuTitleLocalize;
+
+	[HideInInspector]
+	public Transform baseBgTransform;
+
+	protected void InitUI()
+	{
+		baseBgTransform = baseBg.transform;
+		menuTitleObj = popupHeader;
+		if ((bool)menuTitleObj)
+		{
+			menuTitleLocalize = menuTitleObj.GetComponentInChildren<UILabel>();
+		}
+		MenuTree[] componentsInChildren = base.transform.root.GetComponentsInChildren<MenuTree>(includeInactive: true);
+		if (componentsInChildren != null && componentsInChildren.Length > 0)
+		{
+			for (int i = 0; i < componentsInChildren.Length; i++)
+			{
+				MenuTree menuTree = componentsInChildren[i];
+				allWindows.Add(menuTree.window);
+			}
+		}
+	}
+
+	protected void ShowBackButton(bool show)
+	{
+		backButton.SetActive(show);
+	}
+
+	protected void ShowPopupHeader(bool show)
+	{
+		if (popupHeader != null)
+		{
+			popupHeader.SetActive(show);
+		}
+		if (menuTitleObj != null)
+		{
+			menuTitleObj.SetActive(show);
+		}
+	}
+
+	protected void SetMenuTitle(string localize_key)
+	{
+		if (string.IsNullOrEmpty(localize_key) && menuTitleObj != null)
+		{
+			menuTitleObj.SetActive(value: false);
+		}
+		else if (menuTitleLocalize != null)
+		{
+			menuTitleLocalize.text = localize_key;
+		}
+	}
+
+	public void ShowSyncWindow()
+	{
+		Debug.Log("+++ MenuUIManager.ShowSyncWindow");
+		syncWindow.SetActive(value: true);
+	}
+
+	public void CloseSyncWindow()
+	{
+		Debug.Log("+++ MenuUIManager.CloseSyncWindow");
+		syncWindow.SetActive(value: false);
+	}
+
+	public void FindHistoryMenuTree()
+	{
+		for (int i = 0; i < GameManager.menuHistory.Count; i++)
+		{
+			MenuWindow menuWindow = GameManager.menuHistory[i];
+			for (int j = 0; j < allWindows.Count; j++)
+			{
+				MenuWindow menuWindow2 = allWindows[j];
+				if (!string.IsNullOrEmpty(menuWindow.titleLocalizeKey) && menuWindow.titleLocalizeKey.Equals(menuWindow2.titleLocalizeKey))
+				{
+					menuWindow.menuTree = menuWindow2.menuTree;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ModeObj : ScriptableObject {
+
+	public ModeCore modeCore = new ModeCore();
+
+}

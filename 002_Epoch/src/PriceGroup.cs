@@ -1,0 +1,4 @@
+public class PriceGroup{
+	public PriceType type;
+	public int amount;
+}

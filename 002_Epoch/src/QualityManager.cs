@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class QualityManager : MonoBehaviour {
+
+    [SerializeField]
+    Light sceneLight;
+    [SerializeField]
+    GameObject[] sceneObjects;
+
+	// Use this for initialization
+	void Start () {
+        if (GameManager.Instance == null)
+        {
+            enabled = false;
+            return;
+        }
+
+        GraphicQuality quality = GameManager.Instance.options.graphicQuality;
+
+        if (sceneLight != null)
+            sceneLight.shadows = (quality != GraphicQuality.NORMAL)? LightShadows.None : LightShadows.Hard;
+
+        bool a = (quality == GraphicQuality.NORMAL);
+        for (int i = 0; i < sceneObjects.Length; i++)
+        {
+            GameObject g = sceneObjects[i];
+            g.SetActive(a);
+        }
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ReplayKitRecorder : ReplayRecorder
+{
+   
+    public ReplayKitRecorder()
+    {
+        
+        
+    }
+
+}

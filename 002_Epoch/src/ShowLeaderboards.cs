@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class ShowLeaderboards : MonoBehaviour
+{
+    
+
+    private void Start()
+    {
+        
+    }
+
+    private void Update()
+    {
+        
+    }
+
+    
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+
+
+public class TrackObj : ScriptableObject {
+
+	[HideInInspector]
+	[SerializeField]
+	UIAtlas mAtlas;
+
+	[HideInInspector]
+	[SerializeField]
+	string mSpriteName;
+
+	public Track m_track = new Track();
+
+	public void Init () {
+		for(var i = 0; i < m_track.timers.Length;i++){
+			var ind = i;
+			var trackVal = m_track.timers[ind];
+
+			if( !m_track.timersByVehicleLevel.ContainsKey(trackVal.vehicleLevel) ){
+				m_track.timersByVehicleLevel.Add(trackVal.vehicleLevel,trackVal.val);
+			}
+
+			if( !m_track.aiCountByVehicleLevel.ContainsKey(trackVal.vehicleLevel) ){
+				m_track.aiCountByVehicleLevel.Add(trackVal.vehicleLevel,(int)trackVal.val);
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+
+//Kullanici oyun ici istatistikleri
+[Serializable]
+public class UserStatics
+{
+
+}
