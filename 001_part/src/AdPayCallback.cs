@@ -54,16 +54,16 @@ public class AdPayCallback : MonoBehaviour
         switch (payStr)
         {
             case "com.solnetro.coin50":
-                GameManager.Instance.UpdateMoney(50000, PriceType.SILVER, Operation.ADD);
+                GameManager.Instance.UpdateMoney(50000, PriceType.Money, Operation.Add);
                 break;
             case "com.solnetro.coin250":
-                GameManager.Instance.UpdateMoney(250000, PriceType.SILVER, Operation.ADD);
+                GameManager.Instance.UpdateMoney(250000, PriceType.Money, Operation.Add);
                 break;
             case "com.solnetro.coin500":
-                GameManager.Instance.UpdateMoney(500000, PriceType.SILVER, Operation.ADD);
+                GameManager.Instance.UpdateMoney(500000, PriceType.Money, Operation.Add);
                 break;
             case "com.solnetro.coin1000":
-                GameManager.Instance.UpdateMoney(1000000, PriceType.SILVER, Operation.ADD);
+                GameManager.Instance.UpdateMoney(1000000, PriceType.Money, Operation.Add);
                 break;
             default:
                 break;

@@ -137,7 +137,7 @@ public class AdVedioCallBack : MonoBehaviour
 
     public void VideoReward_5000Silver()
     {
-        GameManager.Instance.UpdateMoney(5000, PriceType.SILVER, Operation.ADD);
+        GameManager.Instance.UpdateMoney(5000, PriceType.Money, Operation.Add);
         string toastStr = "Congratulations!Get video reward,Silver Coin X5000!";
         Adunion4Unity.Instance.Toast(toastStr);
     }
@@ -154,7 +154,7 @@ public class AdVedioCallBack : MonoBehaviour
     public void VideoReward_Double()
     {
         Adunion4Unity.Instance.HiddenVideoIcon();
-        GameManager.Instance.UpdateMoney(missionReward, PriceType.SILVER, Operation.ADD);
+        GameManager.Instance.UpdateMoney(missionReward, PriceType.Money, Operation.Add);
         string toastStr = "Congratulations!Get double reward,Silver Coin X" + missionReward * 2 + "!";
         Adunion4Unity.Instance.Toast(toastStr);
     }
@@ -162,7 +162,7 @@ public class AdVedioCallBack : MonoBehaviour
     public void VideoReward_Quadruple()
     {
         Adunion4Unity.Instance.HiddenVideoIcon();
-        GameManager.Instance.UpdateMoney(missionReward * 3, PriceType.SILVER, Operation.ADD);
+        GameManager.Instance.UpdateMoney(missionReward * 3, PriceType.Money, Operation.Add);
         string toastStr = "Congratulations!Get quadruple reward,Silver Coin X" + missionReward * 4 + "!";
         Adunion4Unity.Instance.Toast(toastStr);
     }

@@ -62,7 +62,7 @@ public class CountToValue : MonoBehaviour
             {
                 float progress = timer / duration;
                 score = (long)Mathf.Lerp(from, target, progress);
-                label.text = formatterFunc(score.ToInt32());
+                label.text = formatterFunc(Custom.ToInt32(score));
             }
             catch { }
             yield return null;
@@ -73,7 +73,7 @@ public class CountToValue : MonoBehaviour
         }
         catch { }
         score = target;
-        label.text = formatterFunc(score.ToInt32());
+        label.text = formatterFunc(Custom.ToInt32(score));
         StopCoroutine(CountTo(delay, target, null));
 
     }

@@ -42,7 +42,7 @@ public class CreateNodeList : MonoBehaviour {
 
 	public virtual void Awake() {
 		grid = GetComponentInChildren<UIGrid>();
-		grid.transform.ClearNodes();
+		Custom.ClearNodes(grid.transform);
 	}
 
 	public virtual void OnEnable() {
@@ -71,14 +71,14 @@ public class CreateNodeList : MonoBehaviour {
 		if (!Application.isPlaying) return;
 
 		if (reCreate) {
-			grid.transform.ClearNodes();
+			Custom.ClearNodes(grid.transform);
 			createdNodes = new List<CreatedListNode>();
 		}
 	}
 
 	public void CreateNodes (bool refresh = false) {
 		if (!refresh) {
-			grid.transform.ClearNodes();
+			Custom.ClearNodes(grid.transform);
 		} else {
 			if (createdNodes.Count > 0) {
 				Refresh();

@@ -19,7 +19,7 @@ public class FinanceGold : MonoBehaviour
         Instance = this;
         label = GetComponent<UILabel>();
         totalGold = GameManager.Instance.finance.gold;
-        label.text = totalGold.ToCurrency();
+        label.text = Custom.ToCurrency(totalGold);
         sound = GetComponent<PlayUISound>();
         Gold = totalGold;
     }

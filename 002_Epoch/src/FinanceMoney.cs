@@ -19,7 +19,7 @@ public class FinanceMoney : MonoBehaviour
         Instance = this;
         label = GetComponent<UILabel>();
         totalMoney = GameManager.Instance.finance.money;
-        label.text = totalMoney.ToCurrency();
+        label.text = Custom.ToCurrency(totalMoney);
         sound = GetComponent<PlayUISound>();
         money = totalMoney;
     }
@@ -43,7 +43,7 @@ public class FinanceMoney : MonoBehaviour
     void RefreshValue()
     {
         money = GameManager.Instance.finance.money;
-        label.text = money.ToCurrency();
+        label.text = Custom.ToCurrency(money);
     }
 
     IEnumerator CountTo(float delay = 0)

@@ -372,7 +372,7 @@ public partial class LevelManager : MonoBehaviour
 
         if (setStyle != null)
         {
-            if (playerCar.currentPaintStyle == CarAccItemType.Paint)
+            if (playerCar.currentPaintStyle == VehiclePaintStyle.Color)
             {
                 if (GameManager.Instance == null) return;
 
@@ -926,7 +926,7 @@ public partial class LevelManager : MonoBehaviour
                     Leaderboard leaderboard = GameManager.Instance.SelectLeaderboard(mode, type, trackName);
                     if (leaderboard != null)
                     {
-                        GameManager.Instance.gameServices.SubmitScore(userScore, leaderboard.leaderboardId);
+                        GameManager.Instance.gameServices.SubmitScore(userScore, leaderboard.leaderboardId, false);
                     }
 
                 }

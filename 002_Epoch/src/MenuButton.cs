@@ -48,6 +48,11 @@ public class MenuButton : MonoBehaviour, IMenuButton
         SetInteractible(true);
     }
 
+    public virtual void OnClick()
+    {
+        StartCoroutine(Clicked());
+    }
+
     protected void SetInteractible(bool interactible)
     {
         nguiButton.isEnabled = interactible;

@@ -72,7 +72,7 @@ public class MesajButon : MonoBehaviour
 			wWWForm.AddField("token", serverForm.GetToken(GameManager.Instance.serverSignature));
 			UnityWebRequest www = UnityWebRequest.Post("http://driveline.example/Message/server_msg.php", wWWForm);
 			yield return www.Send();
-			if (!GameManager.Instance.CheckWWError(www))
+			if (!GameManager.Instance.CheckWWError(www, Custom.DebugType.ServerSync))
 			{
 				ServerResponse serverResponse = GameManager.Instance.GetServerResponseObj(www.downloadHandler.text);
 				if (serverResponse == null)
@@ -82,7 +82,7 @@ public class MesajButon : MonoBehaviour
 				else
 				{
 					Dictionary<string, object> data = serverResponse.data;
-					if (GameManager.Instance.CheckServerHandshake(ref serverResponse))
+					if (GameManager.Instance.CheckServerHandshake(ref serverResponse, Custom.DebugType.ServerSync))
 					{
 						object value = null;
 						if (data.TryGetValue("msgs", out value))
@@ -206,7 +206,7 @@ public class MesajButon : MonoBehaviour
 		}
 		else
 		{
-			PopUpMsg.Instance.MessageNoButton(tiklananMesaj.title, tiklananMesaj.msg);
+			PopUpMsg.Instance.MessageNoButton(tiklananMesaj.title, tiklananMesaj.msg, string.Empty, false);
 		}
 		if (!string.IsNullOrEmpty(tiklananMesaj.id) && !gorulduMesajlar.Contains(tiklananMesaj.id))
 		{
@@ -234,7 +234,7 @@ public class MesajButon : MonoBehaviour
 
 	private void RateNegativePopup()
 	{
-		PopUpMsg.Instance.MessageNoButton("THANK YOU!", "\n\n\nThank you for your feedback.", string.Empty, urgent: true);
+		PopUpMsg.Instance.MessageNoButton("THANK YOU!", "\n\n\nThank you for your feedback.", string.Empty);
 	}
 
 	private void FreeCoinPositiveAction()

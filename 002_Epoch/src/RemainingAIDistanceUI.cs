@@ -53,7 +53,7 @@ public class RemainingAIDistanceUI : MonoBehaviour {
     public void ShowDistance (float distance) {
 		label.text = string.Empty;
 		textObj.SetActive(true);
-        label.text = distance.ToDistanceFormat2();
+        label.text = Custom.ToDistanceFormat2(distance);
 	}
 	
 	public void Hide ()

@@ -251,13 +251,13 @@ public class ReplayModeNode : MonoBehaviour
 
         createdObjects.Add(objectReplayer);
 
-        if (replayObj.racerType == RacerType.User)
+        if (replayObj.racerType == RacerType.Player)
         {
             playerTransform = _Player.transform;
         }
 
         SetVehicleStyle setVehicleStyle = _Player.GetComponent<SetVehicleStyle>();
-        if (replayObj.vehicleStyle == VehicleStyle.Color)
+        if (replayObj.vehicleStyle == VehiclePaintStyle.Color)
         {
             setVehicleStyle.SetColor(vehicle.colors[replayObj.vehicleStyleInd].color, vehicle.defaultMaterial, false);
         }

@@ -74,7 +74,7 @@ public class UIFollowTarget : MonoBehaviour
 				return;
 			}
 
-			target = CachedComponents.Instance.playerTransform.SearchHierarchyForBone (targetName);
+			target = Custom.SearchHierarchyForBone(CachedComponents.Instance.playerTransform, targetName);
 			if (target != null)
 			{
 				SetTarget(target);

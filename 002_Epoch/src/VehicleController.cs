@@ -1,6 +1,4 @@
 using UnityEngine;
-using UI;
-using UI.Fonts;
 
 public class VehicleController : MonoBehaviour
 {

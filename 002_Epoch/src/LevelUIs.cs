@@ -1,0 +1,134 @@
+using UnityEngine;
+
+public class LevelUIs : MonoBehaviour
+{
+	public static LevelUIs Instance;
+
+	public BonusScoreTextUI dubaTextUI;
+
+	[SerializeField] private Intro intro;
+	[SerializeField] private GameObject ingameUI;
+	[SerializeField] private BonusHUD bonusHUD;
+	[SerializeField] private GameObject wrongWay;
+	[SerializeField] private StartMessagesUI startMessages;
+	[SerializeField] private NewRoundContainter newRound;
+	[SerializeField] private OvertakedWindow overtakedWindow;
+	[SerializeField] private ExtendedTimeWindow extendedTimeWindow;
+	[SerializeField] private TimeUpWindowUI timeUpWindow;
+	[SerializeField] private GameObject resultsWindow;
+	[SerializeField] private GameObject gameOverWindow;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	void OnEnable()
+	{
+		Delegates.OnLevelStateChanged += OnLevelStateChanged;
+	}
+
+	void OnDisable()
+	{
+		Delegates.OnLevelStateChanged -= OnLevelStateChanged;
+	}
+
+	// A new round and the game over close every window of the round before.
+	void OnLevelStateChanged(LevelState state)
+	{
+		if (state == LevelState.Initialize || state == LevelState.GameOver)
+		{
+			HideIngameUI();
+			newRound.gameObject.SetActive(false);
+			timeUpWindow.gameObject.SetActive(false);
+			resultsWindow.SetActive(false);
+			gameOverWindow.SetActive(state == LevelState.GameOver);
+		}
+	}
+
+	public void LevelSetted()
+	{
+		intro.OnLevelSetted();
+	}
+
+	public void OnRoundWillStart()
+	{
+		startMessages.Show();
+	}
+
+	public void OnGetReady()
+	{
+		ShowCounter();
+	}
+
+	// NewRoundContainter shows the start lights (CounterUI) a second after it is enabled.
+	public void ShowCounter()
+	{
+		timeUpWindow.gameObject.SetActive(false);
+		newRound.gameObject.SetActive(true);
+	}
+
+	public void GameStarted()
+	{
+		startMessages.Hide();
+		newRound.gameObject.SetActive(false);
+		ingameUI.SetActive(true);
+		bonusHUD.gameObject.SetActive(LevelManager.Instance.isBonusStage);
+	}
+
+	public void HideIngameUI()
+	{
+		ingameUI.SetActive(false);
+		bonusHUD.gameObject.SetActive(false);
+		wrongWay.SetActive(false);
+	}
+
+	public void WrongWay(bool show)
+	{
+		wrongWay.SetActive(show);
+	}
+
+	public void PassCheckpoint(float extraTime)
+	{
+		extendedTimeWindow.gameObject.SetActive(true);
+		extendedTimeWindow.FadeIn(extraTime);
+	}
+
+	public void Overtaked(int overtakeCombos, int score)
+	{
+		overtakedWindow.gameObject.SetActive(true);
+		overtakedWindow.FadeIn(overtakeCombos, score);
+	}
+
+	public void OvertakeWillFinished()
+	{
+		overtakedWindow.WillFinished();
+	}
+
+	public void OvertakeFinished()
+	{
+		overtakedWindow.FadeOut();
+	}
+
+	public void TimeUp()
+	{
+		HideIngameUI();
+		timeUpWindow.gameObject.SetActive(true);
+	}
+
+	public void ChangeTryAgainPurchaseMode()
+	{
+		timeUpWindow.ChangeToPurchaseMode();
+	}
+
+	public void RoundFinished()
+	{
+		resultsWindow.SetActive(true);
+	}
+
+	public void BonusStageFinished()
+	{
+		HideIngameUI();
+		resultsWindow.SetActive(true);
+	}
+}

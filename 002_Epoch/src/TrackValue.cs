@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class TrackValue
+{
+	public int vehicleLevel;
+	public float val;
+}

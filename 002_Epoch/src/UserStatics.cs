@@ -1,9 +1,0 @@
-using UnityEngine;
-using System;
-
-//Kullanici oyun ici istatistikleri
-[Serializable]
-public class UserStatics
-{
-
-}

@@ -1,0 +1,40 @@
+// Stand-in for UnityEngine's JsonUtility: public and [SerializeField] fields through Newtonsoft.Json (the engine is not available here).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+	public static class JsonUtility
+	{
+		sealed class FieldsOnly : DefaultContractResolver
+		{
+			protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
+			{
+				var list = new List<JsonProperty>();
+				for (var t = type; t != null && t != typeof(object); t = t.BaseType)
+				{
+					int at = 0;
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute)) && !typeof(Object).IsAssignableFrom(f.FieldType))
+						{
+							var p = CreateProperty(f, memberSerialization);
+							p.Readable = p.Writable = true;
+							list.Insert(at++, p);
+						}
+				}
+				return list;
+			}
+		}
+
+		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly(), ReferenceLoopHandling = ReferenceLoopHandling.Ignore };
+
+		public static string ToJson(object obj) => ToJson(obj, false);
+		public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+		public static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject(json, type, settings);
+		public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, settings);
+	}
+}
