@@ -13,6 +13,7 @@ public class AchievementsDB : ScriptableObject {
             for(var j = 0; j < achievement.conditions.Count;j++){
                 var condition = achievement.conditions[j];
                 condition.completed = false;
+                condition.m_timer = condition.duration;
             }
             achievement.achievementId = achievement.androidId;
             if(!achievementById.ContainsKey(achievement.achievementId)){

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -13,6 +15,7 @@ public class Android_GameServices : GSObject {
 	}
 
 	public override void Init () {
+		Login();
 	}
 	
 	public override Texture2D profilePhoto {
@@ -27,14 +30,20 @@ public class Android_GameServices : GSObject {
 
 
 	public override void LoginAndShowLeaderboard (string leaderboardId) {
-		
+		UnityEngine.Social.localUser.Authenticate(success => {
+			OnLoginProgress(success);
+			if (success)
+				ShowLeaderboardUI(leaderboardId);
+		});
 	}
 	
 	public override void ShowLeaderboardUI (string id) {
-		
+		UnityEngine.Social.ShowLeaderboardUI();
 	}
 
 	public override void Login () {
+		isAuthenticating = true;
+		UnityEngine.Social.localUser.Authenticate(OnLoginProgress);
 	}
 
 	public override void AbortLogin () {
@@ -45,12 +54,25 @@ public class Android_GameServices : GSObject {
 	}
 	
 	void OnLoginProgress(bool success) {
+		isAuthenticating = false;
+		if (success)
+			OnLoggedIn();
+		else
+			OnLoginFailed();
+		if (Delegates.OnGameServicesReady != null)
+			Delegates.OnGameServicesReady(success);
 	}
 
 	public override void TryGetEmail () {
 	}
 
 	 public override void OnLoggedIn() {
+		profile = new ServiceUserProfile();
+		profile.playerId = UnityEngine.Social.localUser.id;
+		profile.username = UnityEngine.Social.localUser.userName;
+		profile.media = SocialMediaName.GameServices;
+		GameManager.Instance.profile.gs_id = profile.playerId;
+		GameManager.Instance.profile.gs_username = profile.username;
 	 }
 	
 	public override void Logout () {
@@ -74,6 +96,7 @@ public class Android_GameServices : GSObject {
 	}
 
 	public override void SubmitScore (long _score, string _leaderboardId, bool getPlayerScore) {
+		UnityEngine.Social.ReportScore(_score, _leaderboardId, success => Custom.DebugLog("SubmitScore " + _leaderboardId + " " + _score + ": " + success, Custom.DebugType.GameServices));
 	}
 	
 	public override void GetPlayerScore (string _leaderboardId) {
@@ -82,7 +105,30 @@ public class Android_GameServices : GSObject {
     void GetPlayerAllScores () {
 	}
 
+	// The player's own row comes first; the Add methods skip a user already listed.
 	public override void RetrieveScores (string _leaderboardId, bool _friendsOnly) {
+		(_friendsOnly ? friendScores : allScores).Remove(_leaderboardId);
+		ILeaderboard board = UnityEngine.Social.CreateLeaderboard();
+		board.id = _leaderboardId;
+		board.userScope = _friendsOnly ? UserScope.FriendsOnly : UserScope.Global;
+		board.LoadScores(success => {
+			if (!success)
+				return;
+			List<IScore> scores = new List<IScore>(board.scores);
+			if (board.localUserScore != null)
+				scores.Insert(0, board.localUserScore);
+			UnityEngine.Social.LoadUsers(scores.ConvertAll(sc => sc.userID).ToArray(), users => {
+				foreach (IScore sc in scores) {
+					IUserProfile user = Array.Find(users, u => u.id == sc.userID);
+					LeaderboardUser l = new LeaderboardUser { playerId = sc.userID, leaderboardId = _leaderboardId, rank = sc.rank, score = sc.formattedValue, isFriend = _friendsOnly };
+					l.username = user != null ? user.userName : sc.userID;
+					if (_friendsOnly)
+						AddToLeaderboardFriends(l);
+					else
+						AddToAllScores(l);
+				}
+			});
+		});
 	}
 	
 	public override void ResetPlayerAchievements () {
@@ -103,6 +149,7 @@ public class Android_GameServices : GSObject {
 	}
 	
 	public override void CompleteAchievement (string identifier, bool showBanner = true) {
+		UnityEngine.Social.ReportProgress(identifier, 100.0, success => Custom.DebugLog("CompleteAchievement " + identifier + ": " + success, Custom.DebugType.GameServices));
 	}
 	
 	public override void ShowCustomMsg (string title, string message, float duraction) {

@@ -37,7 +37,7 @@ public enum SocialPlatform { Both }
 
 public enum Resolutions { R4_3, R3_2, R16_10, R5_3, R16_9 }
 
-public enum ScreenResolution { HIGH }
+public enum ScreenResolution { LOW, MEDIUM, HIGH }
 
 public enum Operation { Add, Sub }
 

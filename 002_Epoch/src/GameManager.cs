@@ -32,8 +32,8 @@ public class GameManager : GameBase
 		OnGameSettingsAwake();
 		OnGameBaseAwake();
 		Reset();
-		social.Init();
 		LoadUserData();
+		social.Init();
 	}
 
 	#region Kayıtlar (ES2)
@@ -90,7 +90,7 @@ public class GameManager : GameBase
 		ES2.Save(vehicleInventory, Db.playerVehicles);
 	}
 
-	void SaveOptions()
+	public void SaveOptions()
 	{
 		ES2.Save(options, Db.playerOptions);
 	}

@@ -18,7 +18,7 @@ public class GarageVehicleDefaultInfo : MonoBehaviour
     {
         if (this.price != null)
         {
-            this.priceLabel = this.price.GetComponentInChildren<UILabel>();
+            this.priceLabel = this.price.GetComponentInChildren<UILabel>(true);
         }
         Vehicle currentVehicle = GarageBase.Instance.currentVehicle;
         if (currentVehicle != null)

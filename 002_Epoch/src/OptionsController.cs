@@ -60,10 +60,10 @@ public class OptionsController : MonoBehaviour
 		SaveOptions();
 	}
 
-	// Saved under the key GameManager loads the options from; the buttons then grey out at the ends.
+	// The buttons grey out at the ends.
 	void SaveOptions()
 	{
-		ES2.Save(GameManager.Instance.options, Db.playerOptions);
+		GameManager.Instance.SaveOptions();
 		foreach (ChangeGraphicQualityButton button in FindObjectsOfType<ChangeGraphicQualityButton>())
 		{
 			button.CheckButton();

@@ -1,4 +1,4 @@
-// Stand-ins for small plug-ins that are not available here: PoolManager's namespace, the Standard Assets vignette effect, Amplify Color, Google Nearby.
+// Stand-ins for small plug-ins that are not available here: PoolManager's namespace, the Standard Assets vignette effect, Amplify Color.
 namespace PathologicalGames
 {
 	internal static class NamespaceMarker { }
@@ -10,7 +10,3 @@ namespace UnityStandardAssets.ImageEffects
 }
 
 public class AmplifyColorEffect : UnityEngine.MonoBehaviour { }
-
-public class NearbyPlayer { }
-
-public class NearbyRoom { }

@@ -62,12 +62,14 @@ namespace UnityEngine
 			Input.Clear();
 			SceneManager.Clear();
 			PlayerPrefs.Unload();
+			Social.Unload();
 			Physics.Reset();
 			Quit = inStep = inFixed = false;
 		}
 
 		public static void Step()
 		{
+			Http.WaitPending();
 			inStep = true;
 			try
 			{

@@ -27,6 +27,19 @@ namespace UnityEngine
 				}
 				return list;
 			}
+
+			// As Unity's serializer, a field of a [Serializable] class missing from the data gets a new instance, not null.
+			protected override JsonObjectContract CreateObjectContract(Type objectType)
+			{
+				var contract = base.CreateObjectContract(objectType);
+				contract.OnDeserializedCallbacks.Add((o, _) =>
+				{
+					foreach (var p in contract.Properties)
+						if (p.PropertyType.IsSerializable && !p.PropertyType.IsAbstract && p.PropertyType != typeof(string) && p.PropertyType != typeof(object) && p.PropertyType.GetConstructor(Type.EmptyTypes) != null && p.ValueProvider.GetValue(o) == null)
+							p.ValueProvider.SetValue(o, Activator.CreateInstance(p.PropertyType));
+				});
+				return contract;
+			}
 		}
 
 		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly(), ReferenceLoopHandling = ReferenceLoopHandling.Ignore };

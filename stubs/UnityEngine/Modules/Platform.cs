@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's platform, quality and social-platform information (the engine is not available here).
+// Stand-in for UnityEngine's platform and quality information (the engine is not available here).
 namespace UnityEngine
 {
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -20,32 +20,5 @@ namespace UnityEngine
 		public static int vSyncCount { get; set; } = 1;
 		public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = index;
 		public static int GetQualityLevel() => level;
-	}
-
-	// No game service is signed in here.
-	public static class Social
-	{
-		public static SocialPlatforms.ILocalUser localUser { get; } = new LocalUser();
-
-		class LocalUser : SocialPlatforms.ILocalUser
-		{
-			public bool authenticated => false;
-		}
-	}
-}
-
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ILocalUser
-	{
-		bool authenticated { get; }
-	}
-
-	public interface IAchievement
-	{
-	}
-
-	public interface IAchievementDescription
-	{
 	}
 }

@@ -69,10 +69,18 @@ namespace UnityEngine
 	static class Http
 	{
 		static readonly HttpClient client = new HttpClient();
+		static int pending;
+
+		// The frame loop waits here (up to 10 s) so that a request sent in one frame has its answer by the next, as fast as game time runs.
+		internal static void WaitPending()
+		{
+			System.Threading.SpinWait.SpinUntil(() => pending == 0, 10000);
+		}
 
 		// Builds and sends the request on a background task; reports the body, a failure to get any response, and an HTTP error status as "404 Not Found".
 		internal static void Start(Func<HttpRequestMessage> request, Action<byte[], string, string> finished)
 		{
+			System.Threading.Interlocked.Increment(ref pending);
 			Task.Run(async () =>
 			{
 				try
@@ -85,6 +93,10 @@ namespace UnityEngine
 				catch (Exception e)
 				{
 					finished(null, e.InnerException?.Message ?? e.Message, null);
+				}
+				finally
+				{
+					System.Threading.Interlocked.Decrement(ref pending);
 				}
 			});
 		}

@@ -1,0 +1,28 @@
+// dotnet run --project host [-v]: starts the game and reads commands, one a line, until quit or the end of input.
+using System;
+using System.IO;
+
+namespace Host
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			// The game's log goes to stderr with -v, else nowhere; warnings and errors always go to stderr.
+			Player.Out = Console.Out;
+			Console.SetOut(Array.IndexOf(args, "-v") >= 0 ? Console.Error : TextWriter.Null);
+			Player.Start();
+			Player.Out.WriteLine("Menu is up. Commands: show, tap <name or path>, hold <key or axis> <seconds>, wait <seconds>, quit.");
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				if (Console.IsInputRedirected && line.Trim() != "")
+					Player.Out.WriteLine("> " + line.Trim());
+				if (!Player.Do(line))
+					return 0;
+			}
+			Player.Quit();
+			return 0;
+		}
+	}
+}
