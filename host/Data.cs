@@ -39,6 +39,11 @@ namespace Host
 
 			GameObject go = EngineLoop.CreatePrefab("GameManager");
 			Add<GameManager>(go, "allSettings", settings);
+			// The managers that live across scenes with GameManager.
+			Add<StoreManager>(go);
+			Add<AdManager>(go);
+			Add<FirebaseManager>(go);
+			Add<FirebaseInviteManager>(go);
 			// AudioController finds its sources by field; each is a silent placeholder named after it.
 			GameObject audio = Obj("AudioController", go);
 			AudioController controller = Add<AudioController>(audio);

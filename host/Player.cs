@@ -24,6 +24,13 @@ namespace Host
 			EngineLoop.RunSeconds(1f);
 		}
 
+		// Opens another registered scene, as a build started on it would.
+		public static void Load(string scene)
+		{
+			SceneManager.LoadScene(scene);
+			EngineLoop.RunSeconds(1f);
+		}
+
 		// Carries out one command line; false once the game has quit.
 		public static bool Do(string line)
 		{

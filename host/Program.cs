@@ -1,4 +1,4 @@
-// dotnet run --project host [-v]: starts the game and reads commands, one a line, until quit or the end of input.
+// dotnet run --project host [-- [-v] [--scene <name>]]: starts the game and reads commands, one a line, until quit or the end of input.
 using System;
 using System.IO;
 
@@ -12,6 +12,9 @@ namespace Host
 			Player.Out = Console.Out;
 			Console.SetOut(Array.IndexOf(args, "-v") >= 0 ? Console.Error : TextWriter.Null);
 			Player.Start();
+			int scene = Array.IndexOf(args, "--scene");
+			if (scene >= 0 && scene + 1 < args.Length)
+				Player.Load(args[scene + 1]);
 			Player.Out.WriteLine("Menu is up. Commands: show, tap <name or path>, hold <key or axis> <seconds>, wait <seconds>, quit.");
 			string line;
 			while ((line = Console.ReadLine()) != null)

@@ -13,6 +13,7 @@ namespace Host
 		{
 			SceneManager.Register(0, "Loading", Loading);
 			SceneManager.Register(1, "Menu", Menu);
+			SceneManager.Register(99, "Debug", DebugScene.Build);
 		}
 
 		static void Loading()
