@@ -16,7 +16,7 @@ namespace Host
 			return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file));
 		}
 
-		static T Asset<T>() where T : ScriptableObject
+		public static T Asset<T>() where T : ScriptableObject
 		{
 			T asset = ScriptableObject.CreateInstance<T>();
 			asset.name = typeof(T).Name;
@@ -33,6 +33,8 @@ namespace Host
 			a.modeDB = Asset<ModeDB>();
 			a.achievementsDB = Asset<AchievementsDB>();
 			a.leaderboardsDB = Asset<LeaderboardsDB>();
+			// The store's coin icons, found by FindAtlasOfSprite.
+			a.atlases = new[] { Add<UIAtlas>(EngineLoop.CreatePrefab("StoreAtlas"), "spriteNames", "Coin1 Coin2 Coin3 Coin4".Split(' ').ToList()) };
 			LinkModes(a);
 			foreach (VehicleObj car in a.vehicleDB.userVehicles)
 				Art(car.vehicle);
@@ -48,7 +50,7 @@ namespace Host
 			GameObject audio = Obj("AudioController", go);
 			AudioController controller = Add<AudioController>(audio);
 			foreach (FieldInfo f in typeof(AudioController).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(AudioSource)))
-				f.SetValue(controller, Add<AudioSource>(Obj(f.Name, audio)));
+				f.SetValue(controller, Add<AudioSource>(Obj(f.Name, audio), "clip", new AudioClip { name = f.Name }));
 			return go;
 		}
 

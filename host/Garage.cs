@@ -47,8 +47,8 @@ namespace Host
 				Set(style, "defaultFill", Sprite("Fill", bar), "upgradeFill", Sprite("UpgradeFill", bar), "specVal", Label("Value", bar, ""));
 				f.SetValue(bars, style);
 			}
-			Add<GarageUIManager>(panel, "loadingScreen", Obj("Loading", panel, false), "defaultVisual", info, "upgradeVisual", Obj("Upgrade", panel, false),
-				"paintVisual", Obj("Paint", panel, false), "specs", bars);
+			Add<GarageUIManager>(panel, "loadingScreen", LevelLoading(root, scene), "defaultVisual", info, "upgradeVisual", Upgrade(panel),
+				"paintVisual", Paint(panel, info), "specs", bars);
 
 			WindowUI window = Add<WindowUI>(panel);
 			window.window = new MenuWindow { objsToActive = new[] { panel, scene }, objsToDeactive = new[] { bg }, titleLocalizeKey = "GARAGE" };

@@ -1,4 +1,4 @@
-// The player's side: starts the game, runs its frames and carries out typed commands (tap, hold, wait, show, quit).
+// The player's side: starts the game, runs its frames and carries out typed commands (tap, drag, hold, wait, show, quit).
 using System;
 using System.Globalization;
 using System.IO;
@@ -51,6 +51,8 @@ namespace Host
 					return true;
 				case "hold":
 					return Hold(arg);
+				case "drag":
+					return Drag(arg);
 				case "wait":
 					if (Seconds(arg, out float s))
 						EngineLoop.RunSeconds(s);
@@ -62,7 +64,7 @@ namespace Host
 					Quit();
 					return false;
 				default:
-					Out.WriteLine("error: unknown command '" + words[0] + "' (tap, hold, wait, show, quit)");
+					Out.WriteLine("error: unknown command '" + words[0] + "' (tap, drag, hold, wait, show, quit)");
 					return true;
 			}
 		}
@@ -90,6 +92,23 @@ namespace Host
 			Feed(isKey, key, input[0], value, true);
 			EngineLoop.RunSeconds(s);
 			Feed(isKey, key, input[0], value, false);
+			return true;
+		}
+
+		// drag <name or path> <dx> <dy>: a finger put on the object, moved by (dx, dy) pixels and lifted.
+		static bool Drag(string arg)
+		{
+			string[] w = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			GameObject go = w.Length > 2 ? Find(string.Join(" ", w.Take(w.Length - 2))) : null;
+			if (go == null || !float.TryParse(w[^2], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx) || !float.TryParse(w[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+			{
+				Out.WriteLine("error: drag <active object> <dx> <dy>");
+				return true;
+			}
+			UICamera.Press(go, true);
+			UICamera.Drag(go, new Vector2(dx, dy));
+			EngineLoop.Step();
+			UICamera.Press(go, false);
 			return true;
 		}
 
@@ -125,11 +144,14 @@ namespace Host
 			return cut < 0 ? path : path.Substring(cut + 1);
 		}
 
-		// An active object by its full path, the end of its path, or its name.
+		// An active object by its full path, the end of its path, or its name; name#n is the n-th of the objects so named, in show's order.
 		public static GameObject Find(string name)
 		{
 			GameObject[] all = UnityEngine.Object.FindObjectsOfType<GameObject>();
 			name = name.Trim('/');
+			int cut = name.LastIndexOf('#');
+			if (cut > 0 && int.TryParse(name.Substring(cut + 1), out int n))
+				return all.Where(g => ("/" + PathOf(g)).EndsWith("/" + name.Substring(0, cut))).ElementAtOrDefault(n - 1);
 			return all.FirstOrDefault(g => PathOf(g) == name) ?? all.FirstOrDefault(g => PathOf(g).EndsWith("/" + name)) ?? all.FirstOrDefault(g => g.name == name);
 		}
 
@@ -143,6 +165,8 @@ namespace Host
 		{
 			StringBuilder sb = new StringBuilder();
 			sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+			if (LevelManager.Instance != null)
+				sb.AppendLine("race: " + LevelManager.Instance.levelState + (Time.timeScale == 0f ? " (paused)" : ""));
 			WindowUI[] windows = UnityEngine.Object.FindObjectsOfType<WindowUI>().Where(w => Seen(w.gameObject)).ToArray();
 			sb.AppendLine("windows: " + string.Join(", ", windows.Select(w => Short(w.gameObject) + (w.window != null && !string.IsNullOrEmpty(w.window.titleLocalizeKey) ? " \"" + w.window.titleLocalizeKey + "\"" : ""))));
 			sb.AppendLine("labels:");

@@ -13,6 +13,7 @@ namespace Host
 		{
 			SceneManager.Register(0, "Loading", Loading);
 			SceneManager.Register(1, "Menu", Menu);
+			RegisterTracks();
 			SceneManager.Register(99, "Debug", DebugScene.Build);
 		}
 
@@ -52,18 +53,21 @@ namespace Host
 			MenuTree options = Window("Options", root, popupHeader, "OPTIONS", null, true);
 			Add<OptionsController>(options.gameObject);
 			Add<ClosePopupButton>(Button("Close", options.gameObject, "X"));
+			OptionsControls(options.gameObject);
 			WindowUI garage = Garage(root, bg);
+			MenuTree tracks = Tracks(root, header, garage);
 			Add<CreateModeNodes>(modes.gameObject);
 			Add<MenuButton>(Node("PlayButton", main, "PLAY"), "windowUI", modes);
 			Add<UIButton>(Node("GarageButton", main, "GARAGE")).onClick.Add(new EventDelegate(menu, "GoToGarage"));
 			Add<MenuButton>(Node("AchievementsButton", main, "ACHIEVEMENTS"), "windowUI", achievements);
 			Add<SelectGameModeButton>(Node("ChallengesButton", main, "CHALLENGES"), "windowUI", challenges, "mode", "Challenge");
 			Add<MenuButton>(Node("OptionsButton", main, "OPTIONS"), "windowUI", options);
+			Store(root, menu, main, header);
 
 			foreach (ModeObj mode in gameManager.GetComponent<GameManager>().modeDB.allModes.modes)
 			{
 				GameObject node = Node(mode.modeCore.title, modes, "");
-				Add<ModeNode>(node, "modeObj", mode, "title", node.GetComponentInChildren<UILabel>(true), "windowUI", garage);
+				Add<ModeNode>(node, "modeObj", mode, "title", node.GetComponentInChildren<UILabel>(true), "windowUI", tracks);
 			}
 
 			GameObject achievementNode = EngineLoop.CreatePrefab("AchievementNode");

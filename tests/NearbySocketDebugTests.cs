@@ -104,11 +104,15 @@ public class NearbySocketDebugTests : IDisposable
 		HttpListener http = new HttpListener();
 		http.Prefixes.Add(server);
 		http.Start();
+		// Every request gets the test endpoint's answer (the GameManager prefab's managers ask too).
 		Task.Run(() =>
 		{
-			HttpListenerContext c = http.GetContext();
-			c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("1500000000"));
-			c.Response.Close();
+			while (http.IsListening)
+			{
+				HttpListenerContext c = http.GetContext();
+				c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("1500000000"));
+				c.Response.Close();
+			}
 		});
 		Environment.SetEnvironmentVariable("EPOCH_SERVER", server);
 		LoadDebugScene();

@@ -37,6 +37,10 @@ public class AdPayCallback : MonoBehaviour
                 }
 
             }
+            else if (Delegates.OnPurchaseFinished != null)
+            {
+                Delegates.OnPurchaseFinished(PurchaseState.Failed);
+            }
         }
     }
 

@@ -4,6 +4,8 @@ public class ClosePopupButton : MonoBehaviour
 {
 	void OnClick()
 	{
+		MenuManager.Instance.GoBack();
+		GameManager.menuHistory.Clear();
 		MenuManager.Instance.ShowMainScreen(true);
 	}
 }

@@ -27,7 +27,7 @@ public enum TopMsgType { Normal, Info, Error }
 
 public enum Control { SemiAuto, TiltAuto }
 
-public enum ControlType { Easy }
+public enum ControlType { Easy, Tilt }
 
 public enum RacerType { Player, AI }
 

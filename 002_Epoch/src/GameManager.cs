@@ -34,6 +34,14 @@ public class GameManager : GameBase
 		Reset();
 		LoadUserData();
 		social.Init();
+		Delegates.OnCameraColorChanged += OnCameraColorChanged;
+		Delegates.OnCameraDOFChanged += OnCameraDOFChanged;
+	}
+
+	void OnDestroy()
+	{
+		Delegates.OnCameraColorChanged -= OnCameraColorChanged;
+		Delegates.OnCameraDOFChanged -= OnCameraDOFChanged;
 	}
 
 	#region Kayıtlar (ES2)
@@ -362,12 +370,26 @@ public class GameManager : GameBase
 	public void ChangeControlType(ControlType controlType)
 	{
 		options.ctrlType = controlType;
+		options.ctrl = controlType == ControlType.Tilt ? Control.TiltAuto : Control.SemiAuto;
 		SaveOptions();
 	}
 
 	public void ChangeAssistState(bool assist)
 	{
 		options.assist = assist;
+		SaveOptions();
+	}
+
+	// ColorFxSwitch ve DOFSwitch seçimi yalnızca delegeyle bildirir; kaydı burada tutulur.
+	void OnCameraColorChanged(bool active)
+	{
+		options.colorFx = active;
+		SaveOptions();
+	}
+
+	void OnCameraDOFChanged(bool active)
+	{
+		options.dof = active;
 		SaveOptions();
 	}
 

@@ -443,6 +443,7 @@ public partial class LevelManager : MonoBehaviour
     {
         if (_state.Equals(LevelState.Initialize))
         {
+            ChangeLevelState(LevelState.Initializing);
             isDrifting = false;
             isBonusStage = shouldStartBonusStage;
             try
@@ -574,6 +575,13 @@ public partial class LevelManager : MonoBehaviour
 
         this.levelState = _state;
         Delegates.OnLevelStateChanged(_state);
+
+        // The round is set: the AIs are reset (Initialized), then the car drives to the round and get-ready triggers (None).
+        if (_state.Equals(LevelState.Initialize))
+        {
+            ChangeLevelState(LevelState.Initialized);
+            ChangeLevelState(LevelState.None);
+        }
     }
     IEnumerator BonusRoundFinished()
     {

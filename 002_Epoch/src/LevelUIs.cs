@@ -17,6 +17,7 @@ public class LevelUIs : MonoBehaviour
 	[SerializeField] private TimeUpWindowUI timeUpWindow;
 	[SerializeField] private GameObject resultsWindow;
 	[SerializeField] private GameObject gameOverWindow;
+	[SerializeField] private OnPauseUI pauseWindow;
 
 	void Awake()
 	{
@@ -116,6 +117,12 @@ public class LevelUIs : MonoBehaviour
 		timeUpWindow.gameObject.SetActive(true);
 	}
 
+	// The time-up window's other offer: continue for money instead of a video.
+	public void SwitchToPayment()
+	{
+		LevelManager.Instance.SwitchContinueToPayable();
+	}
+
 	public void ChangeTryAgainPurchaseMode()
 	{
 		timeUpWindow.ChangeToPurchaseMode();
@@ -130,5 +137,17 @@ public class LevelUIs : MonoBehaviour
 	{
 		HideIngameUI();
 		resultsWindow.SetActive(true);
+	}
+
+	// The pause button stops the race (LevelManager, audio) and opens the pause window; its resume button (after OnPauseUI.TapToPlayClicked) goes on.
+	public void Pause()
+	{
+		Delegates.OnGamePaused(true);
+		pauseWindow.gameObject.SetActive(true);
+	}
+
+	public void Resume()
+	{
+		Delegates.OnGamePaused(false);
 	}
 }

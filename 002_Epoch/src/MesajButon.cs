@@ -176,6 +176,7 @@ public class MesajButon : MonoBehaviour
 	private void GoToUrl()
 	{
 		tiklananMesaj.url = Custom.UrlDecode(tiklananMesaj.url);
+		Application.OpenURL(tiklananMesaj.url);
 	}
 
 	private void NegativeAction()

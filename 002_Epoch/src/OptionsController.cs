@@ -60,6 +60,27 @@ public class OptionsController : MonoBehaviour
 		SaveOptions();
 	}
 
+	// Volume keeps to the Range of UserOptions.volume; AudioController follows both sound options.
+	public void ChangeVolume(float amount)
+	{
+		GameManager.Instance.options.volume = Mathf.Clamp(GameManager.Instance.options.volume + amount, 0.1f, 1f);
+		GameManager.Instance.SaveOptions();
+		if (Delegates.OnVolumeChanged != null)
+		{
+			Delegates.OnVolumeChanged(GameManager.Instance.options.volume);
+		}
+	}
+
+	public void ChangeMusicState()
+	{
+		GameManager.Instance.options.music = !GameManager.Instance.options.music;
+		GameManager.Instance.SaveOptions();
+		if (Delegates.OnSoundtrackStateChanged != null)
+		{
+			Delegates.OnSoundtrackStateChanged(GameManager.Instance.options.music);
+		}
+	}
+
 	// The buttons grey out at the ends.
 	void SaveOptions()
 	{

@@ -55,7 +55,7 @@ public class Oyunlarimiz : MonoBehaviour {
 	void Gosterdim() {
 		ES2.Save<long>(Custom.UtcTimestampNow(), "oyunlarimiz");
 		if (otomatik_goster) {
-			gosterim_sayisi++;
+			gosterim_sayisi = (ES2.Exists("oyunGosterim") ? ES2.Load<int>("oyunGosterim") : 0) + 1;
 			ES2.Save<int>(gosterim_sayisi, "oyunGosterim");
 		}
 	}

@@ -39,6 +39,7 @@ public class OyunlarimizListe : MonoBehaviour
 
         if (!string.IsNullOrEmpty(oyun.market_url))
         {
+            Application.OpenURL(oyun.market_url);
         }
     }
 

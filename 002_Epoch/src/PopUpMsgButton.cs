@@ -6,7 +6,7 @@ public class PopUpMsgButton : MonoBehaviour {
 	public Action action;
 
 	public void SetTitle(string title){
-		GetComponentInChildren<UILabel>().text = title;
+		GetComponentInChildren<UILabel>(true).text = title;
 	}
 
 	/// <summary>

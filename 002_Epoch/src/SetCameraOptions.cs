@@ -19,7 +19,10 @@ public class SetCameraOptions : MonoBehaviour
 	// Use this for initialization
 	void OnEnable () {
         if (GameManager.Instance != null)
+        {
             OnCameraColorChanged(GameManager.Instance.options.colorFx);
+            OnCameraDOFChanged(GameManager.Instance.options.dof);
+        }
 
         Delegates.OnCameraBloomChanged += OnCameraBloomChanged;
         Delegates.OnCameraColorChanged += OnCameraColorChanged;

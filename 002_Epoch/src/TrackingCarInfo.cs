@@ -794,6 +794,7 @@ public class TrackingCarInfo : MonoBehaviour
 
             laps++;
             AIManager.Instance.SetLap(laps);
+            Delegates.OnLapTriggered?.Invoke(laps, LevelManager.Instance.lapCount);
 
             return;
         }
@@ -835,6 +836,7 @@ public class TrackingCarInfo : MonoBehaviour
         else
         {
             AIManager.Instance.SetLap(laps);
+            Delegates.OnLapTriggered?.Invoke(laps, LevelManager.Instance.lapCount);
         }
     }
 

@@ -73,7 +73,7 @@ namespace UnityEngine
 		public float sidewaysSlip { get; set; }
 	}
 
-	// Torques and friction are kept as plain values; the ground is found by a ray down the suspension.
+	// The ground is found by a ray down the suspension; torques, steer angle and friction drive the body plainly (Drive).
 	public class WheelCollider : Collider
 	{
 		public Vector3 center;
@@ -107,6 +107,37 @@ namespace UnityEngine
 				hit.sidewaysSlip = (float)Math.Atan2(Vector3.Dot(v, hit.sidewaysDir), Math.Abs(Vector3.Dot(v, hit.forwardDir)));
 			}
 			return true;
+		}
+
+		// The plain drive of a body on its grounded wheels, before its step: they hold it at wheel height, motor torque pushes it
+		// along its heading, brake torque slows it, the steer angle turns it, and side grip (friction extremum) takes out its slide.
+		internal static void Drive(Rigidbody body, float dt)
+		{
+			Transform t = body.transform;
+			float push = 0f, brake = 0f, steer = 0f, grip = 0f, lift = 0f, front = 0f, back = 0f;
+			int grounded = 0;
+			foreach (WheelCollider w in body.GetComponentsInChildren<WheelCollider>())
+			{
+				float z = t.InverseTransformPoint(w.transform.TransformPoint(w.center)).z;
+				front = Math.Max(front, z);
+				back = Math.Min(back, z);
+				if (!w.GetGroundHit(out WheelHit hit))
+					continue;
+				grounded++;
+				push += w.motorTorque / w.radius;
+				brake += w.brakeTorque / w.radius;
+				steer = Math.Abs(w.steerAngle) > Math.Abs(steer) ? w.steerAngle : steer;
+				grip += w.sidewaysFriction.extremumValue;
+				lift = Math.Max(lift, w.radius - Vector3.Distance(w.transform.TransformPoint(w.center), hit.point));
+			}
+			if (grounded == 0)
+				return;
+			Vector3 v = body.velocity, forward = t.forward, side = t.right;
+			float along = Mathf.MoveTowards(Vector3.Dot(v, forward) + push / body.mass * dt, 0f, brake / body.mass * dt);
+			float slide = Vector3.Dot(v, side) * Math.Max(0f, 1f - grip / grounded * 6f * dt);
+			body.velocity = forward * along + side * slide + Vector3.up * Math.Max(0f, v.y);
+			body.angularVelocity = new Vector3(0f, along * (float)Math.Tan(steer * Mathf.Deg2Rad) / Math.Max(1f, front - back), 0f);
+			t.position = t.position + Vector3.up * lift;
 		}
 
 		public void GetWorldPose(out Vector3 pos, out Quaternion quat)

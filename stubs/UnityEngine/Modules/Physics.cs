@@ -152,10 +152,14 @@ namespace UnityEngine
 
 		static bool Dynamic(Rigidbody r) => r != null && !r.isKinematic;
 
-		// One fixed step: moves the bodies, separates overlapping solid bounds, then sends trigger and collision messages.
+		// One fixed step: drives the bodies on wheels and moves them, separates overlapping solid bounds, then sends trigger and collision messages.
 		internal static void Simulate(float dt)
 		{
-			foreach (var r in Object.FindObjectsOfType<Rigidbody>()) r.Step(dt);
+			foreach (var r in Object.FindObjectsOfType<Rigidbody>())
+			{
+				if (!r.isKinematic) WheelCollider.Drive(r, dt);
+				r.Step(dt);
+			}
 			var cols = Colliders();
 			cols.RemoveAll(c => c is WheelCollider);
 			int n = cols.Count;
