@@ -31,7 +31,7 @@ namespace Host
 			GameObject pack = EngineLoop.CreatePrefab("CoinPack");
 			Add<StoreProductNode>(pack, "gameMoney", Label("Coins", pack, ""), "storePrice", Label("Price", pack, ""), "moneyIcon", Sprite("Coin", pack),
 				"discountObj", Obj("Discount", pack, false));
-			Add<StoreProductButton>(Button("Buy", pack, "BUY"), "money", Obj("Money", pack), "free", Obj("Free", pack, false));
+			Add<StoreProductButton>(Button("Buy", pack, "BUY"));
 			FreeProductNode[] frees = new FreeProductNode[3];
 			foreach (FreeOperation type in new[] { FreeOperation.Video, FreeOperation.Rate, FreeOperation.Invite })
 			{
