@@ -27,6 +27,8 @@ namespace Host
 		// Opens another registered scene, as a build started on it would.
 		public static void Load(string scene)
 		{
+			EngineLoop.Reset();
+			Scenes.Register();
 			SceneManager.LoadScene(scene);
 			EngineLoop.RunSeconds(1f);
 		}
@@ -77,7 +79,7 @@ namespace Host
 			return false;
 		}
 
-		// hold <key or axis[=value]> <seconds>: a KeyCode name is held down, anything else is an axis and button.
+		// hold <key or axis[=value]> <seconds>: a KeyCode name is held down, a button on screen is pressed, anything else is an axis and button.
 		static bool Hold(string arg)
 		{
 			int cut = arg.LastIndexOf(' ');
@@ -87,6 +89,13 @@ namespace Host
 				return true;
 			}
 			string[] input = arg.Substring(0, cut).Trim().Split('=');
+			if (Find(input[0]) is GameObject held && held.GetComponent<UIButton>() != null)
+			{
+				UICamera.Press(held, true);
+				EngineLoop.RunSeconds(s);
+				UICamera.Press(held, false);
+				return true;
+			}
 			float value = input.Length > 1 && float.TryParse(input[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : 1f;
 			bool isKey = Enum.TryParse(input[0], true, out KeyCode key) && !int.TryParse(input[0], out _);
 			Feed(isKey, key, input[0], value, true);
@@ -167,6 +176,10 @@ namespace Host
 			sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
 			if (LevelManager.Instance != null)
 				sb.AppendLine("race: " + LevelManager.Instance.levelState + (Time.timeScale == 0f ? " (paused)" : ""));
+			if (GameObject.FindGameObjectWithTag("Player") is GameObject car && car.GetComponent<VehicleController>() is VehicleController vehicle)
+				sb.AppendLine("car: at " + car.transform.position.x.ToString("0", CultureInfo.InvariantCulture) + ", " + car.transform.position.z.ToString("0", CultureInfo.InvariantCulture) + ", " + Mathf.RoundToInt(vehicle.currentSpeedKMH) + " km/h");
+			if (ReplayLevelManager.Instance != null)
+				sb.AppendLine("replay: " + ReplayLevelManager.Instance.replayState + ", camera " + ReplayLevelManager.Instance.currentCamMode + ": " + string.Join(", ", UnityEngine.Object.FindObjectsOfType<Camera>().Select(c => Short(c.gameObject))));
 			WindowUI[] windows = UnityEngine.Object.FindObjectsOfType<WindowUI>().Where(w => Seen(w.gameObject)).ToArray();
 			sb.AppendLine("windows: " + string.Join(", ", windows.Select(w => Short(w.gameObject) + (w.window != null && !string.IsNullOrEmpty(w.window.titleLocalizeKey) ? " \"" + w.window.titleLocalizeKey + "\"" : ""))));
 			sb.AppendLine("labels:");

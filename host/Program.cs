@@ -15,7 +15,7 @@ namespace Host
 			int scene = Array.IndexOf(args, "--scene");
 			if (scene >= 0 && scene + 1 < args.Length)
 				Player.Load(args[scene + 1]);
-			Player.Out.WriteLine("Menu is up. Commands: show, tap <name or path>, drag <name> <dx> <dy>, hold <key or axis> <seconds>, wait <seconds>, quit.");
+			Player.Out.WriteLine("Menu is up. Commands: show, tap <name or path>, drag <name> <dx> <dy>, hold <key, axis or button> <seconds>, wait <seconds>, quit.");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{

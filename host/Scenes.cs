@@ -14,6 +14,7 @@ namespace Host
 			SceneManager.Register(0, "Loading", Loading);
 			SceneManager.Register(1, "Menu", Menu);
 			RegisterTracks();
+			RegisterModeScenes();
 			SceneManager.Register(99, "Debug", DebugScene.Build);
 		}
 

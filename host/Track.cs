@@ -46,8 +46,8 @@ namespace Host
 				GameObject wp = Trigger("Waypoint" + i.ToString("00"), circuit, route[i].position, route[i].forward);
 				wp.layer = Layers.waypoint;
 				waypoints.Add(Add<WaypointTrigger>(wp));
-				// A checkpoint in the middle of each side; each extends the countdown.
-				if (i == 6 || i == 15 || i == 25 || i == 34)
+				// A checkpoint in the middle of each side after the start straight; each extends the countdown.
+				if (i == 15 || i == 25 || i == 34)
 					Add<CheckpointTrigger>(wp);
 			}
 			// The AIs wait some waypoints ahead of the spawner that lets them go; the first spawner is on the start straight.
@@ -58,6 +58,7 @@ namespace Host
 				Add<AISpawner>(spawner, "spawnpoints", new List<WaypointTrigger> { waypoints[at + 4], waypoints[at + 6] }, "ilkSpawner", s == 0);
 			}
 
+			// The player starts right of the AIs' centre line; the round, get-ready and lap triggers follow on the start straight.
 			GameObject start = Obj("Respawn");
 			start.tag = "Respawn";
 			start.transform.position = new Vector3(5f, 0f, -10f);
@@ -93,7 +94,7 @@ namespace Host
 
 			// The camera rig: VehicleCamera, a tilt pivot (its first child) and the main camera with the vibration pivot.
 			GameObject rig = Obj("CameraRig");
-			Add<VehicleCamera>(rig);
+			Add<VehicleCamera>(rig, "settings", new CameraSettings());
 			GameObject pivot = Obj("PivotTilt", rig);
 			Add<PivotVibration>(pivot, "curve", AnimationCurve.Linear(0f, 0f, 1f, 0.5f));
 			GameObject cam = Obj("MainCamera", pivot);
@@ -104,10 +105,11 @@ namespace Host
 			GameObject selector = Obj("ModeSelector");
 			GameObject race = Obj("Race", selector, false);
 			GameObject demo = Obj("Demo", selector, false);
+			Add<DemoModeNode>(demo);
 			Add<CachedComponents>(race, "levelPrefabs", new[] { Hud() });
 			Traffic(race);
 			Add<LevelManager>(race, "maxTimePerWaypoint", new List<float> { 1.5f, 1.3f, 1.1f });
-			Add<ModeSelector>(selector, "gameManagerPrefab", gameManager, "gameMode", race, "demoMode", demo, "defaultMode", "");
+			Add<ModeSelector>(selector, "gameManagerPrefab", gameManager, "gameMode", race, "demoMode", demo, "replayMode", ReplayRoot(selector), "defaultMode", "");
 		}
 
 		// The centre line: a point every WaypointGap along each side of the rectangle, none on a corner, facing along the side.
@@ -162,6 +164,7 @@ namespace Host
 			GameObject car = Car(EngineLoop.CreatePrefab(v.vehicleId), "Player", Layers.playerLayer, v.defaultMaterial);
 			v.playerPrefab = car;
 			Add<ObjectRecorder>(car);
+			Add<ObjectReplayer>(car);
 			Add<IntroRecorder>(car);
 			Add<IntroReplayer>(car);
 			Add<SetVehicleStyle>(car);

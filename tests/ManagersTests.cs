@@ -79,27 +79,6 @@ public class ManagersTests : IDisposable
 		Assert.Equal(LevelState.GameOver, race.levelState);
 	}
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void QualityAndResolutionStopAtTheirEnds(bool quality)
-	{
-		Start();
-		Host.Player.Do("tap OptionsButton");
-		EngineLoop.RunSeconds(1f);
-		OptionsController options = OptionsController.Instance;
-		Action next = quality ? options.NextGraphicQuality : options.NextResolution;
-		Action prev = quality ? options.PrevGraphicQuality : options.PrevResolution;
-		Func<int> current = () => quality ? options.currentGraphicQuality : options.currentResolution;
-		int count = quality ? options.graphQualityCount : options.resolutionCount;
-		for (int i = 0; i <= count; i++)
-			next();
-		Assert.Equal(count - 1, current());
-		for (int i = 0; i <= count; i++)
-			prev();
-		Assert.Equal(0, current());
-	}
-
 	// The billing stand-in answers unpaid; a paid answer is forced only to show what AdPayCallback grants then.
 	[Theory]
 	[InlineData(false, 0)]

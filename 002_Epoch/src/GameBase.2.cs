@@ -48,9 +48,6 @@ public class GameBase : GameSettings
 
     public void CreateDemoGame()
     {
-        mode.modeCore = new ModeCore();
-        mode.modeCore.modeType = typeof(Rally);
-
         LevelValues lvVal = new LevelValues();
         lvVal.track = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
@@ -80,6 +77,8 @@ public class GameBase : GameSettings
         ms[4].missionType = MissionType.TimeTrial;
 
         mode = new Demo(lvVal, ms);
+        mode.modeCore = new ModeCore();
+        mode.modeCore.modeType = typeof(Rally);
         isGameReady = true;
     }
 

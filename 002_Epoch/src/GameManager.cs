@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using Prime31;
 
 // Oyunun merkezi: kullanıcı verisi (ES2, Db isimleri), garaj, skorlar, başarımlar, servisler.
 public class GameManager : GameBase
@@ -78,6 +79,9 @@ public class GameManager : GameBase
 			if (achievementsDB.achievementById.TryGetValue(completed[i], out achievement))
 				achievement.completed = true;
 		}
+
+		if (ES2.Exists(Db.gameReplays))
+			currentReplayData = SavedReplayObject.Parse(Json.decode(ES2.Load<string>(Db.gameReplays))).toReplayData();
 	}
 
 	T Load<T>(string _name, T _default)
@@ -263,6 +267,12 @@ public class GameManager : GameBase
 	{
 		isRaced = true;
 		SceneManager.LoadScene(levelValues.track);
+	}
+
+	// Son yarışın replay'i (oyuncu aracı) saklanır; oyun açılırken replay modu için geri okunur.
+	public void SaveReplay(ReplayData replayData)
+	{
+		ES2.Save(Json.encode(replayData.toSavedReplayObject()), Db.gameReplays);
 	}
 
 	public void IncreaseGameCount()

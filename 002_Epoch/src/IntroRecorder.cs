@@ -41,6 +41,7 @@ public class IntroRecorder : MonoBehaviour
 
     public void SaveVehicleIntro()
     {
+        CachedComponents.Instance.vehicleBase.introData = new VehicleIntroData(new List<Snapshot>(snapshots), new List<float>(times));
     }
 
 

@@ -11,6 +11,15 @@ public partial class LevelManager
         playerInfo.GameOver();
         CalculateGameResults();
         ChangeLevelState(LevelState.GameOver);
+        // The player's recorder goes on for 5 s after the game over; then the race is kept as the replay.
+        Invoke("KeepReplay", 5f);
+    }
+
+    void KeepReplay()
+    {
+        ReplayObject player = CachedComponents.Instance.playerRecorder.GetReplayData();
+        if (player != null)
+            GameManager.Instance.SaveReplay(new ReplayData { player = player });
     }
 
     private void OnGamePaused(bool paused)

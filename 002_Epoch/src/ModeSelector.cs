@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class ModeSelector : MonoBehaviour {
 	
@@ -11,6 +12,8 @@ public class ModeSelector : MonoBehaviour {
 	private GameObject gameMode;
 	[SerializeField]
 	private GameObject demoMode;
+	[SerializeField]
+	private GameObject replayMode;
 	
 	public static ModeSelector Instance;
 	
@@ -44,12 +47,13 @@ public class ModeSelector : MonoBehaviour {
 	}
 	
 	public void CloseReplay (){
-		
+		SceneManager.LoadScene("Menu");
 	}
 	
 	public void SelectMode (Type mode){
 		
 		demoMode.SetActive (mode.Equals (typeof (Demo)));
+		replayMode.SetActive (mode.Equals (typeof (Replay)));
 		gameMode.SetActive (!mode.Equals (typeof (Replay)) && !mode.Equals (typeof (Demo)));
 		
 		if (demoMode.activeSelf) {

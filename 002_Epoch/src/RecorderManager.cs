@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Apple.ReplayKit;
 
 public class RecorderManager : MonoBehaviour 
 {
@@ -18,7 +19,9 @@ public class RecorderManager : MonoBehaviour
 
     public void OnAwake()
     {
-        isRecorderAvailable = false;
+        isRecorderAvailable = ReplayKit.APIAvailable;
+        if (isRecorderAvailable)
+            recorder = new ReplayKitRecorder();
 
         recorder.RecorderSettings(setLowMemoryDevices, disableSingleCoreDevices, maxRecordingMinutes);
         recorder.AttachListeners();

@@ -6,7 +6,7 @@ public class ReplayCamera : MonoBehaviour
     {
         if (enabled)
         {
-            transform.LookAt(CachedComponents.Instance.playerTransform.position);
+            transform.LookAt(ReplayModeNode.Instance.playerTransform.position);
         }
     }
 }

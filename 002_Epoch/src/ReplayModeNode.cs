@@ -168,6 +168,7 @@ public class ReplayModeNode : MonoBehaviour
         camSettings = new CameraSettings();
         camSettings.frontViewPos = frontViewPos;
         camSettings.smoothFollowPos = smoothFollowPos;
+        camSettings.Init(playerTransform);
 
         vehicleCameraController.DoCameraSettings(camSettings);
 

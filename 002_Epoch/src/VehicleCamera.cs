@@ -313,8 +313,11 @@ public class VehicleCamera : MonoBehaviour
 
         var active = mode != CamMode.FrontView;
         settings.staticShadow.SetActive(active);
-        CachedComponents.Instance.vehicleFx.enabled = active;
-        CachedComponents.Instance.vehicleTireFX.enabled = active;
+        if (CachedComponents.Instance != null)
+        {
+            CachedComponents.Instance.vehicleFx.enabled = active;
+            CachedComponents.Instance.vehicleTireFX.enabled = active;
+        }
 
         Delegates.OnCameraChanged?.Invoke(mode == CamMode.SmoothFollow);
     }

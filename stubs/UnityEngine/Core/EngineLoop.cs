@@ -63,6 +63,7 @@ namespace UnityEngine
 			SceneManager.Clear();
 			PlayerPrefs.Unload();
 			Social.Unload();
+			Apple.ReplayKit.ReplayKit.Unload();
 			Physics.Reset();
 			Quit = inStep = inFixed = false;
 		}

@@ -115,7 +115,7 @@ namespace UnityEngine
 
 		static bool Ignored(Collider a, Collider b) => ignoredPairs.Contains(Key(a, b)) || (ignoredLayers[a.gameObject.layer & 31] & (1u << b.gameObject.layer)) != 0;
 
-		// Nearest hit of a ray against the world-space bounds of the colliders accepted by the filter.
+		// Nearest hit of a ray against the world-space bounds of the colliders accepted by the filter; as in Unity, not of those it starts in.
 		internal static bool Raycast(Vector3 o, Vector3 d, float maxDistance, Func<Collider, bool> accept, out Collider hitCollider, out float distance, out Vector3 normal)
 		{
 			hitCollider = null; distance = maxDistance; normal = Vector3.up;
@@ -142,7 +142,7 @@ namespace UnityEngine
 					}
 					tOut = Math.Min(tOut, t2);
 				}
-				if (tIn > tOut || tIn >= distance && hitCollider != null) continue;
+				if (tIn > tOut || axis < 0 || tIn >= distance && hitCollider != null) continue;
 				hitCollider = c; distance = tIn;
 				float s = axis < 0 ? 0f : -Math.Sign(axis == 0 ? d.x : axis == 1 ? d.y : d.z);
 				normal = axis < 0 ? -d : new Vector3(axis == 0 ? s : 0f, axis == 1 ? s : 0f, axis == 2 ? s : 0f);

@@ -1,0 +1,289 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class RaceTests : IDisposable
+{
+	// One lap of the Forest circuit from the first bend on: four left turns, throttle held by the control type (SemiAuto).
+	const string Lap = "hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8";
+
+	readonly string data;
+
+	public RaceTests()
+	{
+		data = Directory.CreateTempSubdirectory("epoch").FullName;
+		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
+		// A new run of the game: the ad SDK's wrapper and its callback objects are made anew, as in a new process.
+		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Host.Player.Start();
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
+		Directory.Delete(data, true);
+	}
+
+	static void Do(string lines)
+	{
+		foreach (string line in lines.Split(';'))
+			Assert.True(Host.Player.Do(line));
+	}
+
+	static string Show()
+	{
+		return Host.Player.Show();
+	}
+
+	static GameManager GM => GameManager.Instance;
+	static TrackingCarInfo Player => CachedComponents.Instance.playerTrackingInfo;
+
+	// RALLY, the first track (Forest) and Select & Go; the race's laps and start time may be shortened first.
+	static void Race(int laps = 0, float startTime = 0f)
+	{
+		Do("tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1");
+		if (laps > 0)
+			GM.levelValues.laps = laps;
+		if (startTime > 0f)
+			GM.levelValues.countDownTimer = startTime;
+		Do("tap SelectAndGo;wait 2");
+	}
+
+	// Drives up to the first bend, then the given laps.
+	static void Drive(int laps)
+	{
+		Do("wait 9");
+		for (int i = 0; i < laps; i++)
+			Do(Lap);
+	}
+
+	[Fact]
+	public void RaceSetupSpawnsTheStyledCarTheAIAndTheHUD()
+	{
+		Race();
+		Do("wait 0.5");
+		Assert.Equal("Forest", SceneManager.GetActiveScene().name);
+		GameObject car = GameObject.FindGameObjectWithTag("Player");
+		Vehicle subaru = GM.GetUserCurrentVehicleDetails();
+		Assert.Same(car.transform, CachedComponents.Instance.playerTransform);
+		Assert.Equal(subaru.colors[0].color, subaru.defaultMaterial.GetColor("_Color"));
+		Assert.Equal(4, UnityEngine.Object.FindObjectsOfType<VehicleAIControl>().Length);
+		Assert.NotNull(LevelUIs.Instance);
+		Assert.Equal(1, GM.statics.totalPlayed);
+		Assert.Contains("race: None", Show());
+	}
+
+	[Fact]
+	public void RoundStartsWithGetReadyTheThreeLightsThenStarted()
+	{
+		Race();
+		Do("wait 2");
+		string ready = Show();
+		Assert.Contains("race: Ready", ready);
+		Assert.Contains("StartMessages/GetReady: GET READY", ready);
+		Assert.Contains("NewRound/Round: ROUND 01", ready);
+		Do("wait 3.2");
+		Assert.Contains("NewRound/Lights/Light3: 3", Show());
+		Do("wait 3");
+		string started = Show();
+		Assert.Contains("race: Started", started);
+		Assert.Contains("Ingame/Timer: ", started);
+		Assert.DoesNotContain("GET READY", started);
+	}
+
+	[Fact]
+	public void ThrottleBrakeAndSteeringMoveTheCarAndTheCameraFollows()
+	{
+		Race();
+		Do("wait 7.5");
+		VehicleController car = CachedComponents.Instance.vehicleController;
+		Assert.True(car.currentSpeedKMH > 100f);
+		Assert.Contains("Ingame/SpeedMeter/Speed: 1", Show());
+		Do("hold Vertical=-1 1");
+		Assert.True(car.currentSpeedKMH < 20f);
+		float yaw = car.transform.eulerAngles.y;
+		Do("wait 2;hold LeftArrow 0.5");
+		Assert.InRange(Mathf.DeltaAngle(yaw, car.transform.eulerAngles.y), -120f, -15f);
+		Transform camera = Camera.main.transform;
+		Assert.InRange(Vector3.Distance(camera.position, car.transform.position), 2f, 10f);
+	}
+
+	[Fact]
+	public void AnUpsideDownCarIsPutBackOnItsLatestWaypoint()
+	{
+		Race();
+		Do("wait 7.5");
+		bool refreshed = false;
+		Delegates.WithoutParameterDelegate onRefresh = () => refreshed = true;
+		Delegates.OnCarRefresh += onRefresh;
+		try
+		{
+			// The car rolls over onto its roof.
+			Transform car = CachedComponents.Instance.playerTransform;
+			car.position += Vector3.up * 2f;
+			car.rotation = Quaternion.Euler(0f, 0f, 180f);
+			Do("wait 2.5");
+			Assert.False(refreshed);
+			Do("wait 1");
+			Assert.True(refreshed);
+			// Back on its wheels on the start straight's waypoint line (x = 0), facing along it.
+			Assert.InRange(car.position.x, -0.01f, 0.01f);
+			Assert.True(Vector3.Dot(car.up, Vector3.up) > 0.99f);
+			Assert.Equal(4, CachedComponents.Instance.vehicleController.groundedWheelCount);
+		}
+		finally
+		{
+			Delegates.OnCarRefresh -= onRefresh;
+		}
+	}
+
+	[Fact]
+	public void DrivingTheWrongWayShowsTheWarning()
+	{
+		Race();
+		Do("wait 9;hold LeftArrow 0.48;wait 1;hold LeftArrow 1;wait 1");
+		Assert.DoesNotContain("WRONG WAY!", Show());
+		Do("wait 0.9");
+		Assert.Contains("WrongWay: WRONG WAY!", Show());
+	}
+
+	[Fact]
+	public void CheckpointsExtendTheTimerAndTheLapLabelCounts()
+	{
+		Race();
+		Do("wait 9");
+		Assert.Contains("Ingame/Laps: 1/2", Show());
+		float before = Player.countDownTimer;
+		Do("hold LeftArrow 0.48;wait 3.5");
+		// 10 waypoints to the next checkpoint x 1.5 s (maxTimePerWaypoint of the first round), less the 3.98 s driven.
+		Assert.Equal(before + 15f - 3.98f, Player.countDownTimer, 1);
+		// The first checkpoint's time is not shown; the next ones are.
+		Assert.DoesNotContain("ExtendedTime", Show());
+		Do("wait 1;hold LeftArrow 0.5;wait 6");
+		Assert.Contains("ExtendedTime/Seconds: ", Show());
+		Do("wait 2;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 9");
+		Assert.Contains("Ingame/Laps: 2/2", Show());
+	}
+
+	[Fact]
+	public void PassingTheAIsLowersThePositionAndScoresACombo()
+	{
+		Race();
+		Do("wait 6");
+		Assert.Equal(5f, Player.GetPosScore());
+		Do("wait 2.5");
+		string passed = Show();
+		Assert.Contains("Ingame/Position: 3rd", passed);
+		Assert.Contains("Overtake/Combo: 2x", passed);
+		Assert.Contains("Overtake/Points: 150", passed);
+	}
+
+	[Fact]
+	public void SlidingScoresDriftPoints()
+	{
+		Race();
+		Do("wait 9;hold LeftArrow 0.48;wait 1;hold LeftArrow 3;wait 3");
+		Assert.Contains("Ingame/Drift/Title: PERFECT", Show());
+		Assert.True(Player.GetDriftScore() >= GM.perfectLimit);
+	}
+
+	[Fact]
+	public void TimeUpOffersAVideoThatContinuesTheRace()
+	{
+		Race(startTime: 3f);
+		Do("wait 12");
+		string timeUp = Show();
+		Assert.Contains("race: Timeout", timeUp);
+		Assert.Contains("TimeUp/WatchVideo/Label: WATCH A VIDEO TO CONTINUE", timeUp);
+		float timer = Player.countDownTimer;
+		Do("tap WatchVideo;wait 0.1");
+		Assert.Equal(LevelState.Ready, LevelManager.Instance.levelState);
+		Assert.True(Player.countDownTimer >= timer + 10f);
+		Assert.Equal(1, Player.revives);
+		Do("wait 5");
+		Assert.Equal(LevelState.Started, LevelManager.Instance.levelState);
+	}
+
+	[Fact]
+	public void TimeUpPaymentIsTakenWhenTheFundsCoverIt()
+	{
+		Race(startTime: 3f);
+		Do("wait 12;tap PayInstead");
+		int price = LevelManager.Instance.CalculateTryAgainPrice().amount;
+		Assert.True(price > 0);
+		Assert.Contains("TimeUp/Purchase/Price: " + Custom.ToString(price), Show());
+		Do("tap Purchase;wait 0.1");
+		Assert.Equal(36000 - price, GM.finance.money);
+		Assert.Equal(LevelState.Ready, LevelManager.Instance.levelState);
+	}
+
+	[Fact]
+	public void TimeUpPaymentIsRefusedWithoutTheFundsAndTheGameIsOver()
+	{
+		Race(startTime: 3f);
+		GM.finance.money = 10;
+		Do("wait 12;tap PayInstead;wait 0.1");
+		Assert.Equal(LevelState.GameOver, LevelManager.Instance.levelState);
+		Assert.Contains("GameOver/Title: GAME OVER", Show());
+	}
+
+	[Fact]
+	public void AFinishedRoundShowsResultsTheCupAndGoesOnToTheNextRound()
+	{
+		Race(laps: 1);
+		Drive(1);
+		Do("wait 5");
+		string results = Show();
+		Assert.Contains("Results/Title: ROUND 01 RESULTS", results);
+		Assert.Contains("Results/Position: 1st", results);
+		Assert.Contains("Results/Cups/Gold/Count: 1", results);
+		Assert.Contains("Title: POSITION", results);
+		Assert.Contains("Title: ROUND BONUS", results);
+		Assert.Equal(new[] { CupType.Gold }, LevelManager.Instance.results.cups);
+		Do("tap Next;wait 3");
+		Assert.Contains("NewRound/Round: ROUND 02", Show());
+	}
+
+	[Fact]
+	public void GameOverPaysTheMoneyKeepsTheHiScoreAndUpdatesTheStatics()
+	{
+		Race(laps: 1);
+		Drive(1);
+		Do("wait 5;tap End;wait 0.5");
+		LevelResults results = LevelManager.Instance.results;
+		Assert.True(results.totalMoney > 0);
+		Assert.Equal(Mathf.RoundToInt(results.totalPts * GM.moneyPerPts), results.totalMoney);
+		Assert.Equal(36000 + results.totalMoney, GM.finance.money);
+		Assert.True(results.isHiScore);
+		long best = GM.GetCurrentTrackHiScore(ScoreType.Distance);
+		Assert.Equal(results.distanceScore, best);
+		Assert.Equal(1, GM.statics.GetTotalCups(typeof(Rally), string.Empty));
+		Assert.Contains("GameOver/Title: GAME OVER", Show());
+
+		// Play again: a short race that times out keeps the better hi-score.
+		GM.levelValues.countDownTimer = 3f;
+		Do("tap PlayAgain;wait 26");
+		Assert.Equal(LevelState.GameOver, LevelManager.Instance.levelState);
+		Assert.False(LevelManager.Instance.results.isHiScore);
+		Assert.Equal(best, GM.GetCurrentTrackHiScore(ScoreType.Distance));
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndResumeGoesOn()
+	{
+		Race();
+		Do("wait 7.5;tap PauseButton;wait 1");
+		string paused = Show();
+		Assert.Contains("race: Started (paused)", paused);
+		Assert.Contains("PausePanel/Title: PAUSED", paused);
+		float timer = Player.countDownTimer;
+		Do("wait 1");
+		Assert.Equal(timer, Player.countDownTimer);
+		Do("tap Resume;wait 1");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Player.countDownTimer < timer);
+	}
+}

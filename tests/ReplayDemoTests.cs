@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Prime31;
+using UnityEngine;
+using UnityEngine.Apple.ReplayKit;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ReplayDemoTests : IDisposable
+{
+	// One lap of the Forest circuit from the first bend on, as in RaceTests.
+	const string Lap = "hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8";
+
+	// The replay kept by the first recorded race, given to the later replay tests.
+	static string keptReplay;
+
+	readonly string data;
+
+	public ReplayDemoTests()
+	{
+		data = Directory.CreateTempSubdirectory("epoch").FullName;
+		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
+		Host.Player.Start();
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
+		Directory.Delete(data, true);
+	}
+
+	static void Do(string lines)
+	{
+		foreach (string line in lines.Split(';'))
+			Assert.True(Host.Player.Do(line));
+	}
+
+	static string Show()
+	{
+		return Host.Player.Show();
+	}
+
+	static GameManager GM => GameManager.Instance;
+	static ReplayState State => ReplayLevelManager.Instance.replayState;
+	static Vector3 Car => ReplayModeNode.Instance.playerTransform.position;
+
+	// A one-lap RALLY race on Forest, ended from the round's results; a challenge-like game without the overtake mission is recorded.
+	static void RecordedRace()
+	{
+		Do("tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1");
+		GM.levelValues.laps = 1;
+		GM.missions[2].missionType = MissionType.Distance;
+		Do("tap SelectAndGo;wait 2;wait 9;" + Lap + ";wait 5;tap End");
+	}
+
+	static SavedReplayObject Kept()
+	{
+		return SavedReplayObject.Parse(Json.decode(ES2.Load<string>(Db.gameReplays)));
+	}
+
+	// The Forest scene started in Replay mode on the kept replay, playing.
+	static ReplayObject WatchKeptReplay()
+	{
+		if (keptReplay == null)
+		{
+			RecordedRace();
+			Do("wait 6");
+			keptReplay = ES2.Load<string>(Db.gameReplays);
+		}
+		ES2.Save(keptReplay, Db.gameReplays);
+		// A build started on the replay scene has had no race.
+		CachedComponents.Instance = null;
+		Host.Player.Load("ForestReplay");
+		Do("wait 1.5");
+		return GM.currentReplayData.player;
+	}
+
+	// The recorded time of the snapshot nearest to a position on the start straight (the lap comes back to it after 25 s).
+	static float TimeAt(ReplayObject replay, Vector3 position)
+	{
+		int i = Enumerable.Range(0, replay.snapshots.Count).Where(k => replay.times[k] < 20f).OrderBy(k => Vector3.Distance(replay.snapshots[k].position, position)).First();
+		return replay.times[i];
+	}
+
+	[Fact]
+	public void ARaceWithoutTheOvertakeMissionIsRecordedAndKeptFiveSecondsAfterTheGameOver()
+	{
+		// Every game the menu makes has the overtake mission: nothing is recorded.
+		Do("tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1");
+		GM.levelValues.countDownTimer = 3f;
+		GM.finance.money = 10;
+		Do("tap SelectAndGo;wait 2;wait 12;tap PayInstead;wait 6");
+		Assert.Equal(LevelState.GameOver, LevelManager.Instance.levelState);
+		Assert.False(ES2.Exists(Db.gameReplays));
+
+		Host.Player.Start();
+		RecordedRace();
+		Do("wait 4.9");
+		Assert.False(ES2.Exists(Db.gameReplays));
+		Do("wait 0.2");
+		SavedReplayObject kept = Kept();
+		Assert.Equal(RacerType.Player, kept.racerType);
+		Assert.Equal("SubaruXV", kept.vehicleId);
+		Assert.Equal(VehiclePaintStyle.Color, kept.vehicleStyle);
+		Assert.Equal(kept.times.Count, kept.snapshots.Count);
+		Assert.True(kept.times.Zip(kept.times.Skip(1), (a, b) => b - a).All(d => d >= 0.2f - 1e-4f));
+		// From the get-ready line, round the circuit, to where the car stands after the game over.
+		Assert.InRange(kept.snapshots[0].position.z, 5f, 20f);
+		Assert.True(kept.snapshots.Min(s => s.position.x) < -130f);
+		Vector3 end = CachedComponents.Instance.playerTransform.position;
+		Assert.True(Vector3.Distance(end, Custom.toVector3(kept.snapshots.Last().position)) < 1f);
+		Assert.InRange(kept.times.Last(), 40f, 60f);
+	}
+
+	[Fact]
+	public void TheReplaySceneReplaysTheKeptRaceWithTheTrackSideCamerasAndClosesToTheMenu()
+	{
+		ReplayObject replay = WatchKeptReplay();
+		Assert.Equal(ReplayState.Playback, State);
+		List<string> cameras = new List<string>();
+		for (int i = 0; i < 120 && State == ReplayState.Playback; i++)
+		{
+			Vector3 car = Car;
+			Assert.True(replay.snapshots.Min(s => Vector3.Distance(s.position, car)) < 4f);
+			Transform view = UnityEngine.Object.FindObjectsOfType<Camera>().Single().transform;
+			string camera = view.parent.name;
+			// The last track-side camera keeps its own aim at the car (ReplayCamera).
+			if (camera == "ReplayCamera3")
+				Assert.True(Vector3.Dot(view.forward, (car - view.position).normalized) > 0.99f);
+			if (camera.StartsWith("ReplayCamera") && cameras.LastOrDefault() != camera)
+				cameras.Add(camera);
+			Do("wait 0.5");
+		}
+		Assert.Equal(new[] { "ReplayCamera0", "ReplayCamera1", "ReplayCamera2", "ReplayCamera3" }, cameras.Take(4));
+		Assert.Equal(ReplayState.PlaybackFinished, State);
+		Assert.Equal(replay.snapshots.Last().position, Car);
+		Do("wait 1");
+		string over = Show();
+		Assert.Contains("ReplayOver/Title: REPLAY OVER", over);
+		Assert.DoesNotContain("ReplayPanel", over);
+		Do("tap Menu;wait 1");
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void PauseRewindFastForwardPlayAndTheCameraButtonActOnThePlayback()
+	{
+		ReplayObject replay = WatchKeptReplay();
+		Do("wait 4;tap TapArea;wait 0.5");
+		Assert.Contains("ReplayPanel/Buttons/Pause/Label: II", Show());
+		Do("tap Pause;wait 0.2");
+		Vector3 paused = Car;
+		Do("wait 1");
+		Assert.Equal(ReplayState.Pause, State);
+		Assert.Equal(paused, Car);
+		float t = TimeAt(replay, paused);
+
+		// Held, rewind and fast-forward run the replay's clock backward and forward at twice the speed; released, it is paused again.
+		Do("hold Rewind 1");
+		Assert.InRange(TimeAt(replay, Car), t - 2.5f, t - 1.5f);
+		Assert.Equal(ReplayState.Pause, State);
+		Do("hold FastForward 1.5");
+		Assert.InRange(TimeAt(replay, Car), t + 0.5f, t + 1.5f);
+		Assert.Equal(ReplayState.Pause, State);
+		Do("tap Play;wait 1");
+		Assert.Equal(ReplayState.Playback, State);
+		Assert.True(TimeAt(replay, Car) > t + 1.5f);
+
+		// The camera button goes through the car's cameras (main camera) and back to the track-side ones.
+		Do("tap Camera;wait 0.5");
+		Assert.Contains("replay: Playback, camera SmoothFollow: PivotTilt/MainCamera", Show());
+		Do("tap Camera;wait 0.5");
+		Transform front = Custom.SearchHierarchyForBone(ReplayModeNode.Instance.playerTransform, "FrontViewPos", false);
+		Assert.True(Vector3.Distance(front.position, Camera.main.transform.position) < 1f);
+		Do("tap Camera;wait 0.5");
+		Assert.Contains("camera AutoReplayView: Replay/ReplayCamera", Show());
+
+		Do("tap Quit;wait 1");
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void RewindToTheStartHoldsTheFirstSnapshotAndFastForwardToTheEndFinishesThePlayback()
+	{
+		ReplayObject replay = WatchKeptReplay();
+		Do("wait 3;tap Pause;hold Rewind 3");
+		Assert.Equal(replay.snapshots[0].position, Car);
+		Do("hold FastForward 30");
+		Assert.Equal(ReplayState.PlaybackFinished, State);
+		Assert.Equal(replay.snapshots.Last().position, Car);
+		Do("wait 0.5");
+		Assert.Equal(ReplayState.PlaybackFinished, State);
+	}
+
+	[Fact]
+	public void TheScreenRecorderRecordsThePlaybackAndItsRecordingIsSharedOrDiscarded()
+	{
+		List<string> log = new List<string>();
+		Action<string, string, LogType> listen = (message, stack, type) => log.Add(message);
+		Application.logMessageReceived += listen;
+		try
+		{
+			WatchKeptReplay();
+			Do("wait 3;tap Record;wait 0.5");
+			Assert.Equal(ReplayState.Pause, State);
+			Assert.Contains("ReplayPanel/GetReadyToRecord: RECORDING STARTS", Show());
+			Assert.False(ReplayKit.isRecording);
+			Do("wait 2.5");
+			Assert.True(ReplayKit.isRecording);
+			Assert.Equal(ReplayState.Playback, State);
+			Assert.Contains("ReplayPanel/Recording/Label: Recording", Show());
+
+			Do("tap StopRecording;wait 0.5");
+			Assert.False(ReplayKit.isRecording);
+			Assert.True(ReplayKit.recordingAvailable);
+			string stopped = Show();
+			Assert.DoesNotContain("Recording/Label", stopped);
+			Assert.Contains("Buttons/ShareReplayKit,", stopped);
+			Do("tap ShareReplayKit;wait 0.5");
+			Assert.Equal(ReplayState.Pause, State);
+			Assert.Contains("screen recorder: preview and share sheet of the recording", log);
+
+			Do("tap Quit;wait 1");
+			Assert.False(ReplayKit.recordingAvailable);
+			Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+		}
+		finally
+		{
+			Application.logMessageReceived -= listen;
+		}
+	}
+
+	[Fact]
+	public void TheFirstRoundStartKeepsTheCarsIntroAndTheNextRaceStartsWithIt()
+	{
+		Do("tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1");
+		GM.levelValues.countDownTimer = 3f;
+		Vehicle car = GM.GetUserCurrentVehicleDetails();
+		Assert.Empty(car.introData.snapshots);
+		Do("tap SelectAndGo;wait 2;wait 12");
+		VehicleIntroData intro = car.introData;
+		Assert.True(intro.snapshots.Count > 20);
+		Assert.Equal(intro.times.Count, intro.snapshots.Count);
+
+		GM.finance.money = 10;
+		Do("tap PayInstead;wait 0.5;tap PlayAgain;wait 2.6");
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Assert.False(player.GetComponent<IntroRecorder>().enabled);
+		Assert.Same(intro, car.introData);
+		Vector3 at = player.transform.position;
+		Assert.True(intro.snapshots.Min(s => Vector3.Distance(s.position, at)) < 1f);
+	}
+
+	[Fact]
+	public void ADemoSceneMakesTheDemoGameAndItsCarIsDrivenOnTheCircuit()
+	{
+		Host.Player.Load("ForestDemo");
+		Assert.Equal(typeof(Demo), GM.currentGameMode);
+		Assert.Equal(typeof(Rally), GM.currentModeCore.modeType.Type);
+		Assert.Equal("ForestDemo", GM.levelTrackName);
+		Assert.Null(GameObject.FindGameObjectWithTag("WaypointCircuit"));
+		Assert.Null(UnityEngine.Object.FindObjectOfType<LevelManager>());
+		Transform car = GameObject.FindGameObjectWithTag("Player").transform;
+		Assert.Equal(5f, car.position.x, 1);
+		float z = car.position.z;
+		Do("wait 2");
+		Assert.True(car.position.z > z + 20f);
+		Do("hold LeftArrow 1;wait 1");
+		Assert.True(car.position.x < -10f);
+	}
+}
