@@ -64,6 +64,7 @@ namespace Host
 			Add<SelectGameModeButton>(Node("ChallengesButton", main, "CHALLENGES"), "windowUI", challenges, "mode", "Challenge");
 			Add<MenuButton>(Node("OptionsButton", main, "OPTIONS"), "windowUI", options);
 			Store(root, menu, main, header);
+			Leaderboards(root, header, main);
 
 			foreach (ModeObj mode in gameManager.GetComponent<GameManager>().modeDB.allModes.modes)
 			{

@@ -35,6 +35,11 @@ namespace Host
 			GameObject ground = Obj("Ground");
 			ground.layer = Layers.roadLayer;
 			Add<BoxCollider>(ground, "center", new Vector3(0f, -0.5f, 0f), "size", new Vector3(2000f, 1f, 2000f));
+			Add<MeshRenderer>(ground).sharedMaterial = new Material { name = "Road" };
+			Add<MaterialSetter>(ground, "normal", new Material { name = "RoadNormal" }, "low", new Material { name = "RoadLow" });
+			// The sun's shadows and the scenery that only the normal quality draws.
+			Light sun = Add<Light>(Obj("Sun"), "shadows", LightShadows.Hard);
+			Add<QualityManager>(Obj("QualityManager"), "sceneLight", sun, "sceneObjects", new[] { Obj("Trees") });
 
 			List<(Vector3 position, Vector3 forward)> route = Route();
 			GameObject circuit = Obj("WaypointCircuit");
@@ -72,14 +77,14 @@ namespace Host
 			GameObject assist = Obj("RacingLine");
 			assist.tag = "Assist";
 
-			// The bonus stage's traffic cones on the start straight and the first bend.
+			// The bonus stage's traffic cones on the player's lane of the start straight, past the round's start, and on the first bend.
 			GameObject cones = Obj("DubaParent");
 			cones.tag = "DubaParent";
 			for (int i = 0; i < 8; i++)
 			{
 				GameObject cone = Obj("Duba" + i, cones);
 				cone.layer = Layers.duba;
-				cone.transform.position = i < 4 ? new Vector3(i % 2 == 0 ? -1.5f : 1.5f, 0.4f, 90f + i * 25f) : new Vector3(-20f - (i - 4) * 25f, 0.4f, i % 2 == 0 ? 218.5f : 221.5f);
+				cone.transform.position = i < 4 ? new Vector3(i % 2 == 0 ? 4.5f : 5.5f, 0.4f, 165f + i * 12f) : new Vector3(-20f - (i - 4) * 25f, 0.4f, i % 2 == 0 ? 218.5f : 221.5f);
 				Add<BoxCollider>(cone, "size", new Vector3(0.6f, 0.8f, 0.6f));
 				Add<Rigidbody>(cone).mass = 5f;
 				Add<TrafficConeCollision>(cone);
@@ -100,6 +105,9 @@ namespace Host
 			GameObject cam = Obj("MainCamera", pivot);
 			cam.tag = "MainCamera";
 			Add<Camera>(cam);
+			Add<AmplifyColorEffect>(cam);
+			Add<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>(cam);
+			Add<SetCameraOptions>(cam);
 
 			// The race root, turned on by ModeSelector: CachedComponents and AIManager wake before LevelManager.
 			GameObject selector = Obj("ModeSelector");
@@ -242,9 +250,14 @@ namespace Host
 			Add<CountDownTimerUI>(Label("Timer", ingame, "").gameObject);
 			Add<LapsTextUI>(Label("Laps", ingame, "").gameObject);
 			Add<InGameLabels>(ingame, "posText", Label("Position", ingame, ""), "unit", true, "distanceText", Label("Distance", ingame, ""), "totalPosText", Label("Racers", ingame, ""));
-			GameObject speed = Obj("SpeedMeter", ingame);
-			Add<UIWidget>(speed);
-			Add<SpeedMeterUI>(speed, "filledSprite", Sprite("Fill", speed), "speedLabel", Label("Speed", speed, ""));
+			// The speed meter following the car (the follow view) and the fixed one (the other views).
+			GameObject[] meters = { Obj("FixedSpeedMeter", ingame), Obj("SpeedMeter", ingame) };
+			foreach (GameObject speed in meters)
+			{
+				Add<UIWidget>(speed);
+				Add<SpeedMeterUI>(speed, "filledSprite", Sprite("Fill", speed), "speedLabel", Label("Speed", speed, ""));
+			}
+			Add<ChooseSpeedMeter>(ingame, "fixedSpeedMeter", meters[0], "followingSpeedMeter", meters[1]);
 			GameObject drift = Obj("Drift", ingame);
 			Add<UIWidget>(drift);
 			Add<DriftPanelUI>(drift, "currentDriftPoints", Label("Points", drift, ""), "currentDriftPoints2", Label("Points2", drift, ""), "totalDriftPoints", Label("Total", drift, ""),
@@ -310,6 +323,7 @@ namespace Host
 			Cups(gameOver);
 			ResultList(gameOver, Label("Money", gameOver, "", false).gameObject);
 			Add<TryAgainButton>(Button("PlayAgain", gameOver, "PLAY AGAIN"), "purchaseWindow", Obj("Purchase", gameOver, false));
+			Button("Menu", gameOver, "MENU").GetComponent<UIButton>().onClick.Add(new EventDelegate(() => ModeSelector.Instance.CloseReplay()));
 
 			GameObject pause = Obj("Pause", hud, false);
 			Add<UIPanel>(pause);
@@ -320,6 +334,7 @@ namespace Host
 			resume.GetComponent<UIButton>().onClick.Add(new EventDelegate(paused, "TapToPlayClicked"));
 			resume.GetComponent<UIButton>().onClick.Add(new EventDelegate(ui, "Resume"));
 			Button("PauseButton", ingame, "II").GetComponent<UIButton>().onClick.Add(new EventDelegate(ui, "Pause"));
+			Button("CameraButton", ingame, "CAM").GetComponent<UIButton>().onClick.Add(new EventDelegate(() => CachedComponents.Instance.vehicleCameraController.ChangeCamera(true)));
 
 			Set(ui, "dubaTextUI", duba, "intro", Add<Intro>(intro), "ingameUI", ingame, "bonusHUD", bonus.GetComponent<BonusHUD>(), "wrongWay", Label("WrongWay", hud, "WRONG WAY!", false).gameObject,
 				"startMessages", start, "newRound", round.GetComponent<NewRoundContainter>(), "overtakedWindow", overtaked, "extendedTimeWindow", extendedTime,

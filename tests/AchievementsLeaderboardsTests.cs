@@ -78,6 +78,33 @@ public class AchievementsLeaderboardsTests : IDisposable
 		Assert.Null(Host.Player.Find("0 AchievementNode/Content/Completed"));
 	}
 
+	[Fact]
+	public void TypedRaceCompletesItsAchievementAndItsScoreIsInTheLeaderboard()
+	{
+		Start();
+		List<string> completed = new List<string>();
+		Delegates.AchievementCompleteDelegate listen = a => completed.Add(a.achievementId);
+		Delegates.OnAchievementCompleted += listen;
+		foreach (string line in "tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1".Split(';'))
+			Host.Player.Do(line);
+		GameManager.Instance.levelValues.laps = 1;
+		// SelectAndGo, up to the first bend, one lap of RaceTests' Lap, the results, END RACE.
+		foreach (string line in "tap SelectAndGo;wait 11;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 13;tap End;wait 1".Split(';'))
+			Host.Player.Do(line);
+		Delegates.OnAchievementCompleted -= listen;
+		Assert.Equal(new[] { "ach_first_cup" }, completed);
+		long score = LevelManager.Instance.results.distanceScore;
+
+		// Back to the menu (a new start on the saved data).
+		Start();
+		Host.Player.Do("tap AchievementsButton");
+		EngineLoop.RunSeconds(1f);
+		Assert.NotNull(Host.Player.Find("0 AchievementNode/Content/Completed"));
+		foreach (string line in "tap Back;wait 1;tap LeaderboardsButton;wait 1;tap RALLY;tap DISTANCE;tap Forest;wait 1".Split(';'))
+			Host.Player.Do(line);
+		Assert.Equal(new[] { "1.", Social.localUser.userName, score.ToString() }, new[] { Text("PlayerScore/Rank"), Text("PlayerScore/Name"), Text("PlayerScore/Score") });
+	}
+
 	[Theory]
 	[InlineData(CustomOperator.Esit, 5f, true)]
 	[InlineData(CustomOperator.Esit, 6f, false)]

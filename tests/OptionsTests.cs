@@ -134,23 +134,33 @@ public class OptionsTests : IDisposable
 		Assert.True(gm.options.dof);
 	}
 
-	[Fact]
-	public void ChangedCameraViewIsKeptForTheNextRaceWithItsSpeedMeter()
+	// RALLY, the first track and Select & Go, from the menu.
+	static void Race()
 	{
-		GameManager gm = StartWithOptions();
-		VehicleCamera camera = RaceCamera(out GameObject fixedMeter, out GameObject followingMeter, out _);
-		Assert.True(followingMeter.activeSelf);
-		Assert.Equal(CamMode.FrontView, camera.ChangeCamera(true));
-		Assert.True(fixedMeter.activeSelf);
-		Assert.False(followingMeter.activeSelf);
+		foreach (string line in "tap Options/Close;wait 1;tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1;tap SelectAndGo;wait 12".Split(';'))
+			Assert.True(Host.Player.Do(line));
+	}
 
-		gm = StartWithOptions();
+	[Fact]
+	public void QualityColourFxAndCameraViewReachTheTrackAndTheNextRace()
+	{
+		StartWithOptions();
+		Tap("Quality/Prev");
+		Tap("ColorFx");
+		Race();
+		Assert.Equal(LightShadows.None, Control<Light>("Sun").shadows);
+		Assert.Null(Host.Player.Find("Trees"));
+		Assert.Equal("RoadLow", Control<MeshRenderer>("Ground").sharedMaterial.name);
+		Assert.True(Control<AmplifyColorEffect>("MainCamera").enabled);
+		Assert.NotNull(Host.Player.Find("Ingame/SpeedMeter"));
+		Tap("CameraButton");
+		Assert.NotNull(Host.Player.Find("Ingame/FixedSpeedMeter"));
+
+		GameManager gm = StartWithOptions();
 		Assert.Equal((int)CamMode.FrontView, gm.options.currentCamInd);
-		camera = RaceCamera(out fixedMeter, out followingMeter, out GameObject shadow);
-		camera.DoCameraSettings(new CameraSettings { staticShadow = shadow });
-		Assert.True(fixedMeter.activeSelf);
-		Assert.False(shadow.activeSelf);
-		Assert.False(CachedComponents.Instance.vehicleFx.enabled);
+		Race();
+		Assert.NotNull(Host.Player.Find("Ingame/FixedSpeedMeter"));
+		Assert.Null(Host.Player.Find("Ingame/SpeedMeter"));
 	}
 
 	[Fact]

@@ -272,6 +272,26 @@ public class RaceTests : IDisposable
 	}
 
 	[Fact]
+	public void AfterTwoRoundsTheBonusStageCountsTheConesHitThenQuitReturnsToTheMenu()
+	{
+		Race(laps: 1);
+		Drive(1);
+		Do("wait 5;tap Next;wait 6.6;" + Lap + ";wait 5;tap Next;wait 12");
+		Assert.True(LevelManager.Instance.isBonusStage);
+		// The four cones on the start straight are hit, the four on the first bend are missed.
+		int hits = Player.bonusScore;
+		Assert.Equal(4, hits);
+		Assert.Contains("BonusHUD/Cones: 4", Show());
+		Do("wait 16");
+		string results = Show();
+		Assert.Contains("Results/Title: BONUS RESULTS", results);
+		Assert.Contains("Title: TRAFFIC CONES", results);
+		Assert.Equal(hits * GM.ptsPerBonusObj, LevelManager.Instance.results.bonusScorePts);
+		Do("tap End;wait 0.5;tap Menu;wait 1");
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
 	public void PauseStopsTimeAndResumeGoesOn()
 	{
 		Race();
