@@ -8,20 +8,12 @@ using UnityEngine.SocialPlatforms;
 using Xunit;
 using static Host.Build;
 
-public class AchievementsLeaderboardsTests : IDisposable
+public class AchievementsLeaderboardsTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
 
 	public AchievementsLeaderboardsTests()
 	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
 		EngineLoop.Reset();
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
 	}
 
 	static GameManager Start()

@@ -4,21 +4,8 @@ using System.IO;
 using Xunit;
 
 // GameManager as the program makes it: the menu's ManagerInit instantiates the prefab with AllSettings and the databases.
-public class GameManagerTests : IDisposable
+public class GameManagerTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
-
-	public GameManagerTests()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
-	}
-
 	static GameManager Start()
 	{
 		Host.Player.Start();

@@ -7,22 +7,19 @@ using UnityEngine;
 using Xunit;
 using static Host.Build;
 
-public class ManagersTests : IDisposable
+public class ManagersTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
 	readonly List<LevelState> states = new List<LevelState>();
 
 	public ManagersTests()
 	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
 		Delegates.OnLevelStateChanged += states.Add;
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Delegates.OnLevelStateChanged -= states.Add;
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
+		base.Dispose();
 	}
 
 	static GameManager Start()
@@ -86,8 +83,6 @@ public class ManagersTests : IDisposable
 	public void PayRequestGrantsCoinsOnlyWhenPaid(bool paid, int coins)
 	{
 		GameManager gm = Start();
-		// A plain singleton outlives the engine stand-in's Reset: a new one makes its callback objects in this world.
-		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		PayCallOctOnline.paid = paid;
 		try
 		{

@@ -6,22 +6,14 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // The menu and garage jobs as a player does them through the start program: taps, and what show prints.
-public class MenuGarageTests : IDisposable
+public class MenuGarageTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
 	readonly GameManager gm;
 
 	public MenuGarageTests()
 	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
 		Host.Player.Start();
 		gm = GameManager.Instance;
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
 	}
 
 	// Taps each in turn, letting the menu settle, and returns what show prints.

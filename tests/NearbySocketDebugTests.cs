@@ -11,27 +11,24 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class NearbySocketDebugTests : IDisposable
+public class NearbySocketDebugTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
 	readonly List<string> log = new List<string>();
 
 	public NearbySocketDebugTests()
 	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
 		Environment.SetEnvironmentVariable("EPOCH_NEARBY", Path.Combine(data, "nearby"));
 		Application.logMessageReceived += Log;
 		EngineLoop.Reset();
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		EngineLoop.Reset();
 		Application.logMessageReceived -= Log;
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
 		Environment.SetEnvironmentVariable("EPOCH_NEARBY", null);
 		Environment.SetEnvironmentVariable("EPOCH_SERVER", null);
-		Directory.Delete(data, true);
+		base.Dispose();
 	}
 
 	void Log(string message, string stack, LogType type) => log.Add(message);

@@ -5,21 +5,13 @@ using UnityStandardAssets.ImageEffects;
 using Xunit;
 using static Host.Build;
 
-public class OptionsTests : IDisposable
+public class OptionsTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
-
-	public OptionsTests()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
-	}
-
-	public void Dispose()
+	public override void Dispose()
 	{
 		Localization.language = "English";
 		Screen.SetResolution(1280, 720, false);
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
+		base.Dispose();
 	}
 
 	// Boots (again, on the same saved data) to the menu and opens the options popup.

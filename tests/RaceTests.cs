@@ -5,37 +5,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class RaceTests : IDisposable
+public class RaceTests : GameRun
 {
 	// One lap of the Forest circuit from the first bend on: four left turns, throttle held by the control type (SemiAuto).
 	const string Lap = "hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8";
 
-	readonly string data;
-
 	public RaceTests()
 	{
-		data = Directory.CreateTempSubdirectory("epoch").FullName;
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
-		// A new run of the game: the ad SDK's wrapper and its callback objects are made anew, as in a new process.
-		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Host.Player.Start();
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
-	}
-
-	static void Do(string lines)
-	{
-		foreach (string line in lines.Split(';'))
-			Assert.True(Host.Player.Do(line));
-	}
-
-	static string Show()
-	{
-		return Host.Player.Show();
 	}
 
 	static GameManager GM => GameManager.Instance;

@@ -8,7 +8,7 @@ using UnityEngine.Apple.ReplayKit;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-public class ReplayDemoTests : IDisposable
+public class ReplayDemoTests : GameRun
 {
 	// One lap of the Forest circuit from the first bend on, as in RaceTests.
 	const string Lap = "hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8";
@@ -16,30 +16,9 @@ public class ReplayDemoTests : IDisposable
 	// The replay kept by the first recorded race, given to the later replay tests.
 	static string keptReplay;
 
-	readonly string data;
-
 	public ReplayDemoTests()
 	{
-		data = Directory.CreateTempSubdirectory("epoch").FullName;
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
 		Host.Player.Start();
-	}
-
-	public void Dispose()
-	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
-	}
-
-	static void Do(string lines)
-	{
-		foreach (string line in lines.Split(';'))
-			Assert.True(Host.Player.Do(line));
-	}
-
-	static string Show()
-	{
-		return Host.Player.Show();
 	}
 
 	static GameManager GM => GameManager.Instance;

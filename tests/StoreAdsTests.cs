@@ -13,15 +13,13 @@ using Xunit;
 using static Host.Build;
 
 // The store and the offers against the real game server stand-in (stubs/Server, built beside the tests) and the ad and pay SDK stand-ins.
-public class StoreAdsTests : IDisposable
+public class StoreAdsTests : GameRun
 {
-	readonly string data = Directory.CreateTempSubdirectory("epoch").FullName;
 	readonly List<string> log = new List<string>();
 	Process server;
 
 	public StoreAdsTests()
 	{
-		Environment.SetEnvironmentVariable("EPOCH_DATA", data);
 		EngineLoop.Reset();
 		NewRun();
 		Application.logMessageReceived += Log;
@@ -30,14 +28,14 @@ public class StoreAdsTests : IDisposable
 	// A new run of the game: its statics as a new process has them.
 	static void NewRun()
 	{
-		typeof(Adunion4Unity).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		NewGameRun();
 		typeof(MesajButon).GetField("sunucuyaBakalimMi", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
 		Oyunlarimiz.cektim = false;
 	}
 
 	void Log(string message, string stack, LogType type) => log.Add(message);
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		Application.logMessageReceived -= Log;
 		if (server != null)
@@ -46,8 +44,7 @@ public class StoreAdsTests : IDisposable
 			server.WaitForExit();
 		}
 		Environment.SetEnvironmentVariable("EPOCH_SERVER", null);
-		Environment.SetEnvironmentVariable("EPOCH_DATA", null);
-		Directory.Delete(data, true);
+		base.Dispose();
 	}
 
 	static int FreePort()
