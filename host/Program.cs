@@ -11,10 +11,11 @@ namespace Host
 			// The game's log goes to stderr with -v, else nowhere; warnings and errors always go to stderr.
 			Player.Out = Console.Out;
 			Console.SetOut(Array.IndexOf(args, "-v") >= 0 ? Console.Error : TextWriter.Null);
-			Player.Start();
 			int scene = Array.IndexOf(args, "--scene");
 			if (scene >= 0 && scene + 1 < args.Length)
 				Player.Load(args[scene + 1]);
+			else
+				Player.Start();
 			Player.Out.WriteLine("Menu is up. Commands: show, tap <name or path>, drag <name> <dx> <dy>, hold <key, axis or button> <seconds>, wait <seconds>, quit.");
 			string line;
 			while ((line = Console.ReadLine()) != null)

@@ -77,14 +77,14 @@ namespace Host
 			GameObject assist = Obj("RacingLine");
 			assist.tag = "Assist";
 
-			// The bonus stage's traffic cones on the player's lane of the start straight, past the round's start, and on the first bend.
+			// The bonus stage's traffic cones on the player's lane of the start straight, past the round's start and clear of the lap trigger, and on the first bend.
 			GameObject cones = Obj("DubaParent");
 			cones.tag = "DubaParent";
 			for (int i = 0; i < 8; i++)
 			{
 				GameObject cone = Obj("Duba" + i, cones);
 				cone.layer = Layers.duba;
-				cone.transform.position = i < 4 ? new Vector3(i % 2 == 0 ? 4.5f : 5.5f, 0.4f, 165f + i * 12f) : new Vector3(-20f - (i - 4) * 25f, 0.4f, i % 2 == 0 ? 218.5f : 221.5f);
+				cone.transform.position = i < 4 ? new Vector3(i % 2 == 0 ? 4.5f : 5.5f, 0.4f, 160f + i * 12f) : new Vector3(-20f - (i - 4) * 25f, 0.4f, i % 2 == 0 ? 218.5f : 221.5f);
 				Add<BoxCollider>(cone, "size", new Vector3(0.6f, 0.8f, 0.6f));
 				Add<Rigidbody>(cone).mass = 5f;
 				Add<TrafficConeCollision>(cone);

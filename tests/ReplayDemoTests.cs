@@ -25,12 +25,11 @@ public class ReplayDemoTests : GameRun
 	static ReplayState State => ReplayLevelManager.Instance.replayState;
 	static Vector3 Car => ReplayModeNode.Instance.playerTransform.position;
 
-	// A one-lap RALLY race on Forest, ended from the round's results; a challenge-like game without the overtake mission is recorded.
+	// A one-lap RALLY race on Forest, ended from the round's results.
 	static void RecordedRace()
 	{
 		Do("tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1");
 		GM.levelValues.laps = 1;
-		GM.missions[2].missionType = MissionType.Distance;
 		Do("tap SelectAndGo;wait 2;wait 9;" + Lap + ";wait 5;tap End");
 	}
 
@@ -64,17 +63,8 @@ public class ReplayDemoTests : GameRun
 	}
 
 	[Fact]
-	public void ARaceWithoutTheOvertakeMissionIsRecordedAndKeptFiveSecondsAfterTheGameOver()
+	public void ARaceFromTheMenuIsRecordedAndKeptFiveSecondsAfterTheGameOver()
 	{
-		// Every game the menu makes has the overtake mission: nothing is recorded.
-		Do("tap PlayButton;wait 1;tap RALLY;wait 2;tap 0 Track/Select;wait 1");
-		GM.levelValues.countDownTimer = 3f;
-		GM.finance.money = 10;
-		Do("tap SelectAndGo;wait 2;wait 12;tap PayInstead;wait 6");
-		Assert.Equal(LevelState.GameOver, LevelManager.Instance.levelState);
-		Assert.False(ES2.Exists(Db.gameReplays));
-
-		Host.Player.Start();
 		RecordedRace();
 		Do("wait 4.9");
 		Assert.False(ES2.Exists(Db.gameReplays));

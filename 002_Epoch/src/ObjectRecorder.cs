@@ -128,7 +128,7 @@ public class ObjectRecorder : MonoBehaviour
 		}
 		else if(_state == LevelState.Ready)
 		{
-			if(!GameManager.Instance.HasOvertakeMission()){
+			if(GameManager.Instance.HasOvertakeMission()){
 				StartNewRecording();
 			}
 		}
