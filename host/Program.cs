@@ -16,7 +16,7 @@ namespace Host
 				Player.Load(args[scene + 1]);
 			else
 				Player.Start();
-			Player.Out.WriteLine("Menu is up. Commands: show, tap <name or path>, drag <name> <dx> <dy>, hold <key, axis or button> <seconds>, wait <seconds>, quit.");
+			Player.Out.WriteLine(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " is up. Commands: show, tap <name or path>, drag <name> <dx> <dy>, hold <key, axis or button> <seconds>, wait <seconds>, quit.");
 			string line;
 			while ((line = Console.ReadLine()) != null)
 			{

@@ -130,6 +130,8 @@ public class ReplayDemoTests : GameRun
 		Do("hold Rewind 1");
 		Assert.InRange(TimeAt(replay, Car), t - 2.5f, t - 1.5f);
 		Assert.Equal(ReplayState.Pause, State);
+		// Nothing is being recorded: the panel keeps its record button.
+		Assert.Contains("Buttons/Record,", Show());
 		Do("hold FastForward 1.5");
 		Assert.InRange(TimeAt(replay, Car), t + 0.5f, t + 1.5f);
 		Assert.Equal(ReplayState.Pause, State);

@@ -200,11 +200,11 @@ public class ReplayLevelManager : RecorderManager
 
     public void WillPauseRecording()
     {
-        Delegates.OnRecordingStateChanged(RecordingState.Paused);
         if (recordingState == RecordingState.WillShareRecording ||
             recordingState == RecordingState.Stopped ||
             recordingState == RecordingState.WillStopRecording)
             return;
+        Delegates.OnRecordingStateChanged(RecordingState.Paused);
         
         Debug.Log("WillPauseRecording");
             PauseRecording();
