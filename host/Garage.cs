@@ -9,7 +9,8 @@ namespace Host
 	public static partial class Scenes
 	{
 		// Returns the window that opens the garage: its panel and its scene on, the menu background off.
-		static WindowUI Garage(GameObject root, GameObject bg)
+		// Opened from the main menu (no mode), SELECT & GO selects the car and goes on to the modes.
+		static WindowUI Garage(GameObject root, GameObject bg, WindowUI modes)
 		{
 			GameObject panel = Obj("Garage", root, false);
 			GameObject scene = Obj("GarageScene", null, false);
@@ -33,7 +34,7 @@ namespace Host
 			GameObject unlock = Button("Unlock", action, "UNLOCK");
 			Add<GarageUnlockButton>(unlock);
 			GameObject go = Button("SelectAndGo", action, "SELECT & GO");
-			Add<SelectAndGoButton>(go);
+			Add<SelectAndGoButton>(go, "windowUI", modes);
 			Add<GarageSelectActionButton>(action, "unlockButton", unlock, "selectAndGoButton", go);
 
 			GameObject specs = Obj("Specs", panel, false);

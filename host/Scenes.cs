@@ -55,7 +55,7 @@ namespace Host
 			Add<OptionsController>(options.gameObject);
 			Add<ClosePopupButton>(Button("Close", options.gameObject, "X"));
 			OptionsControls(options.gameObject);
-			WindowUI garage = Garage(root, bg);
+			WindowUI garage = Garage(root, bg, modes);
 			MenuTree tracks = Tracks(root, header, garage);
 			Add<CreateModeNodes>(modes.gameObject);
 			Add<MenuButton>(Node("PlayButton", main, "PLAY"), "windowUI", modes);

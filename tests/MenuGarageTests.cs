@@ -159,6 +159,20 @@ public class MenuGarageTests : GameRun
 	}
 
 	[Fact]
+	public void SelectAndGoFromTheMainMenusGarageSelectsAnOwnedCarAndOpensTheModes()
+	{
+		Assert.True(gm.UnlockVehicle(gm.GetVehicleById("LancerEvo")));
+		string view = Tap("GarageButton", "Next");
+		Assert.Contains("Garage/Default/PaintButton (disabled)", view);
+		view = Tap("SelectAndGo");
+		Assert.Equal("LancerEvo", gm.vehicleInventory.currentVehicleId);
+		Assert.Contains("windows: Modes \"SELECT MODE\"", view);
+		view = Tap("Back");
+		Assert.Contains("Garage/Default/Name: Mitsubishi Lancer Evo", view);
+		Assert.DoesNotContain("(disabled)", view);
+	}
+
+	[Fact]
 	public void WalletLabelsFollowEachChange()
 	{
 		gm.UpdateMoney(500, PriceType.Money, Operation.Add);

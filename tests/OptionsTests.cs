@@ -168,7 +168,9 @@ public class OptionsTests : GameRun
 		Assert.False(music.isPlaying);
 		Assert.Equal("Turkish", Localization.language);
 
+		Localization.language = "English";
 		GameManager gm = StartWithOptions();
+		Assert.Equal("Turkish", Localization.language);
 		Assert.Equal(0.7f, gm.options.volume, 3);
 		Assert.False(gm.options.music);
 		Assert.Equal("Turkish", gm.options.language);

@@ -56,6 +56,7 @@ public class GameManager : GameBase
 		UserOptions newOptions = new UserOptions();
 		newOptions.Clone(defaultOptions);
 		options = Load(Db.playerOptions, newOptions);
+		Localization.language = options.language;
 		statics = Load(Db.playerStatistics, new UserStatics());
 		userHiScores = LoadList<UserHiScore>(Db.playerHiScores);
 		invites = LoadList<string>(Db.davetler);

@@ -9,7 +9,7 @@ public class SelectAndGoButton : MenuButton {
             return;
         }
 
-        if(GameManager.Instance.currentModeCore.trackInfos.Length > 0)
+        if(GameManager.Instance.currentModeCore != null && GameManager.Instance.currentModeCore.trackInfos.Length > 0)
         {
             Oyunlarimiz.Instance.Disable();
             FirebaseInviteManager.Instance.Disable();
