@@ -1,4 +1,4 @@
-// The garage (UI panel and turntable scene) and the top message banner of the Menu scene.
+// The garage (UI panel and turntable scene) and the top message banner of the Menu scene and the race HUD.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -56,7 +56,7 @@ namespace Host
 			return window;
 		}
 
-		// The banner for errors and news: always active (it keeps TopMsgUI.Instance), faded out until a message comes.
+		// The banner for errors, news and achievements: always active (it keeps TopMsgUI.Instance), faded out until a message comes.
 		static void TopMessage(GameObject root)
 		{
 			GameObject go = Obj("TopMessage", root);

@@ -239,7 +239,7 @@ namespace Host
 			return car;
 		}
 
-		// The race HUD prefab (CachedComponents.levelPrefabs): LevelUIs and the windows it shows.
+		// The race HUD prefab (CachedComponents.levelPrefabs): LevelUIs, the windows it shows and the top message banner.
 		static GameObject Hud()
 		{
 			GameObject hud = EngineLoop.CreatePrefab("LevelUI");
@@ -339,6 +339,7 @@ namespace Host
 			Set(ui, "dubaTextUI", duba, "intro", Add<Intro>(intro), "ingameUI", ingame, "bonusHUD", bonus.GetComponent<BonusHUD>(), "wrongWay", Label("WrongWay", hud, "WRONG WAY!", false).gameObject,
 				"startMessages", start, "newRound", round.GetComponent<NewRoundContainter>(), "overtakedWindow", overtaked, "extendedTimeWindow", extendedTime,
 				"timeUpWindow", timeUpUI, "resultsWindow", results, "gameOverWindow", gameOver, "pauseWindow", paused);
+			TopMessage(hud);
 			return hud;
 		}
 

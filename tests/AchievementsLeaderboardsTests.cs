@@ -85,6 +85,7 @@ public class AchievementsLeaderboardsTests : GameRun
 			Host.Player.Do(line);
 		Delegates.OnAchievementCompleted -= listen;
 		Assert.Equal(new[] { "ach_first_cup" }, completed);
+		Assert.Contains("TopMessage/Title: FIRST CUP", Show());
 		long score = LevelManager.Instance.results.distanceScore;
 
 		// Back to the menu (a new start on the saved data).
@@ -115,21 +116,21 @@ public class AchievementsLeaderboardsTests : GameRun
 	}
 
 	[Fact]
-	public void SubmittedScoreComesBackInTheLeaderboardWithThePlayersRow()
+	public void SubmittedScoreComesBackInTheLeaderboardBesideTheOtherPlayers()
 	{
-		GameManager gm = Start();
-		gm.gameServices.SubmitScore(1234, "lb_offroad_desert_overtake", false);
+		File.WriteAllText(Path.Combine(data, "social.json"), "{ \"scores\": { \"lb_offroad_desert_overtake\": { \"rival_one\": 5000, \"rival_two\": 300 } } }");
+		Start().gameServices.SubmitScore(1234, "lb_offroad_desert_overtake", false);
 		// Offroad has one score type on one track: its users list opens at once.
-		GSLeaderboardsUI ui = Window();
-		ui.SelectMode(gm.modeDB.allModes.modes[1].modeCore);
-		EngineLoop.Step();
-		Assert.Equal(new[] { "1.", Social.localUser.userName, "1234" }, new[] { Text("PlayerScore/Rank"), Text("PlayerScore/Name"), Text("PlayerScore/Score") });
-		Assert.Equal(gm.profile.gs_id, gm.leaderboardUsers[0].playerId);
+		Do("tap LeaderboardsButton;wait 1;tap OFFROAD;wait 1");
+		Assert.Equal(new[] { "2.", Social.localUser.userName, "1234" }, new[] { Text("PlayerScore/Rank"), Text("PlayerScore/Name"), Text("PlayerScore/Score") });
+		Assert.Equal(new[] { "1.", "rival_one", "5000", "3.", "rival_two", "300" },
+			Host.Player.Find("Users/Grid").GetComponentsInChildren<UILabel>().Select(l => l.text));
 
-		ui.RefreshUsersList(false);
-		EngineLoop.Step();
-		Assert.True(ui.friendsOnly);
+		// The player has no friends at the stand-in: only the own row.
+		Do("tap Global;wait 1");
+		Assert.True(GSLeaderboardsUI.Instance.friendsOnly);
 		Assert.Equal("1234", Text("PlayerScore/Score"));
+		Assert.Empty(Host.Player.Find("Users/Grid").GetComponentsInChildren<UILabel>());
 	}
 
 	[Fact]

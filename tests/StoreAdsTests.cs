@@ -218,6 +218,7 @@ public class StoreAdsTests : GameRun
 		Tap("StoreButton", 1f);
 		Tap("NewGamesButton", 1f);
 		Assert.Equal("Other Game", Text("0 NewGameNode/Content/Title"));
+		Assert.Equal(512, Host.Player.Find("0 NewGameNode/Content/Banner").GetComponent<UITexture>().mainTexture.width);
 		Tap("0 NewGameNode/Content/Get", 2.1f);
 		Assert.Equal(38000, SavedMoney);
 		Assert.Empty(StoreManager.Instance.newGames);

@@ -112,8 +112,10 @@ public class Android_GameServices : GSObject {
 		board.id = _leaderboardId;
 		board.userScope = _friendsOnly ? UserScope.FriendsOnly : UserScope.Global;
 		board.LoadScores(success => {
-			if (!success)
+			if (!success) {
+				OnScoresRetrieved();
 				return;
+			}
 			List<IScore> scores = new List<IScore>(board.scores);
 			if (board.localUserScore != null)
 				scores.Insert(0, board.localUserScore);
@@ -127,6 +129,7 @@ public class Android_GameServices : GSObject {
 					else
 						AddToAllScores(l);
 				}
+				OnScoresRetrieved();
 			});
 		});
 	}
@@ -158,7 +161,11 @@ public class Android_GameServices : GSObject {
 	void OnLeaderboardScoreLoaded () {
 	}
 
+	// The list and its window hear of the scores when they have come.
 	void OnScoresRetrieved () {
+		GetLeaderboardUsers();
+		if (Delegates.OnLeaderboardLoaded != null)
+			Delegates.OnLeaderboardLoaded(currentLeaderboardUsers.Count > 0);
 	}
 
 	void AddRetrievedScores () {

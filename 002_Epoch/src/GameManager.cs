@@ -370,8 +370,6 @@ public class GameManager : GameBase
 		gameServices.getOnlyFriends = friendsOnly;
 		gameServices.RetrieveScores(leaderboardId, friendsOnly);
 		gameServices.GetLeaderboardUsers();
-		if (Delegates.OnLeaderboardLoaded != null)
-			Delegates.OnLeaderboardLoaded(leaderboardUsers.Count > 0);
 	}
 
 	#endregion

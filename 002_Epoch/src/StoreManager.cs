@@ -60,10 +60,24 @@ public class StoreManager : MonoBehaviour
 					List<string> kaldirilanlar = Kaldirilanlar();
 					newGames = Json.decodeObject<List<YeniOyun>>(_tempValue);
 					newGames.RemoveAll(oyun => kaldirilanlar.Contains(oyun.isim));
+					foreach (YeniOyun oyun in newGames)
+					{
+						StartCoroutine(ResimYukle(oyun));
+					}
 				}
 			}
 		}
 		urunCekiyorum = false;
+	}
+
+	// The card's image, loaded as Oyunlarimiz loads its icon and banner.
+	IEnumerator ResimYukle(YeniOyun oyun)
+	{
+		oyun.resimYolu = Custom.UrlDecode(oyun.resimYolu);
+		WWW _www = new WWW(oyun.resimYolu);
+		yield return _www;
+		oyun.banner = new Texture2D(4, 4, TextureFormat.ETC_RGB4, false);
+		_www.LoadImageIntoTexture(oyun.banner);
 	}
 
 	// A removed offer stays removed, so its coins are paid only once.

@@ -79,6 +79,7 @@ namespace UnityEngine
 				Time.unscaledNow += FrameTime;
 				Time.frameDelta = (float)(FrameTime * Time.timeScale);
 				Time.now += (double)FrameTime * Time.timeScale;
+				Social.Answer();
 				RunStarts();
 				Time.fixedAccum += (double)FrameTime * Time.timeScale;
 				while (Time.fixedDeltaTime > 0f && Time.fixedAccum >= Time.fixedDeltaTime * 0.999)

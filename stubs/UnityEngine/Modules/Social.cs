@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Social and the game service behind it (Google Play Games; neither is available here):
 // Authenticate signs in one local user at once; the scores and achievements reported to it are kept in memory and in
-// social.json under Application.persistentDataPath, so a restart keeps them. As with Unity's own local platform,
-// callbacks come at once. A board keeps each user's last reported score, ranked highest first; the user has no friends.
+// social.json under Application.persistentDataPath, so a restart keeps them. Sign-in and reports answer at once; a board's
+// scores come on the next frame, as the service answers later. A board keeps each user's last reported score, ranked
+// highest first; the user has no friends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +21,7 @@ namespace UnityEngine
 		}
 
 		static Store store;
+		static readonly List<Action> answers = new List<Action>();
 		static readonly LocalUser user = new LocalUser();
 		static string FilePath => Path.Combine(Application.persistentDataPath, "social.json");
 		static Store Data => store ??= File.Exists(FilePath) ? JsonConvert.DeserializeObject<Store>(File.ReadAllText(FilePath)) : new Store();
@@ -30,6 +32,16 @@ namespace UnityEngine
 		{
 			store = null;
 			user.authenticated = false;
+			answers.Clear();
+		}
+
+		// The frame loop gives the answers asked for in earlier frames.
+		internal static void Answer()
+		{
+			Action[] due = answers.ToArray();
+			answers.Clear();
+			foreach (Action answer in due)
+				answer();
 		}
 
 		public static ILocalUser localUser => user;
@@ -101,7 +113,7 @@ namespace UnityEngine
 			public IScore[] scores { get; private set; } = new IScore[0];
 			public IScore localUserScore { get; private set; }
 
-			public void LoadScores(Action<bool> callback)
+			public void LoadScores(Action<bool> callback) => answers.Add(() =>
 			{
 				if (user.authenticated)
 				{
@@ -111,7 +123,7 @@ namespace UnityEngine
 					scores = userScope == UserScope.FriendsOnly ? ranked.Where(s => s == localUserScore).ToArray() : ranked;
 				}
 				callback?.Invoke(user.authenticated);
-			}
+			});
 		}
 	}
 }
