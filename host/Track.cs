@@ -69,7 +69,7 @@ namespace Host
 			start.transform.position = new Vector3(5f, 0f, -10f);
 			Add<RoundTrigger>(Trigger("RoundTrigger", null, new Vector3(0f, 0f, 0f), Vector3.forward));
 			Add<GetReadyTrigger>(Trigger("GetReadyTrigger", null, new Vector3(0f, 0f, 10f), Vector3.forward));
-			GameObject lap = Trigger("StartFinish", null, new Vector3(0f, 0f, 190f), Vector3.forward);
+			GameObject lap = Trigger("StartFinish", null, new Vector3(0f, 0f, 120f), Vector3.forward); // where the car is as the lights end: its first crossing starts the race
 			lap.tag = "LapTrigger";
 			lap.layer = Layers.lapTrigger;
 			Add<StartAndFinishTrigger>(lap);
@@ -151,11 +151,15 @@ namespace Host
 			Array slots = Slots(typeof(AIManager), "OvertakeAI", 4);
 			IList cars = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(slots.GetType().GetElementType()), slots);
 			Material[] paints = { new Material { name = "AI0" }, new Material { name = "AI1" } };
+			// The AIs race at the first car level's top speed; they steer for the corner ahead (the tracker turns their target along the route)
+			// and take it no slower than half that speed, which keeps them in the full-lock cornering of VehicleAIControl.
+			float topSpeed = Data.Asset<VehicleDB>().vehicleLevelSpecs[0].maxSpeed;
 			for (int i = 0; i < 4; i++)
 			{
 				GameObject ai = Car(Obj("AI" + i, go), "AI", Layers.aiRefreshLayer, paints[0]);
-				Add<VehicleAIControl>(ai, "detectCollision", (LayerMask)((1 << Layers.aiLayer) | (1 << Layers.playerLayer)));
+				Add<VehicleAIControl>(ai, "detectCollision", (LayerMask)((1 << Layers.aiLayer) | (1 << Layers.playerLayer)), "m_BrakeCondition", "TargetDirectionDifference", "m_CautiousSpeedFactor", 0.5f);
 				Add<WaypointProgressTracker>(ai, "target", Obj("Target", ai).transform);
+				Add<VehicleController>(ai, "maxSpeed", topSpeed);
 			}
 			Add<AIManager>(go, "toplamAISayisi", 4, "ayniAndaKacAktif", 4, "kacFarkliAI", 2, "aiVehicles", cars,
 				"qualitySettings", new[] { new QualitySetting { graphicQuality = GraphicQuality.LOW, materials = paints }, new QualitySetting { graphicQuality = GraphicQuality.NORMAL, materials = paints, shadowActive = true } });

@@ -79,7 +79,7 @@ public class RaceTests : GameRun
 		VehicleController car = CachedComponents.Instance.vehicleController;
 		Assert.True(car.currentSpeedKMH > 100f);
 		Assert.Contains("Ingame/SpeedMeter/Speed: 1", Show());
-		Do("hold Vertical=-1 1");
+		Do("hold S 1");
 		Assert.True(car.currentSpeedKMH < 20f);
 		float yaw = car.transform.eulerAngles.y;
 		Do("wait 2;hold LeftArrow 0.5");
@@ -89,12 +89,21 @@ public class RaceTests : GameRun
 	}
 
 	[Fact]
-	public void AnUpsideDownCarIsPutBackOnItsLatestWaypoint()
+	public void AnUpsideDownCarIsPutBackOnItsWaypointBesideAnAICarAndDrivesOn()
 	{
 		Race();
 		Do("wait 7.5");
 		bool refreshed = false;
-		Delegates.WithoutParameterDelegate onRefresh = () => refreshed = true;
+		Transform ai = UnityEngine.Object.FindObjectsOfType<VehicleAIControl>()[0].transform;
+		// An AI car stands on the waypoint the car is put back on.
+		Delegates.WithoutParameterDelegate onRefresh = () =>
+		{
+			refreshed = true;
+			Transform waypoint = CachedComponents.Instance.GetWaypoint(Player.latestWaypointInd);
+			ai.position = waypoint.position;
+			ai.rotation = waypoint.rotation;
+			ai.GetComponent<Rigidbody>().velocity = Vector3.zero;
+		};
 		Delegates.OnCarRefresh += onRefresh;
 		try
 		{
@@ -106,10 +115,13 @@ public class RaceTests : GameRun
 			Assert.False(refreshed);
 			Do("wait 1");
 			Assert.True(refreshed);
-			// Back on its wheels on the start straight's waypoint line (x = 0), facing along it.
-			Assert.InRange(car.position.x, -0.01f, 0.01f);
+			// Back on its wheels beside the start straight's waypoint line (x = 0), facing along it, and driving on.
+			Assert.InRange(car.position.x, -1f, 1f);
 			Assert.True(Vector3.Dot(car.up, Vector3.up) > 0.99f);
+			float z = car.position.z;
+			Do("wait 2");
 			Assert.Equal(4, CachedComponents.Instance.vehicleController.groundedWheelCount);
+			Assert.True(car.position.z > z + 20f);
 		}
 		finally
 		{
@@ -148,10 +160,11 @@ public class RaceTests : GameRun
 	[Fact]
 	public void PassingTheAIsLowersThePositionAndScoresACombo()
 	{
+		// The AIs race on ahead; the first two are caught on the back straight.
 		Race();
-		Do("wait 6");
+		Do("wait 9;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 1");
 		Assert.Equal(5f, Player.GetPosScore());
-		Do("wait 2.5");
+		Do("wait 4.5");
 		string passed = Show();
 		Assert.Contains("Ingame/Position: 3rd", passed);
 		Assert.Contains("Overtake/Combo: 2x", passed);
@@ -220,8 +233,22 @@ public class RaceTests : GameRun
 		Assert.Contains("Title: POSITION", results);
 		Assert.Contains("Title: ROUND BONUS", results);
 		Assert.Equal(new[] { CupType.Gold }, LevelManager.Instance.results.cups);
+		// The start line's first crossing started the race: the best lap is the whole lap.
+		Assert.InRange(Player.bestLapTime, 20f, 40f);
 		Do("tap Next;wait 3");
 		Assert.Contains("NewRound/Round: ROUND 02", Show());
+	}
+
+	[Fact]
+	public void ARoundStartedSlowlyEndsBehindTheAIsWithTheBronzeCup()
+	{
+		// Braked after the start, the car comes to the first bend slower and turns a little longer; the AIs it lets go stay ahead.
+		Race(laps: 1);
+		Do("wait 7;hold S 1.5;wait 4.2;hold LeftArrow 0.52" + Lap.Substring(Lap.IndexOf(';')) + ";wait 5");
+		string results = Show();
+		Assert.Contains("Results/Position: 3rd", results);
+		Assert.Contains("Results/Cups/Bronze/Count: 1", results);
+		Assert.Equal(new[] { CupType.Bronz }, LevelManager.Instance.results.cups);
 	}
 
 	[Fact]

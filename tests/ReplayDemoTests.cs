@@ -74,7 +74,8 @@ public class ReplayDemoTests : GameRun
 		Assert.Equal("SubaruXV", kept.vehicleId);
 		Assert.Equal(VehiclePaintStyle.Color, kept.vehicleStyle);
 		Assert.Equal(kept.times.Count, kept.snapshots.Count);
-		Assert.True(kept.times.Zip(kept.times.Skip(1), (a, b) => b - a).All(d => d >= 0.2f - 1e-4f));
+		// Snapshots 0.2 s apart, less the part of a frame that the finish's slow motion (time scale 0.6) takes off.
+		Assert.True(kept.times.Zip(kept.times.Skip(1), (a, b) => b - a).All(d => d >= 0.2f - 0.4f * 0.02f - 1e-4f));
 		// From the get-ready line, round the circuit, to where the car stands after the game over.
 		Assert.InRange(kept.snapshots[0].position.z, 5f, 20f);
 		Assert.True(kept.snapshots.Min(s => s.position.x) < -130f);

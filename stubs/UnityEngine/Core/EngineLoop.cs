@@ -65,6 +65,7 @@ namespace UnityEngine
 			Social.Unload();
 			Apple.ReplayKit.ReplayKit.Unload();
 			Physics.Reset();
+			Random.InitState(12345); // the random sequence of a new process, so that a run does not depend on the runs before it
 			Quit = inStep = inFixed = false;
 		}
 

@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine's Input, fed by the host through the extra Set* methods (the engine is not available here).
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -42,6 +43,12 @@ namespace UnityEngine
 		}
 		static readonly Dictionary<object, State> states = new Dictionary<object, State>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		// Unity's default input settings: the keys of each axis's negative and positive side.
+		static readonly Dictionary<string, KeyCode[][]> keyAxes = new Dictionary<string, KeyCode[][]>
+		{
+			["Horizontal"] = new[] { new[] { KeyCode.LeftArrow, KeyCode.A }, new[] { KeyCode.RightArrow, KeyCode.D } },
+			["Vertical"] = new[] { new[] { KeyCode.DownArrow, KeyCode.S }, new[] { KeyCode.UpArrow, KeyCode.W } },
+		};
 		static Touch[] touchList = new Touch[0];
 
 		public static Vector3 acceleration { get; private set; }
@@ -78,7 +85,13 @@ namespace UnityEngine
 		public static bool GetButton(string buttonName) => Get(buttonName)?.held == true;
 		public static bool GetButtonDown(string buttonName) => Get(buttonName)?.downFrame == Time.frameCount;
 		public static bool GetButtonUp(string buttonName) => Get(buttonName)?.upFrame == Time.frameCount;
-		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
+		// As in Unity, of an axis's inputs (the value set for it, its keys) the one farthest from zero counts.
+		public static float GetAxis(string axisName)
+		{
+			float v = axes.TryGetValue(axisName, out var set) ? set : 0f;
+			float k = keyAxes.TryGetValue(axisName, out var keys) ? (Array.Exists(keys[1], GetKey) ? 1f : 0f) - (Array.Exists(keys[0], GetKey) ? 1f : 0f) : 0f;
+			return Math.Abs(k) > Math.Abs(v) ? k : v;
+		}
 		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 	}
 }

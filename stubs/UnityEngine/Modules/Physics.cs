@@ -190,10 +190,11 @@ namespace UnityEngine
 						sends.Add((b, "OnTrigger" + phase, a));
 						continue;
 					}
-					// Contact normal along the axis of least overlap, pointing from b towards a.
-					float depth = Math.Min(ox, Math.Min(oy, oz));
+					// Contact normal along the axis of least overlap, pointing from b towards a; two bodies come apart sideways,
+					// as the ground under the lower one holds it up (a push down would sink it into the ground).
+					float depth = Dynamic(ra) && Dynamic(rb) ? Math.Min(ox, oz) : Math.Min(ox, Math.Min(oy, oz));
 					Vector3 ca = (min[i] + max[i]) * 0.5f, cb = (min[j] + max[j]) * 0.5f;
-					Vector3 nrm = depth == ox ? new Vector3(ca.x >= cb.x ? 1f : -1f, 0f, 0f) : depth == oy ? new Vector3(0f, ca.y >= cb.y ? 1f : -1f, 0f) : new Vector3(0f, 0f, ca.z >= cb.z ? 1f : -1f);
+					Vector3 nrm = depth == ox ? new Vector3(ca.x >= cb.x ? 1f : -1f, 0f, 0f) : depth == oz ? new Vector3(0f, 0f, ca.z >= cb.z ? 1f : -1f) : new Vector3(0f, ca.y >= cb.y ? 1f : -1f, 0f);
 					Vector3 lo = new Vector3(Math.Max(min[i].x, min[j].x), Math.Max(min[i].y, min[j].y), Math.Max(min[i].z, min[j].z));
 					Vector3 hi = new Vector3(Math.Min(max[i].x, max[j].x), Math.Min(max[i].y, max[j].y), Math.Min(max[i].z, max[j].z));
 					Vector3 point = (lo + hi) * 0.5f, va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
