@@ -60,10 +60,13 @@ namespace Host
 			Add<ReplayModeNode>(root, "gameOverUI", over, "replayPanelUI", panel);
 
 			// A camera beside the road after each corner, looking at the car from its trigger on; the last one keeps its own aim (ReplayCamera).
+			// The trigger is the camera's pivot, unturned when its camera comes on: a parent turns it along the road.
 			for (int c = 0; c < corners.Length; c++)
 			{
 				Vector3 side = corners[(c + 1) % corners.Length] - corners[c];
-				GameObject trigger = Trigger("ReplayCamera" + c, root, corners[c] + side.normalized * 30f, side);
+				GameObject roadside = Obj("Roadside" + c, root);
+				roadside.transform.rotation = Quaternion.LookRotation(side);
+				GameObject trigger = Trigger("ReplayCamera" + c, roadside, corners[c] + side.normalized * 30f, side);
 				trigger.layer = Layers.replayCameraTrigger;
 				GameObject cam = Obj("Camera", trigger, false);
 				cam.transform.localPosition = new Vector3(15f, 4f, 25f);

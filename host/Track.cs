@@ -63,22 +63,26 @@ namespace Host
 				Add<AISpawner>(spawner, "spawnpoints", new List<WaypointTrigger> { waypoints[at + 4], waypoints[at + 6] }, "ilkSpawner", s == 0);
 			}
 
+			// The race root, turned on by ModeSelector in a race only: the race's triggers and cones below are under it, off in Demo and Replay.
+			GameObject selector = Obj("ModeSelector");
+			GameObject race = Obj("Race", selector, false);
+
 			// The player starts right of the AIs' centre line; the round, get-ready and lap triggers follow on the start straight.
 			GameObject start = Obj("Respawn");
 			start.tag = "Respawn";
 			start.transform.position = new Vector3(5f, 0f, -10f);
-			Add<RoundTrigger>(Trigger("RoundTrigger", null, new Vector3(0f, 0f, 0f), Vector3.forward));
-			Add<GetReadyTrigger>(Trigger("GetReadyTrigger", null, new Vector3(0f, 0f, 10f), Vector3.forward));
-			GameObject lap = Trigger("StartFinish", null, new Vector3(0f, 0f, 120f), Vector3.forward); // where the car is as the lights end: its first crossing starts the race
+			Add<RoundTrigger>(Trigger("RoundTrigger", race, new Vector3(0f, 0f, 0f), Vector3.forward));
+			Add<GetReadyTrigger>(Trigger("GetReadyTrigger", race, new Vector3(0f, 0f, 10f), Vector3.forward));
+			GameObject lap = Trigger("StartFinish", race, new Vector3(0f, 0f, 120f), Vector3.forward); // where the car is as the lights end: its first crossing starts the race
 			lap.tag = "LapTrigger";
 			lap.layer = Layers.lapTrigger;
 			Add<StartAndFinishTrigger>(lap);
-			Add<BonusFinishTrigger>(Trigger("BonusFinish", null, new Vector3(-140f, 0f, 100f), Vector3.back));
+			Add<BonusFinishTrigger>(Trigger("BonusFinish", race, new Vector3(-140f, 0f, 100f), Vector3.back));
 			GameObject assist = Obj("RacingLine");
 			assist.tag = "Assist";
 
 			// The bonus stage's traffic cones on the player's lane of the start straight, past the round's start and clear of the lap trigger, and on the first bend.
-			GameObject cones = Obj("DubaParent");
+			GameObject cones = Obj("DubaParent", race);
 			cones.tag = "DubaParent";
 			for (int i = 0; i < 8; i++)
 			{
@@ -110,8 +114,6 @@ namespace Host
 			Add<SetCameraOptions>(cam);
 
 			// The race root, turned on by ModeSelector: CachedComponents and AIManager wake before LevelManager.
-			GameObject selector = Obj("ModeSelector");
-			GameObject race = Obj("Race", selector, false);
 			GameObject demo = Obj("Demo", selector, false);
 			Add<DemoModeNode>(demo);
 			Add<CachedComponents>(race, "levelPrefabs", new[] { Hud() });

@@ -39,7 +39,7 @@ public class ManagersTests : GameRun
 		player.mainMission.mission = gm.missions[0];
 		LevelUIs.Instance = Add<LevelUIs>(track, "wrongWay", Obj("WrongWay", track));
 		CheckpointTrigger checkpoint = Add<CheckpointTrigger>(Obj("Checkpoint", track), "waypointInd", 0);
-		CachedComponents.Instance = Add<CachedComponents>(track, "checkpoints", new List<CheckpointTrigger> { checkpoint });
+		CachedComponents.Instance = Add<CachedComponents>(track, "checkpoints", new List<CheckpointTrigger> { checkpoint }, "playerRecorder", Add<ObjectRecorder>(track));
 		CachedComponents.Instance.playerTrackingInfo = player;
 		LevelManager.Instance = Add<LevelManager>(track, "levelState", LevelState.Timeout, "maxTimePerWaypoint", new List<float> { 2f });
 		LevelManager.Instance.gameOverResults.roundsPts = roundsPts;

@@ -16,9 +16,21 @@ public class ReplayDemoTests : GameRun
 	// The replay kept by the first recorded race, given to the later replay tests.
 	static string keptReplay;
 
+	// What the game logs in the scene started last, as stderr shows it ("Exception: ..." for an exception).
+	static readonly List<string> log = new List<string>();
+
 	public ReplayDemoTests()
 	{
+		Application.logMessageReceived += Log;
 		Host.Player.Start();
+	}
+
+	static void Log(string message, string stack, LogType type) => log.Add(type + ": " + message);
+
+	public override void Dispose()
+	{
+		Application.logMessageReceived -= Log;
+		base.Dispose();
 	}
 
 	static GameManager GM => GameManager.Instance;
@@ -38,19 +50,26 @@ public class ReplayDemoTests : GameRun
 		return SavedReplayObject.Parse(Json.decode(ES2.Load<string>(Db.gameReplays)));
 	}
 
+	// A build started on a track's Demo or Replay scene: it has had no race.
+	static void StartOn(string scene)
+	{
+		CachedComponents.Instance = null;
+		LevelManager.Instance = null;
+		log.Clear();
+		Host.Player.Load(scene);
+	}
+
 	// The Forest scene started in Replay mode on the kept replay, playing.
 	static ReplayObject WatchKeptReplay()
 	{
 		if (keptReplay == null)
 		{
 			RecordedRace();
-			Do("wait 6");
+			Do("wait 1;tap Menu;wait 1");
 			keptReplay = ES2.Load<string>(Db.gameReplays);
 		}
 		ES2.Save(keptReplay, Db.gameReplays);
-		// A build started on the replay scene has had no race.
-		CachedComponents.Instance = null;
-		Host.Player.Load("ForestReplay");
+		StartOn("ForestReplay");
 		Do("wait 1.5");
 		return GM.currentReplayData.player;
 	}
@@ -63,12 +82,13 @@ public class ReplayDemoTests : GameRun
 	}
 
 	[Fact]
-	public void ARaceFromTheMenuIsRecordedAndKeptFiveSecondsAfterTheGameOver()
+	public void ARaceFromTheMenuIsRecordedAndKeptThoughMenuIsTappedASecondAfterTheGameOver()
 	{
 		RecordedRace();
-		Do("wait 4.9");
-		Assert.False(ES2.Exists(Db.gameReplays));
-		Do("wait 0.2");
+		Do("wait 1");
+		Vector3 end = CachedComponents.Instance.playerTransform.position;
+		Do("tap Menu;wait 1");
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 		SavedReplayObject kept = Kept();
 		Assert.Equal(RacerType.Player, kept.racerType);
 		Assert.Equal("SubaruXV", kept.vehicleId);
@@ -79,13 +99,12 @@ public class ReplayDemoTests : GameRun
 		// From the get-ready line, round the circuit, to where the car stands after the game over.
 		Assert.InRange(kept.snapshots[0].position.z, 5f, 20f);
 		Assert.True(kept.snapshots.Min(s => s.position.x) < -130f);
-		Vector3 end = CachedComponents.Instance.playerTransform.position;
 		Assert.True(Vector3.Distance(end, Custom.toVector3(kept.snapshots.Last().position)) < 1f);
-		Assert.InRange(kept.times.Last(), 40f, 60f);
+		Assert.InRange(kept.times.Last(), 30f, 45f);
 	}
 
 	[Fact]
-	public void TheReplaySceneReplaysTheKeptRaceWithTheTrackSideCamerasAndClosesToTheMenu()
+	public void TheReplaySceneReplaysTheKeptRaceWithTheTrackSideCamerasWithoutAnExceptionAndClosesToTheMenu()
 	{
 		ReplayObject replay = WatchKeptReplay();
 		Assert.Equal(ReplayState.Playback, State);
@@ -106,6 +125,8 @@ public class ReplayDemoTests : GameRun
 		Assert.Equal(new[] { "ReplayCamera0", "ReplayCamera1", "ReplayCamera2", "ReplayCamera3" }, cameras.Take(4));
 		Assert.Equal(ReplayState.PlaybackFinished, State);
 		Assert.Equal(replay.snapshots.Last().position, Car);
+		// The race's triggers and cones are off, and the replayed car's race tracking does not run.
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 		Do("wait 1");
 		string over = Show();
 		Assert.Contains("ReplayOver/Title: REPLAY OVER", over);
@@ -147,7 +168,7 @@ public class ReplayDemoTests : GameRun
 		Transform front = Custom.SearchHierarchyForBone(ReplayModeNode.Instance.playerTransform, "FrontViewPos", false);
 		Assert.True(Vector3.Distance(front.position, Camera.main.transform.position) < 1f);
 		Do("tap Camera;wait 0.5");
-		Assert.Contains("camera AutoReplayView: Replay/ReplayCamera", Show());
+		Assert.Contains("camera AutoReplayView: Replay/Roadside", Show());
 
 		Do("tap Quit;wait 1");
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
@@ -169,39 +190,29 @@ public class ReplayDemoTests : GameRun
 	[Fact]
 	public void TheScreenRecorderRecordsThePlaybackAndItsRecordingIsSharedOrDiscarded()
 	{
-		List<string> log = new List<string>();
-		Action<string, string, LogType> listen = (message, stack, type) => log.Add(message);
-		Application.logMessageReceived += listen;
-		try
-		{
-			WatchKeptReplay();
-			Do("wait 3;tap Record;wait 0.5");
-			Assert.Equal(ReplayState.Pause, State);
-			Assert.Contains("ReplayPanel/GetReadyToRecord: RECORDING STARTS", Show());
-			Assert.False(ReplayKit.isRecording);
-			Do("wait 2.5");
-			Assert.True(ReplayKit.isRecording);
-			Assert.Equal(ReplayState.Playback, State);
-			Assert.Contains("ReplayPanel/Recording/Label: Recording", Show());
+		WatchKeptReplay();
+		Do("wait 3;tap Record;wait 0.5");
+		Assert.Equal(ReplayState.Pause, State);
+		Assert.Contains("ReplayPanel/GetReadyToRecord: RECORDING STARTS", Show());
+		Assert.False(ReplayKit.isRecording);
+		Do("wait 2.5");
+		Assert.True(ReplayKit.isRecording);
+		Assert.Equal(ReplayState.Playback, State);
+		Assert.Contains("ReplayPanel/Recording/Label: Recording", Show());
 
-			Do("tap StopRecording;wait 0.5");
-			Assert.False(ReplayKit.isRecording);
-			Assert.True(ReplayKit.recordingAvailable);
-			string stopped = Show();
-			Assert.DoesNotContain("Recording/Label", stopped);
-			Assert.Contains("Buttons/ShareReplayKit,", stopped);
-			Do("tap ShareReplayKit;wait 0.5");
-			Assert.Equal(ReplayState.Pause, State);
-			Assert.Contains("screen recorder: preview and share sheet of the recording", log);
+		Do("tap StopRecording;wait 0.5");
+		Assert.False(ReplayKit.isRecording);
+		Assert.True(ReplayKit.recordingAvailable);
+		string stopped = Show();
+		Assert.DoesNotContain("Recording/Label", stopped);
+		Assert.Contains("Buttons/ShareReplayKit,", stopped);
+		Do("tap ShareReplayKit;wait 0.5");
+		Assert.Equal(ReplayState.Pause, State);
+		Assert.Contains("Log: screen recorder: preview and share sheet of the recording", log);
 
-			Do("tap Quit;wait 1");
-			Assert.False(ReplayKit.recordingAvailable);
-			Assert.Equal("Menu", SceneManager.GetActiveScene().name);
-		}
-		finally
-		{
-			Application.logMessageReceived -= listen;
-		}
+		Do("tap Quit;wait 1");
+		Assert.False(ReplayKit.recordingAvailable);
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -228,7 +239,7 @@ public class ReplayDemoTests : GameRun
 	[Fact]
 	public void ADemoSceneMakesTheDemoGameAndItsCarIsDrivenOnTheCircuit()
 	{
-		Host.Player.Load("ForestDemo");
+		StartOn("ForestDemo");
 		Assert.Equal(typeof(Demo), GM.currentGameMode);
 		Assert.Equal(typeof(Rally), GM.currentModeCore.modeType.Type);
 		Assert.Equal("ForestDemo", GM.levelTrackName);
@@ -236,10 +247,11 @@ public class ReplayDemoTests : GameRun
 		Assert.Null(UnityEngine.Object.FindObjectOfType<LevelManager>());
 		Transform car = GameObject.FindGameObjectWithTag("Player").transform;
 		Assert.Equal(5f, car.position.x, 1);
-		float z = car.position.z;
-		Do("wait 2");
-		Assert.True(car.position.z > z + 20f);
+		// Past the round's, get-ready and lap triggers, then round the bend; no race runs, and nothing throws.
+		Do("wait 14");
+		Assert.True(car.position.z > 200f);
 		Do("hold LeftArrow 1;wait 1");
 		Assert.True(car.position.x < -10f);
+		Assert.DoesNotContain(log, l => l.StartsWith("Exception"));
 	}
 }

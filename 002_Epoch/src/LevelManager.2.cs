@@ -11,7 +11,8 @@ public partial class LevelManager
         playerInfo.GameOver();
         CalculateGameResults();
         ChangeLevelState(LevelState.GameOver);
-        // The player's recorder goes on for 5 s after the game over; then the race is kept as the replay.
+        // The race is kept as the replay at once, however soon the scene is left; again when the player's recorder stops 5 s later.
+        KeepReplay();
         Invoke("KeepReplay", 5f);
     }
 

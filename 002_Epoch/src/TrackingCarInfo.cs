@@ -184,8 +184,11 @@ public class TrackingCarInfo : MonoBehaviour
 
     void OnEnable()
     {
-        if (GameManager.Instance == null)
+        if (LevelManager.Instance == null)
+        {
             this.enabled = false;
+            return;
+        }
 
         // Only the player listens for level state changes. AI cars therefore never run OnLevelInit
         // or build missions.
