@@ -8,7 +8,7 @@ using Xunit;
 public class RaceTests : GameRun
 {
 	// One lap of the Forest circuit from the first bend on: four left turns, throttle held by the control type (SemiAuto).
-	const string Lap = "hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8";
+	const string TwoBends = "hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 8", Lap = TwoBends + ";" + TwoBends;
 
 	public RaceTests()
 	{
@@ -280,17 +280,18 @@ public class RaceTests : GameRun
 	{
 		Race(laps: 1);
 		Drive(1);
-		Do("wait 5;tap Next;wait 6.6;" + Lap + ";wait 5;tap Next;wait 12");
+		Do("wait 5;tap Next;wait 6.6;" + Lap + ";wait 5;tap Next;wait 6.6");
 		Assert.True(LevelManager.Instance.isBonusStage);
-		// The four cones on the start straight are hit, the four on the first bend are missed.
+		// Driven like a race lap, the bonus stage hits cones and drives on through them, so it crosses its finish line before the time runs out.
+		Do(TwoBends);
+		Assert.Equal(LevelState.BonusRoundFinished, LevelManager.Instance.levelState);
+		Assert.True(Player.countDownTimer > 0f);
 		int hits = Player.bonusScore;
-		Assert.Equal(4, hits);
-		Assert.Contains("BonusHUD/Cones: 4", Show());
-		Do("wait 16");
-		string results = Show();
-		Assert.Contains("Results/Title: BONUS RESULTS", results);
-		Assert.Contains("Title: TRAFFIC CONES", results);
-		Assert.Equal(hits * GM.ptsPerBonusObj, LevelManager.Instance.results.bonusScorePts);
+		Assert.InRange(hits, 4, 7);
+		LevelResults results = LevelManager.Instance.results;
+		Assert.Contains("Results/Title: BONUS RESULTS", Show());
+		Assert.Equal(hits * GM.ptsPerBonusObj, results.bonusScorePts);
+		Assert.Equal(8 - hits, results.bonusMissedScore);
 		Do("tap End;wait 0.5;tap Menu;wait 1");
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 	}

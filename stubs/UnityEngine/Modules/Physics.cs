@@ -200,9 +200,12 @@ namespace UnityEngine
 					Vector3 point = (lo + hi) * 0.5f, va = ra != null ? ra.velocity : Vector3.zero, vb = rb != null ? rb.velocity : Vector3.zero;
 					sends.Add((a, "OnCollision" + phase, new Collision(b, vb - va, new[] { new ContactPoint(point, nrm) })));
 					sends.Add((b, "OnCollision" + phase, new Collision(a, va - vb, new[] { new ContactPoint(point, -nrm) })));
-					float share = Dynamic(ra) && Dynamic(rb) ? 0.5f : 1f;
-					Separate(ra, nrm, depth * share);
-					Separate(rb, -nrm, depth * share);
+					// Two moving bodies share the push and the closing velocity by mass: each is pushed out in proportion to the other's mass,
+					// and both end with the mass-weighted mean velocity along the normal, so momentum is kept.
+					bool both = Dynamic(ra) && Dynamic(rb);
+					float wa = both ? rb.mass / (ra.mass + rb.mass) : 1f, mean = both ? Vector3.Dot(va * ra.mass + vb * rb.mass, nrm) / (ra.mass + rb.mass) : 0f;
+					Separate(ra, nrm, depth * wa, mean);
+					Separate(rb, -nrm, depth * (both ? 1f - wa : 1f), -mean);
 				}
 			var live = new HashSet<Collider>(cols);
 			foreach (var p in touching)
@@ -225,11 +228,12 @@ namespace UnityEngine
 			foreach (var (c, message, arg) in sends) Send(c, message, arg);
 		}
 
-		static void Separate(Rigidbody r, Vector3 nrm, float depth)
+		// Pushes r out along nrm and leaves it no velocity along nrm below along (the other body's share; 0 for a static one).
+		static void Separate(Rigidbody r, Vector3 nrm, float depth, float along)
 		{
 			if (!Dynamic(r)) return;
 			r.transform.position = r.transform.position + nrm * depth;
-			float into = Vector3.Dot(r.velocity, nrm);
+			float into = Vector3.Dot(r.velocity, nrm) - along;
 			if (into < 0f) r.velocity = r.velocity - nrm * into;
 		}
 
