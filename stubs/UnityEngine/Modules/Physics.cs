@@ -192,7 +192,8 @@ namespace UnityEngine
 					}
 					// Contact normal along the axis of least overlap, pointing from b towards a; two bodies come apart sideways,
 					// as the ground under the lower one holds it up (a push down would sink it into the ground).
-					float depth = Dynamic(ra) && Dynamic(rb) ? Math.Min(ox, oz) : Math.Min(ox, Math.Min(oy, oz));
+					bool both = Dynamic(ra) && Dynamic(rb);
+					float depth = both ? Math.Min(ox, oz) : Math.Min(ox, Math.Min(oy, oz));
 					Vector3 ca = (min[i] + max[i]) * 0.5f, cb = (min[j] + max[j]) * 0.5f;
 					Vector3 nrm = depth == ox ? new Vector3(ca.x >= cb.x ? 1f : -1f, 0f, 0f) : depth == oz ? new Vector3(0f, 0f, ca.z >= cb.z ? 1f : -1f) : new Vector3(0f, ca.y >= cb.y ? 1f : -1f, 0f);
 					Vector3 lo = new Vector3(Math.Max(min[i].x, min[j].x), Math.Max(min[i].y, min[j].y), Math.Max(min[i].z, min[j].z));
@@ -202,7 +203,6 @@ namespace UnityEngine
 					sends.Add((b, "OnCollision" + phase, new Collision(a, va - vb, new[] { new ContactPoint(point, -nrm) })));
 					// Two moving bodies share the push and the closing velocity by mass: each is pushed out in proportion to the other's mass,
 					// and both end with the mass-weighted mean velocity along the normal, so momentum is kept.
-					bool both = Dynamic(ra) && Dynamic(rb);
 					float wa = both ? rb.mass / (ra.mass + rb.mass) : 1f, mean = both ? Vector3.Dot(va * ra.mass + vb * rb.mass, nrm) / (ra.mass + rb.mass) : 0f;
 					Separate(ra, nrm, depth * wa, mean);
 					Separate(rb, -nrm, depth * (both ? 1f - wa : 1f), -mean);
