@@ -43,15 +43,17 @@ public class GameManagerTests : GameRun
 		Assert.Equal(granted ? 0 : lancer.price - 1, gm.finance.money);
 	}
 
+	// A time trial's 0 is no time yet.
 	[Theory]
-	[InlineData(ScoreType.Distance, 1500, 1500)]
-	[InlineData(ScoreType.Distance, 500, 1000)]
-	[InlineData(ScoreType.TimeTrial, 500, 500)]
-	[InlineData(ScoreType.TimeTrial, 1500, 1000)]
-	public void HiScoreIsKeptOnlyWhenBetter(ScoreType type, long score, long kept)
+	[InlineData(ScoreType.Distance, 1000, 1500, 1500)]
+	[InlineData(ScoreType.Distance, 1000, 500, 1000)]
+	[InlineData(ScoreType.TimeTrial, 1000, 500, 500)]
+	[InlineData(ScoreType.TimeTrial, 1000, 1500, 1000)]
+	[InlineData(ScoreType.TimeTrial, 0, 1500, 1500)]
+	public void HiScoreIsKeptOnlyWhenBetter(ScoreType type, long first, long score, long kept)
 	{
 		GameManager gm = Start();
-		gm.AddHiScore("Forest", type, 1000);
+		gm.AddHiScore("Forest", type, first);
 		gm.AddHiScore("Forest", type, score);
 		Assert.Equal(kept, gm.GetUserHiScore("Forest", type).score);
 	}

@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using TypeReferences;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Host.Build;
 
 // The menu and garage jobs as a player does them through the start program: taps, and what show prints.
 public class MenuGarageTests : GameRun
@@ -30,6 +32,50 @@ public class MenuGarageTests : GameRun
 	Color Body(string vehicleId)
 	{
 		return gm.GetVehicleById(vehicleId).garageObj.transform.Find("kasa").GetComponent<MeshRenderer>().sharedMaterial.color;
+	}
+
+	// Close fades the dialog out; a message that a button's action opens stays open.
+	[Fact]
+	public void DialogFadesOutOnCloseAndAMessageOpenedByItsButtonStays()
+	{
+		UIPanel dialog = Host.Player.Find("PopUp").GetComponent<UIPanel>();
+		PopUpMsg.Instance.MessageNoButton("NOTICE", "Saved.", string.Empty, false);
+		EngineLoop.RunSeconds(0.5f);
+		Assert.Equal(1f, dialog.alpha);
+		Host.Player.Do("tap PopUp/Close");
+		EngineLoop.RunSeconds(0.1f);
+		Assert.InRange(dialog.alpha, 0.1f, 0.9f);
+		EngineLoop.RunSeconds(0.3f);
+		Assert.Equal(0f, dialog.alpha);
+
+		PopUpMsg.Instance.Message("SURE?", "Delete it?", string.Empty, () => PopUpMsg.Instance.MessageNoButton("DONE", "Deleted.", string.Empty, false), null, false);
+		EngineLoop.RunSeconds(0.5f);
+		Host.Player.Do("tap PopUp/Positive");
+		EngineLoop.RunSeconds(0.5f);
+		Assert.Contains("PopUp/Title: DONE", Host.Player.Show());
+		Assert.Equal(1f, dialog.alpha);
+	}
+
+	// Opened again after another mode was played, the panel shows only the window of the mode now played.
+	[Fact]
+	public void ModeWindowFollowsTheModeBeingPlayed()
+	{
+		GameObject panel = Obj("Panel", null, false), offroad = Obj("Offroad", panel), rally = Obj("Rally", panel);
+		Add<ModeTypeWindow>(panel, "windows", new AllModeWindows { modeWindows = new[] {
+			new ModeWindow { mode = new ClassTypeReference(typeof(Offroad)), window = offroad }, new ModeWindow { mode = new ClassTypeReference(typeof(Rally)), window = rally } } });
+		Action<int> play = i =>
+		{
+			ModeCore core = gm.modeDB.allModes.modes[i].modeCore;
+			gm.CreateMode(core);
+			gm.CreateNewRegularGame(core.trackInfos[0].trackObj.m_track);
+		};
+		play(1);
+		panel.SetActive(true);
+		Assert.True(offroad.activeSelf && !rally.activeSelf);
+		panel.SetActive(false);
+		play(0);
+		panel.SetActive(true);
+		Assert.True(rally.activeSelf && !offroad.activeSelf);
 	}
 
 	[Fact]

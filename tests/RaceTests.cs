@@ -129,6 +129,28 @@ public class RaceTests : GameRun
 		}
 	}
 
+	// Played again after a game over: the car has lost its low-quality paint and a brake light, the track its traffic cones.
+	[Fact]
+	public void ACarWithoutItsLowPaintOrABrakeLightRacesOnATrackWithoutCones()
+	{
+		Race(startTime: 3f);
+		GM.finance.money = 10;
+		Do("wait 12;tap PayInstead;wait 0.1");
+		Vehicle car = GM.GetUserCurrentVehicleDetails();
+		car.lowMaterial = null;
+		UnityEngine.Object.DestroyImmediate(car.playerPrefab.transform.Find("LensFlare/2/Body").gameObject);
+		GM.levelValues.countDownTimer = 60f;
+		SceneManager.sceneLoaded += (scene, mode) => UnityEngine.Object.DestroyImmediate(GameObject.FindGameObjectWithTag("DubaParent"));
+		int exceptions = 0;
+		System.Action<string, string, LogType> count = (message, stack, type) => exceptions += type == LogType.Exception ? 1 : 0;
+		Application.logMessageReceived += count;
+		Do("tap PlayAgain;wait 8");
+		Application.logMessageReceived -= count;
+		Assert.Equal(0, exceptions);
+		Assert.Equal(LevelState.Started, LevelManager.Instance.levelState);
+		Assert.True(CachedComponents.Instance.vehicleController.currentSpeedKMH > 50f);
+	}
+
 	[Fact]
 	public void DrivingTheWrongWayShowsTheWarning()
 	{
@@ -160,15 +182,15 @@ public class RaceTests : GameRun
 	[Fact]
 	public void PassingTheAIsLowersThePositionAndScoresACombo()
 	{
-		// The AIs race on ahead; the first two are caught on the back straight.
+		// The AIs race on ahead: the second is caught at the end of the back straight, the two cars spawned at the next bend right after it, in one combo.
 		Race();
 		Do("wait 9;hold LeftArrow 0.48;wait 4.5;hold LeftArrow 0.5;wait 1");
 		Assert.Equal(5f, Player.GetPosScore());
-		Do("wait 4.5");
+		Do("wait 7;hold LeftArrow 0.48;wait 2.5");
 		string passed = Show();
-		Assert.Contains("Ingame/Position: 3rd", passed);
-		Assert.Contains("Overtake/Combo: 2x", passed);
-		Assert.Contains("Overtake/Points: 150", passed);
+		Assert.Contains("Ingame/Position: 1st", passed);
+		Assert.Contains("Overtake/Combo: 3x", passed);
+		Assert.Contains("Overtake/Points: 200", passed);
 	}
 
 	[Fact]
@@ -265,6 +287,7 @@ public class RaceTests : GameRun
 		long best = GM.GetCurrentTrackHiScore(ScoreType.Distance);
 		Assert.Equal(results.distanceScore, best);
 		Assert.Equal(1, GM.statics.GetTotalCups(typeof(Rally), string.Empty));
+		Assert.Equal(1, GM.statics.GetBestPosition());
 		Assert.Contains("GameOver/Title: GAME OVER", Show());
 
 		// Play again: a short race that times out keeps the better hi-score.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +22,47 @@ public class RulesTests
 		Assert.Equal(ScoreType.Overtake, Custom.GetScoreType(MissionType.Overtake));
 		Assert.Equal(ScoreType.Distance, Custom.GetScoreType(MissionType.Classic));
 		Assert.Equal(ScoreType.Drift, Custom.MissionTypeToScoreType(MissionType.Classic));
+	}
+
+	// A rank is better the lower it is.
+	[Fact]
+	public void PositionMissionIsCompletedAtOrAboveItsRank()
+	{
+		PlayerMission third = new PlayerMission { mission = new Mission { missionType = MissionType.Position, visualTargetScore = 3f } };
+		third.playerScore.Value = 2f;
+		Assert.True(third.CheckIsCompleted());
+		third.playerScore.Value = 4f;
+		Assert.False(third.CheckIsCompleted());
+	}
+
+	[Fact]
+	public void ReadableTimeCountsWholeDaysAndVectorsParseWhateverTheCulture()
+	{
+		Assert.Equal("2 days", Custom.ToReadableTime(2 * 86400 + 3600));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Vector3 v = new Vector3(1.5f, -2.25f, 0f);
+			Assert.Equal(v, Custom.ParseVector3(Custom.Vector3ToString(v)));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	// Missing tracks are dropped, however many in a row; a track's AI counts come from its own list.
+	[Fact]
+	public void TrackDBDropsMissingTracksAndReadsTheAICounts()
+	{
+		TrackObj forest = ScriptableObject.CreateInstance<TrackObj>();
+		forest.m_track = new Track { sceneName = "Forest", timers = new[] { new TrackValue { vehicleLevel = 1, val = 90f } }, aiCount = new[] { new TrackValue { vehicleLevel = 1, val = 4f } } };
+		TrackDB db = ScriptableObject.CreateInstance<TrackDB>();
+		db.allTracks.tracks = new List<TrackObj> { null, null, forest };
+		db.Init();
+		Assert.Equal(new[] { forest.m_track }, db.tracks);
+		Assert.Equal(4, forest.m_track.aiCountByVehicleLevel[1]);
 	}
 
 	[Fact]

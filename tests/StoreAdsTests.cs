@@ -210,6 +210,19 @@ public class StoreAdsTests : GameRun
 		}
 	}
 
+	// Not shown by itself, our game has no show count saved; the menu opened again still puts its button up.
+	[Fact]
+	public void OurGameButtonComesBackWithTheMenuWhenItDoesNotShowByItself()
+	{
+		Serve(d => d["/Ads/oyunlarimiz.php"]["otomatik_goster"] = false);
+		Host.Player.Start();
+		EngineLoop.RunSeconds(3f);
+		Assert.NotNull(Host.Player.Find("Oyunlarimiz/OurGame"));
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Menu");
+		EngineLoop.RunSeconds(1f);
+		Assert.NotNull(Host.Player.Find("Oyunlarimiz/OurGame"));
+	}
+
 	[Fact]
 	public void NewGameCardIsRemovedAndPaysItsCoins()
 	{

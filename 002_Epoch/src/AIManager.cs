@@ -291,7 +291,7 @@ public class AIManager : MonoBehaviour
 		}
 		else if (_state == LevelState.RoundFinished)
 		{
-			StopCoroutine(CheckForTunnel());
+			StopCoroutine("CheckForTunnel");
 			roundFinished = true;
 			SlowDownAll(true);
 			Invoke(hideAllFunc, 3.3f);
@@ -393,7 +393,7 @@ public class AIManager : MonoBehaviour
 					aiMaterial = componentInChildren.sharedMaterial;
 				}
 			}
-			StartCoroutine(CheckForTunnel());
+			StartCoroutine("CheckForTunnel");
 		}
 	}
 

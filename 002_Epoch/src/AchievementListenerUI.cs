@@ -18,6 +18,11 @@ public class AchievementListenerUI : MonoBehaviour
         StartCoroutine(CheckCompleted());
     }
 
+    private void OnDestroy()
+    {
+        Delegates.OnAchievementCompleted -= OnAchievementCompleted;
+    }
+
     private void OnAchievementCompleted(Achievement ach)
     {
         // Completions are stored only when completedUI is assigned. A repeated id keeps the first

@@ -84,7 +84,7 @@ public class AlphaTweener : VOTweener
         t.style = m_style;
         t.method = method;
         t.animationCurve = animationCurve;
-        t.onFinished.Add(action);
+        t.onFinished = new System.Collections.Generic.List<EventDelegate> { action };
     }
 
     public void Tween()
@@ -106,7 +106,6 @@ public class AlphaTweener : VOTweener
 
     public void Reverse(float m_delay = -1f)
     {
-        ResetVals();
         if (m_delay == -1f)
             m_delay = delay;
 
@@ -124,8 +123,7 @@ public class AlphaTweener : VOTweener
 
     public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f)
     {
-        ResetVals();
         Reverse(reverseDelay);
-        Invoke("Hide", duration + delay + hideDelay);
+        Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
     }
 }

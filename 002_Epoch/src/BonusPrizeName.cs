@@ -36,7 +36,7 @@ public class BonusPrizeName : MonoBehaviour {
         }
 
         if(!found) {
-            label.text = prizes[0].title;
+            label.text = prizes[prizes.Length - 1].title;
         }
     }
 }

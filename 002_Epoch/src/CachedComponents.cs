@@ -177,6 +177,10 @@ public class CachedComponents : MonoBehaviour
 
 	private void ActivateTrafficCones(bool activate)
 	{
+		if (dubaParent == null)
+		{
+			return;
+		}
 		dubaParent.SetActive(activate);
 		if (activate)
 		{
@@ -267,7 +271,7 @@ public class CachedComponents : MonoBehaviour
 	private void CacheSpawnpoints()
 	{
 		spawnpoints = GameObject.FindGameObjectsWithTag("Respawn");
-		GameObject gameObject = spawnpoints[UnityEngine.Random.Range(0, spawnpoints.Length)];
+		GameObject gameObject = (spawnpoints.Length == 0) ? null : spawnpoints[UnityEngine.Random.Range(0, spawnpoints.Length)];
 		if (gameObject == null)
 		{
 			Debug.LogError("Spawnpoint yok, kontrol et tag: Spawnpoint");

@@ -72,7 +72,7 @@ public class ColorTweener : VOTweener
         tweener.style = m_style;
         tweener.method = method;
         tweener.animationCurve = animationCurve;
-        tweener.onFinished.Add(action);
+        tweener.onFinished = new System.Collections.Generic.List<EventDelegate> { action };
     }
 
     public void Tween()
@@ -84,8 +84,9 @@ public class ColorTweener : VOTweener
         tweener.animationCurve = animationCurve;
         tweener.onFinished = new System.Collections.Generic.List<EventDelegate>(onFinish);
 
+        StopCoroutine("PeriodicTweener");
         if (timer > 0f)
-            StartCoroutine(PeriodicTweener());
+            StartCoroutine("PeriodicTweener");
     }
 
     public void Reverse(float m_delay = -1f)
@@ -108,7 +109,7 @@ public class ColorTweener : VOTweener
     public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f)
     {
         Reverse(reverseDelay);
-        Invoke("Hide", duration + delay + hideDelay);
+        Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
     }
 
     IEnumerator PeriodicTweener()

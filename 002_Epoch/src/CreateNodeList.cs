@@ -79,6 +79,7 @@ public class CreateNodeList : MonoBehaviour {
 	public void CreateNodes (bool refresh = false) {
 		if (!refresh) {
 			Custom.ClearNodes(grid.transform);
+			createdNodes = new List<CreatedListNode>();
 		} else {
 			if (createdNodes.Count > 0) {
 				Refresh();

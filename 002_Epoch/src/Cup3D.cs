@@ -20,7 +20,7 @@ public class Cup3D : MonoBehaviour {
 	private Material material {
 		get {
 			if (mat == null) {
-				mat = GetComponent<MeshRenderer>().sharedMaterial;
+				mat = GetComponent<MeshRenderer>().material;
 			}
 			return mat;
 		}

@@ -208,6 +208,7 @@ public class Custom
 
 	public static string ReplaceTR(string str)
 	{
+		str = str.ToUpper();
 		str = str.Replace("Ş", "S");
 		str = str.Replace("Ğ", "G");
 		str = str.Replace("Ö", "O");
@@ -294,7 +295,7 @@ public class Custom
 
 		try
 		{
-			f = float.Parse(str);
+			f = float.Parse(str, CultureInfo.InvariantCulture);
 		}
 		catch
 		{
@@ -309,9 +310,9 @@ public class Custom
 		string str = (string)obj;
 		string[] splits = str.Substring(1, str.Length - 2).Split(',');
 
-		float x = float.Parse(splits[0]);
-		float y = float.Parse(splits[1]);
-		float z = float.Parse(splits[2]);
+		float x = float.Parse(splits[0], CultureInfo.InvariantCulture);
+		float y = float.Parse(splits[1], CultureInfo.InvariantCulture);
+		float z = float.Parse(splits[2], CultureInfo.InvariantCulture);
 
 		Vector3 v = new Vector3(x, y, z);
 		return v;
@@ -450,8 +451,8 @@ public class Custom
 	public static bool ArrayEqual(string[] a, string[] b) {
 		if (a.Length != b.Length) return false;
 		List<string> alist = a.ToList<string>();
-		foreach(var s in alist) {
-			if(!b.Contains(s)) {
+		foreach(var s in b) {
+			if(!alist.Remove(s)) {
 				return false;
 			}
 		}
@@ -551,7 +552,7 @@ public class Custom
 		if (ts.Days > 365)
 		{
 			int years = ts.Days / 365;
-			if (ts.Days % 365 != 0)
+			if (ts.Days % 365 >= 183)
 				years++;
 
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", years, (years != 1) ? Custom.GetLocalizeStr("years") : Custom.GetLocalizeStr("year") , Custom.GetLocalizeStr("ago"));
@@ -559,7 +560,7 @@ public class Custom
 		else if (ts.Days > 30)
 		{
 			int months = ts.Days / 30;
-			if (ts.Days % 31 != 0)
+			if (ts.Days % 30 >= 15)
 				months++;
 
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", months, (months != 1) ? Custom.GetLocalizeStr("months") : Custom.GetLocalizeStr("month"), Custom.GetLocalizeStr("ago"));
@@ -587,12 +588,12 @@ public class Custom
 	public static string ToReadableTime(long _utcTime)
 	{
 		DateTime sDate = UtcTimestampToDate(_utcTime);
-		TimeSpan ts = sDate.TimeOfDay;
+		TimeSpan ts = sDate - UtcTimestampToDate(0);
 
 		if (ts.Days > 365)
 		{
 			int years = ts.Days / 365;
-			if (ts.Days % 365 != 0)
+			if (ts.Days % 365 >= 183)
 				years++;
 
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1}", years, (years != 1) ? Custom.GetLocalizeStr("years") : Custom.GetLocalizeStr("year"));
@@ -600,7 +601,7 @@ public class Custom
 		else if (ts.Days > 30)
 		{
 			int months = ts.Days / 30;
-			if (ts.Days % 31 != 0)
+			if (ts.Days % 30 >= 15)
 				months++;
 
 			return string.Format(CultureInfo.InvariantCulture, "{0} {1}", months, (months != 1) ? Custom.GetLocalizeStr("months") : Custom.GetLocalizeStr("month"));
@@ -1076,7 +1077,7 @@ public class Custom
    {
        if(missionType == MissionType.TimeTrial)
        {
-           if (score1 > 0 && score1 < score2)
+           if (score1 > 0 && (score1 < score2 || score2 <= 0))
                return score1;
            else
                return score2;
@@ -1092,7 +1093,7 @@ public class Custom
     {
         if (scoreType == ScoreType.TimeTrial)
         {
-            if (score1 > 0 && score1 < score2)
+            if (score1 > 0 && (score1 < score2 || score2 <= 0))
                 return score1;
             else
                 return score2;

@@ -50,7 +50,8 @@ public class ExtendedTimeWindow : MonoBehaviour
         OnEnable();
         timeLabel.text = string.Format("{0:0.0}", _time);
         TweenAlpha.Begin(gameObject, 0.2f, 1f);
-        // A repeated FadeIn queues another Disable instead of postponing the earlier one.
+        // A repeated FadeIn postpones the earlier Disable.
+        CancelInvoke(disable);
         Invoke(disable, 1.8f);
     }
 

@@ -65,7 +65,7 @@ public class GarageBase : MonoBehaviour
                 if (this.allVehicles[j].garagePrefab == null)
                 {
                     Custom.LogError(this.allVehicles[j].firstName + " " + this.allVehicles[j].lastName + " garaj prefabı yok");
-                    return;
+                    continue;
                 }
                 GameObject gameObject = Custom.CreateObject(this.allVehicles[j].garagePrefab, this.vehiclesContainer);
                 gameObject.transform.localPosition = this.allVehicles[j].garagePrefab.transform.localPosition;

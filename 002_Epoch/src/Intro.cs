@@ -37,9 +37,10 @@ public class Intro : MonoBehaviour {
 		if (calisiyor)
 			return;
 		
+		calisiyor = true;
 		panel.alpha = 1f;
 		
-		StartCoroutine (Calis(delay, duration));
+		StartCoroutine (Calis(duration, delay));
 	}
 	
 	IEnumerator Calis (float duration, float delay)

@@ -367,6 +367,7 @@ public partial class LevelManager : MonoBehaviour
         player = Custom.CreateObject(playerCarData.playerPrefab);
 
         RepositionPlayer();
+        CachedComponents.Instance.CacheVehicleComponenets(player, playerCarData, GameManager.Instance.autoStart);
 
         SetVehicleStyle setStyle = player.GetComponent<SetVehicleStyle>();
 
@@ -397,8 +398,6 @@ public partial class LevelManager : MonoBehaviour
                 setStyle.SetStyle(_mat);
             }
         }
-
-        CachedComponents.Instance.CacheVehicleComponenets(player, playerCarData, GameManager.Instance.autoStart);
     }
 
     private void RepositionPlayer()
@@ -478,7 +477,7 @@ public partial class LevelManager : MonoBehaviour
 
             firstInit = false;
             CachedComponents.Instance.OnRoundInit();
-            StartCoroutine(CustomUpdate());
+            StartCoroutine("CustomUpdate");
         }
         else if (_state.Equals(LevelState.Ready))
         {
@@ -538,7 +537,7 @@ public partial class LevelManager : MonoBehaviour
             try { AudioController.Instance.DecreaseLevelSoundtrackVolume(true); } catch { }
             try { AudioController.Instance.CrowdClamping(true); } catch { }
             CachedComponents.Instance.OnRoundFinished();
-            StopCoroutine(CustomUpdate());
+            StopCoroutine("CustomUpdate");
             StartCoroutine(RoundFinished());
         }
         else if (_state.Equals(LevelState.BonusRoundFinished))
@@ -553,7 +552,7 @@ public partial class LevelManager : MonoBehaviour
             }
 
 
-            StopCoroutine(CustomUpdate());
+            StopCoroutine("CustomUpdate");
 
             if (levelState != LevelState.Timeout)
             {
@@ -989,7 +988,7 @@ public partial class LevelManager : MonoBehaviour
                     if (isBonusStage)
                     {
                         BonusRoundTimeout();
-                        StopCoroutine(CustomUpdate());
+                        StopCoroutine("CustomUpdate");
                         yield break;
                     }
                     if (GameManager.Instance.HasSurvivalMission())
@@ -1007,7 +1006,7 @@ public partial class LevelManager : MonoBehaviour
                     {
                         GameFinished();
                     }
-                    StopCoroutine(CustomUpdate());
+                    StopCoroutine("CustomUpdate");
                     yield break;
 
                 }
@@ -1016,7 +1015,7 @@ public partial class LevelManager : MonoBehaviour
             else if (levelState == LevelState.GameOver)
             {
                 canWait = true;
-                StopCoroutine(CustomUpdate());
+                StopCoroutine("CustomUpdate");
                 yield break;
             }
 
@@ -1048,7 +1047,7 @@ public partial class LevelManager : MonoBehaviour
         CachedComponents.Instance.vehicleRefresh.PlayerRefresh();
         ChangeLevelState(LevelState.Ready);
         LevelUIs.Instance.ShowCounter();
-        StartCoroutine(CustomUpdate());
+        StartCoroutine("CustomUpdate");
     }
 
     public void TryAgain()

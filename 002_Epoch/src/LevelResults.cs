@@ -102,6 +102,12 @@ public class LevelResults {
 		this.nodes = new List<ResultNode>(_copy.nodes);
 		this.isHiScore = _copy.isHiScore;
 		this.rounds = _copy.rounds;
+		this.wonCup = _copy.wonCup;
+		this.totalGold = _copy.totalGold;
+		this.completedMissionCount = _copy.completedMissionCount;
+		this.missionsCompletedMoney = _copy.missionsCompletedMoney;
+		this.isMainMissionCompleted = _copy.isMainMissionCompleted;
+		this.missionScore = _copy.missionScore;
 	}
 	
 	public int TotalPts ()

@@ -757,8 +757,8 @@ public class StatNode
 
     public void BestPosition(int pos)
     {
-        // Lower values count as better here, so the smaller position is kept.
-        bestPosition = (bestPosition <= pos) ? bestPosition : pos;
+        // Lower values count as better here, so the smaller position is kept; 0 is no position yet.
+        bestPosition = (pos == 0 || bestPosition != 0 && bestPosition <= pos) ? bestPosition : pos;
     }
 
     public void SetCups(List<CupType> cups)

@@ -93,6 +93,7 @@ public class MesajButon : MonoBehaviour
 					}
 				}
 			}
+			www.Dispose();
 		}
 		Diger();
 		GorulduEle();

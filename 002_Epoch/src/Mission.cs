@@ -52,7 +52,8 @@ public class PlayerMission {
 	public bool CheckIsCompleted()
 	{
 		if(mission.missionType.Equals(MissionType.TimeTrial) 
-		   || mission.missionType.Equals(MissionType.Classic)) this.completed = this.playerScore.Value > 0 && this.playerScore.Value <= this.mission.visualTargetScore;
+		   || mission.missionType.Equals(MissionType.Classic)
+		   || mission.missionType.Equals(MissionType.Position)) this.completed = this.playerScore.Value > 0 && this.playerScore.Value <= this.mission.visualTargetScore;
 		else this.completed = this.playerScore.Value >= this.mission.visualTargetScore;
 		
 		return completed;

@@ -21,6 +21,7 @@ public class MissionTypeWindow : MonoBehaviour {
 
 	void OnEnable ()
 	{
+		win = null;
 		for (int i =0;i<windows.resultWindows.Length;i++) {
 			if (LevelManager.Instance.mainMissionType == windows.resultWindows[i].missionType){
 				windows.resultWindows[i].window.SetActive (true);

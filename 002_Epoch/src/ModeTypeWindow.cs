@@ -22,6 +22,7 @@ public class ModeTypeWindow : MonoBehaviour {
 
 	void OnEnable ()
 	{
+		win = null;
 		for (int i =0;i<windows.modeWindows.Length;i++) {
 			if (GameManager.Instance.currentGameMode == windows.modeWindows[i].mode.Type){
 				windows.modeWindows[i].window.SetActive (true);

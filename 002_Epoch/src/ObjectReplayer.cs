@@ -214,8 +214,9 @@ public class ObjectReplayer : MonoBehaviour
 		recordingState = _recordingState;
 		if( _recordingState.Equals(RecordingState.WillShareRecording) ){
 
-			// Sharing a recording pauses every replayer, and the player one also broadcasts Pause.
-			state = ReplayState.Pause;
+			// Sharing a recording pauses every replayer not yet finished, and the player one also broadcasts Pause.
+			if (state != ReplayState.PlaybackFinished)
+				state = ReplayState.Pause;
 			vehicleController.Pause( true );
 
 			if (isPlayer && (state != ReplayState.PlaybackFinished))

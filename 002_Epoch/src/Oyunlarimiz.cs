@@ -48,7 +48,7 @@ public class Oyunlarimiz : MonoBehaviour {
 
 	bool gosterimSayisiTamam {
 		get {
-			return ES2.Load<int>("oyunGosterim") < max_gosterim;
+			return !ES2.Exists("oyunGosterim") || ES2.Load<int>("oyunGosterim") < max_gosterim;
 		}
 	}
 
@@ -71,7 +71,7 @@ public class Oyunlarimiz : MonoBehaviour {
 				MesajButonuGoster();
 			}
 		} else {
-			StartCoroutine(OyunlariCek());
+			StartCoroutine("OyunlariCek");
 		}
 	}
 
@@ -99,11 +99,13 @@ public class Oyunlarimiz : MonoBehaviour {
 			yield return _www.Send();
 			Oyunlarimiz.cektim = true;
 			if (GameManager.Instance.CheckWWError(_www, Custom.DebugType.ServerSync, false, false)) {
+				_www.Dispose();
 				MesajButonuGoster();
 				StopCoroutine(OyunlariCek());
 				yield break;
 			}
 			ServerResponse response = GameManager.Instance.GetServerResponseObj(_www.downloadHandler.text);
+			_www.Dispose();
 			if (response == null) {
 				MesajButonuGoster();
 				Custom.DebugLog("OYUNLARiMiZ: SUNUCUDAN CEVAP GELMEDi", Custom.DebugType.None);
@@ -161,6 +163,7 @@ public class Oyunlarimiz : MonoBehaviour {
 		oyun.icon_url = Custom.UrlDecode(oyun.icon_url);
 		WWW _www = new WWW(oyun.icon_url);
 		yield return _www;
+		if (!string.IsNullOrEmpty(_www.error)) yield break;
 		oyun.icon = new Texture2D(4, 4, TextureFormat.ETC_RGB4, false);
 		_www.LoadImageIntoTexture(oyun.icon);
 		if (oyun.icon != null) {
@@ -178,6 +181,7 @@ public class Oyunlarimiz : MonoBehaviour {
 		oyun.banner_url = Custom.UrlDecode(oyun.banner_url);
 		WWW _www = new WWW(oyun.banner_url);
 		yield return _www;
+		if (!string.IsNullOrEmpty(_www.error)) yield break;
 		oyun.banner_img = new Texture2D(4, 4, TextureFormat.ETC_RGB4, false);
 		_www.LoadImageIntoTexture(oyun.banner_img);
 		if (oyun.banner_img != null) {

@@ -98,8 +98,8 @@ public class PivotVibration : MonoBehaviour
     public void Disable()
     {
         enabled = false;
-        m_transform.localPosition = Vector3.zero;
-        m_transform.localRotation = Quaternion.identity;
+        m_transform.localPosition = orgPos;
+        m_transform.localRotation = Quaternion.Euler(orgEuler);
 
     }
     public void Enable()

@@ -10,11 +10,11 @@ public class PopUpMsgButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs the action first, then closes the shared dialog.
+	/// Closes the shared dialog first, then runs the action, which may open another message.
 	/// </summary>
 	void OnClick(){
+		PopUpMsg.Instance.Close();
 		if(action != null)
 			action();
-		PopUpMsg.Instance.Close();
 	}
 }

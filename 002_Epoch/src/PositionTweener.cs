@@ -49,7 +49,7 @@ public class PositionTweener : VOTweener
         tweener.method = method;
         tweener.animationCurve = animationCurve;
         tweener.worldSpace = m_worldSpace;
-        tweener.onFinished.Add(action);
+        tweener.onFinished = new System.Collections.Generic.List<EventDelegate> { action };
     }
 
     public void Tween()
@@ -84,6 +84,6 @@ public class PositionTweener : VOTweener
     public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f)
     {
         Reverse(reverseDelay);
-        Invoke("Hide", duration + delay + hideDelay);
+        Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
     }
 }

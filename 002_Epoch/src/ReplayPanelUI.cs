@@ -329,7 +329,7 @@ public class ReplayPanelUI : MonoBehaviour
         this.rewindPlaybackButton.isEnabled = (this.replayState.Equals(ReplayState.Playback) || this.replayState.Equals(ReplayState.Pause) || this.replayState.Equals(ReplayState.PlaybackFinished) || this.replayState.Equals(ReplayState.Rewind)) && !this.isRecordingState;
         this.fwdPlaybackButton.isEnabled = (this.replayState.Equals(ReplayState.Playback) || this.replayState.Equals(ReplayState.Pause) || this.replayState.Equals(ReplayState.FastForward)) && !this.replayState.Equals(ReplayState.PlaybackFinished) && !this.isRecordingState;
 
-        this.startRecordingButtonScript.isEnabled = !this.isRecordingState && !this.replayState.Equals(ReplayState.Rewind) && !this.replayState.Equals(ReplayState.FastForward);
+        this.startRecordingButtonScript.isEnabled = !this.isRecordingState && !this.replayState.Equals(ReplayState.Rewind) && !this.replayState.Equals(ReplayState.FastForward) && ReplayLevelManager.Instance.isRecorderAvailable;
     }
 
     public void Playback()

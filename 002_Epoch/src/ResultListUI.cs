@@ -122,7 +122,7 @@ public class ResultListUI : MonoBehaviour {
             totalPts.SetActive(false);
         }
 
-        StopCoroutine(Animate());
+        StopCoroutine("Animate");
 
         if(started) {
             grid.transform.localPosition = gridPos;
@@ -153,7 +153,7 @@ public class ResultListUI : MonoBehaviour {
 
         grid.Reposition();
 
-        StartCoroutine(Animate());
+        StartCoroutine("Animate");
     }
 
     private void Spring(Vector3 pos) {
@@ -296,7 +296,7 @@ public class ResultListUI : MonoBehaviour {
         if(roundWillStartCounter != null) {
             roundWillStartCounter.SetActive(false);
         }
-        StopCoroutine(Animate());
+        StopCoroutine("Animate");
         if(totalMoneyCounter != null) {
             totalMoneyCounter.Stop();
         }

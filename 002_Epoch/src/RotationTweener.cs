@@ -43,8 +43,7 @@ public class RotationTweener : VOTweener{
 		tweener.method = this.method;
 		tweener.animationCurve = animationCurve;
 		tweener.quaternionLerp = m_quaternionLerp;
-		// Unlike Tween, this appends to onFinished instead of replacing the list.
-		tweener.onFinished.Add(action);
+		tweener.onFinished = new System.Collections.Generic.List<EventDelegate> { action };
 	}
 	
 	public void Tween(){
@@ -77,9 +76,9 @@ public class RotationTweener : VOTweener{
 	
 	public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f){
 		Reverse(reverseDelay);
-		// The hide timer uses the configured delay, not reverseDelay. For example, duration 1,
-		// delay 0.5 and hideDelay 0.2 hide the object after 1.7 s.
-		Invoke("Hide", duration + delay + hideDelay);
+		// The hide timer counts the reverse's delay. For example, duration 1, delay 0.5 and
+		// hideDelay 0.2 hide the object after 1.7 s.
+		Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 	
 }

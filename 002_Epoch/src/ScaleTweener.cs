@@ -36,7 +36,7 @@ public class ScaleTweener : VOTweener{
 		tweener.style = m_style;
 		tweener.method = method;
 		tweener.animationCurve = animationCurve;
-		tweener.onFinished.Add(action);
+		tweener.onFinished = new System.Collections.Generic.List<EventDelegate> { action };
 	}
 	
 	public void Tween(bool hide = false){
@@ -51,9 +51,10 @@ public class ScaleTweener : VOTweener{
 		tweener.onFinished = new System.Collections.Generic.List<EventDelegate>(onFinish);
 		
 		// With timer > 0 the scale swings back and forth every timer seconds until the object is
-		// disabled.
+		// disabled; a new Tween replaces the running swing.
+		StopCoroutine("PeriodicTweener");
 		if(timer > 0)
-			StartCoroutine(PeriodicTweener());
+			StartCoroutine("PeriodicTweener");
 		
 		if(hide)
 			Invoke(hideFunc, duration + delay);
@@ -78,8 +79,8 @@ public class ScaleTweener : VOTweener{
 	
 	public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f){
 		Reverse(reverseDelay);
-		// As in Tween, the hide time counts the configured delay, not reverseDelay.
-		Invoke(hideFunc, duration + delay + hideDelay);
+		// As in Tween, the hide time counts the delay of the tween, here the reverse's.
+		Invoke(hideFunc, duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
 	}
 	
 	IEnumerator PeriodicTweener(){

@@ -127,4 +127,9 @@ public class TestNodejs : MonoBehaviour
     {
         CloseSocket();
     }
+
+    void OnDestroy()
+    {
+        CloseSocket();
+    }
 }

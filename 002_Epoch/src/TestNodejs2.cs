@@ -21,6 +21,12 @@ public class TestNodejs2 : MonoBehaviour
         StartServer();
     }
 
+    void OnApplicationQuit()
+    {
+        if (client != null)
+            client.Close();
+    }
+
     void Update()
     {
         ProcessNodeMsg();
@@ -88,6 +94,8 @@ public class TestNodejs2 : MonoBehaviour
                 while (reader != null)
                 {
                     message = NodeMsg.ReadFromStream();
+                    if (message == null || message.msg == null)
+                        break;
                     AddItemToQueue(message);
                 }
 
@@ -156,6 +164,9 @@ public class TestNodejs2 : MonoBehaviour
     // Test function server
     public static void Send()
     {
+        if (writer == null)
+            return;
+
         Hashtable ht = new Hashtable();
 
         Dictionary<string, object> dictData = new Dictionary<string, object>();

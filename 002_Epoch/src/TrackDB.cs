@@ -41,7 +41,7 @@ public class TrackDB : ScriptableObject {
     void RemoveNullObjects() {
         var list = new List<TrackObj>();
         list = allTracks.tracks;
-        for (int i = 0; i < allTracks.tracks.Count;i++) {
+        for (int i = allTracks.tracks.Count - 1; i >= 0; i--) {
             var tV = allTracks.tracks[i];
             if (!tV) {
                 list.RemoveAt(i);

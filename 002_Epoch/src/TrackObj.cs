@@ -22,9 +22,13 @@ public class TrackObj : ScriptableObject {
 			if( !m_track.timersByVehicleLevel.ContainsKey(trackVal.vehicleLevel) ){
 				m_track.timersByVehicleLevel.Add(trackVal.vehicleLevel,trackVal.val);
 			}
+		}
 
-			if( !m_track.aiCountByVehicleLevel.ContainsKey(trackVal.vehicleLevel) ){
-				m_track.aiCountByVehicleLevel.Add(trackVal.vehicleLevel,(int)trackVal.val);
+		for(var i = 0; i < m_track.aiCount.Length;i++){
+			var aiVal = m_track.aiCount[i];
+
+			if( !m_track.aiCountByVehicleLevel.ContainsKey(aiVal.vehicleLevel) ){
+				m_track.aiCountByVehicleLevel.Add(aiVal.vehicleLevel,(int)aiVal.val);
 			}
 		}
 	}

@@ -420,7 +420,7 @@ public class TrackingCarInfo : MonoBehaviour
             distanceRef.Value = 1e8f;
         }
 
-        LevelManager.Instance.CheckAchievement(AchievementCheckTime.Runtime, Parameter.Distance, GetTotalDistanceScore());
+        LevelManager.Instance.CheckAchievement(AchievementCheckTime.Runtime, Parameter.Distance, GetRoundDistanceScore());
     }
 
     void CalculateTotalTime()
@@ -443,7 +443,7 @@ public class TrackingCarInfo : MonoBehaviour
         }
 
         Transform nextWp = CachedComponents.Instance.waypoints[nextPointInd];
-        Vector3 nextPoint = myTransform.InverseTransformPoint(new Vector3(0, 0, nextWp.position.z));
+        Vector3 nextPoint = myTransform.InverseTransformPoint(nextWp.position);
         // This is a squared length, so it should only be compared with other squared values.
         distanceToNextPoint = nextPoint.sqrMagnitude;
     }

@@ -120,6 +120,9 @@ public class UIFollowTarget : MonoBehaviour
 			return;
 		}
 		
+		if (target == null)
+			return;
+		
 		Vector3 pos = mGameCamera.WorldToViewportPoint(target.position);
 		bool visible = true;
 		

@@ -446,6 +446,13 @@ public class VehicleAudioController : MonoBehaviour
     private void OnDestroy()
     {
         StopFMOD();
+        try
+        {
+            engineSound.release();
+        }
+        catch
+        {
+        }
     }
 
     private void OnDisable()
@@ -574,6 +581,7 @@ public class VehicleAudioController : MonoBehaviour
         {
             isScraping = false;
             collisionDetected = false;
+            scrapeVal = 0f;
             metalScrape.setValue(0);
         }
     }

@@ -458,7 +458,7 @@ public class VehicleCamera : MonoBehaviour
 
     private void DoSmoothFollow(Transform followTarget)
     {
-        target = followTarget;
+        if (followTarget != null) target = followTarget;
 
         if (vehicleController == null) return;
 
@@ -587,7 +587,7 @@ public class VehicleCamera : MonoBehaviour
                 }
             }
 
-            if (signZ < 0)
+            else if (signZ < 0)
             {
                 distFactor = Mathf.SmoothDamp(distFactor, -1f, ref sVel, Time.deltaTime * 13f);
                 cam.fieldOfView = Mathf.SmoothDamp(cam.fieldOfView, orgFOV, ref fVel, Time.deltaTime * zoomSpeed);

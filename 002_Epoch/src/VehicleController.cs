@@ -779,11 +779,11 @@ public class VehicleController : MonoBehaviour
                     else
                     {
                         // Up Gear
-                        gearUp = m_GearNum > prevGearNum;
-                        gearDown = m_GearNum < prevGearNum;
                         prevGearNum = m_GearNum;
 
                         m_GearNum = i;
+                        gearUp = m_GearNum > prevGearNum;
+                        gearDown = m_GearNum < prevGearNum;
                         break;
                     }
                 }

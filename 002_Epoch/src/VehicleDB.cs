@@ -74,6 +74,8 @@ public class VehicleDB : ScriptableObject {
         //Normal Vehicles
         vehiclesById = new Dictionary<string, Vehicle>();
 		vehicleList = new List<Vehicle>();
+		aiVehicles = new VehicleAIObj[0];
+		overtakeAiVehicles = new VehicleAIObj[0];
 		for(var i = 0; i < userVehicles.Length;i++){
 			var vehicleObj = userVehicles[i];
             vehicleObj.InitializeSpecs(vehicleLevelSpecs);

@@ -46,7 +46,7 @@ public class VehicleVisualsFX : MonoBehaviour
     [HeaderAttribute("--- STOPLAR ---")]
     [SerializeField]
     [Space(10)]
-    private Color stopsOnColor = new Color(212, 112, 112, 255);
+    private Color stopsOnColor = new Color32(212, 112, 112, 255);
     [SerializeField] private Color stopsOffColor = new Color(0, 0, 0, 0);
     private bool ingame;
 
@@ -118,7 +118,7 @@ public class VehicleVisualsFX : MonoBehaviour
                 }
 
                 // Stop-Lights 2.
-                stop = Custom.SearchHierarchyForBone(m_transform, iki, false);
+                stop = Custom.SearchHierarchyForBone(lensFlare, iki, false);
                 if (stop != null)
                 {
                     flare = Custom.SearchHierarchyForBone(stop, bodyName, false);
@@ -131,6 +131,7 @@ public class VehicleVisualsFX : MonoBehaviour
                 // Set color
                 for (int i = 0; i < stopFlares.Length; i++)
                 {
+                    if (stopFlares[i] == null) continue;
                     stopMaterials[i] = stopFlares[i].sharedMaterial;
                     stopMaterials[i].SetColor(colorName, stopsOffColor);
                 }
@@ -237,6 +238,7 @@ public class VehicleVisualsFX : MonoBehaviour
     #region Stop Lights
     private void StopLights()
     {
+        if (stopMaterials[0] == null || stopMaterials[1] == null) return;
         bool turnOnLights = vehicleController.turnOnStopLight;
 
         Color col = turnOnLights ? stopsOnColor : stopsOffColor;
@@ -308,7 +310,7 @@ public class VehicleVisualsFX : MonoBehaviour
 
                 Transform t = particle.transform;
                 t.position = col.contacts[lastContact].point;
-                t.eulerAngles = col.contacts[lastContact].normal;
+                t.rotation = Quaternion.LookRotation(col.contacts[lastContact].normal);
 
                 particle.SetActive(true);
             }

@@ -46,13 +46,14 @@ public class WaypointTrigger : MonoBehaviour {
 		
 	}
 	
-	void OnTriggerExit (){
+	void OnTriggerExit (Collider col){
 		
 		if (!isActive) {
 			return;			
 		}
 		
-		if (tracker != null && tracker.isPlayer) {
+		TrackingCarInfo exited = col.gameObject.GetComponentInParent<TrackingCarInfo> ();
+		if (exited != null && exited.isPlayer) {
 			LevelUIs.Instance.WrongWay (false);
 		}
 	}

@@ -52,6 +52,7 @@ namespace FMOD.Studio
 		public RESULT setVolume(float volume) => Set(out mVolume, volume);
 		public RESULT start() => Set(out mPlaying, true);
 		public RESULT stop(STOP_MODE mode) => Set(out mPlaying, false);
+		public RESULT release() => Set(out mPlaying, false);
 	}
 }
 

@@ -121,7 +121,7 @@ namespace UnityEngine.Networking
 		public string text => Encoding.UTF8.GetString(data);
 	}
 
-	public class UnityWebRequest
+	public class UnityWebRequest : IDisposable
 	{
 		readonly Func<HttpRequestMessage> request;
 		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
@@ -152,5 +152,7 @@ namespace UnityEngine.Networking
 			});
 			return op;
 		}
+
+		public void Dispose() => downloadHandler = null;
 	}
 }
