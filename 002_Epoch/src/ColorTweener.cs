@@ -109,7 +109,7 @@ public class ColorTweener : VOTweener
     public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f)
     {
         Reverse(reverseDelay);
-        Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
+        Invoke("Hide", duration + tweener.delay + hideDelay);
     }
 
     IEnumerator PeriodicTweener()

@@ -84,6 +84,6 @@ public class PositionTweener : VOTweener
     public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f)
     {
         Reverse(reverseDelay);
-        Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
+        Invoke("Hide", duration + tweener.delay + hideDelay);
     }
 }

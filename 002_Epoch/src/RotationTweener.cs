@@ -78,7 +78,7 @@ public class RotationTweener : VOTweener{
 		Reverse(reverseDelay);
 		// The hide timer counts the reverse's delay. For example, duration 1, delay 0.5 and
 		// hideDelay 0.2 hide the object after 1.7 s.
-		Invoke("Hide", duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
+		Invoke("Hide", duration + tweener.delay + hideDelay);
 	}
 	
 }

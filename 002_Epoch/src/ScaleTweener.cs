@@ -80,7 +80,7 @@ public class ScaleTweener : VOTweener{
 	public void ReverseAndHide(float reverseDelay = -1f, float hideDelay = 0f){
 		Reverse(reverseDelay);
 		// As in Tween, the hide time counts the delay of the tween, here the reverse's.
-		Invoke(hideFunc, duration + (reverseDelay == -1f ? delay : reverseDelay) + hideDelay);
+		Invoke(hideFunc, duration + tweener.delay + hideDelay);
 	}
 	
 	IEnumerator PeriodicTweener(){
