@@ -3,7 +3,7 @@ using System;
 
 public class Adunion4Unity
 {
-    private readonly string AdndroidAdPackageName = "com.sdkcalloct.UnityCallOctOnline";
+    private readonly string AndroidAdClassName = "com.sdkcalloct.UnityCallOctOnline";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "paycom.payoctnew.PayCallOctOnline";
     private static Adunion4Unity mInstance;
@@ -28,7 +28,7 @@ public class Adunion4Unity
     {
         if (null == mAndroidAdClass)
         {
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         }
         if (null == mAndroidPayClass)
         {
@@ -45,10 +45,10 @@ public class Adunion4Unity
             mAndroidAdClass.CallStatic("init", mActivity);
         if (mAndroidPayClass != null && mActivity != null)
             mAndroidPayClass.CallStatic("onCreate", mActivity);
-        GameObject volumeButton = new GameObject();
-        volumeButton.name = "AdVedioCallBack";
-        SetHandleName(volumeButton.name);
-        volumeButton.AddComponent<AdVedioCallBack>();
+        GameObject videoGo = new GameObject();
+        videoGo.name = "AdVedioCallBack";
+        SetHandleName(videoGo.name);
+        videoGo.AddComponent<AdVedioCallBack>();
 
         GameObject payGo = new GameObject();
         payGo.name = "PayCallback";
