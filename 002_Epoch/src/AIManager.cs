@@ -32,7 +32,7 @@ public class AIManager : MonoBehaviour
 		{
 			get
 			{
-				return isInit && (bool)m_gameObject && m_gameObject.activeInHierarchy;
+				return isInit && m_gameObject && m_gameObject.activeInHierarchy;
 			}
 		}
 
@@ -65,7 +65,7 @@ public class AIManager : MonoBehaviour
 
 		public void ResetAI(QualitySetting quality)
 		{
-			if ((bool)spawnpoint)
+			if (spawnpoint)
 			{
 				vehicleAIControl.SetDriving(false);
 				vehicleAIControl.SlowDown(false);
@@ -224,7 +224,7 @@ public class AIManager : MonoBehaviour
 
 	private QualitySetting GetQuality()
 	{
-		GraphicQuality graphicQuality = ((!(GameManager.Instance == null)) ? GameManager.Instance.options.graphicQuality : qualitySettings[0].graphicQuality);
+		GraphicQuality graphicQuality = GameManager.Instance != null ? GameManager.Instance.options.graphicQuality : qualitySettings[0].graphicQuality;
 		for (int i = 0; i < qualitySettings.Length; i++)
 		{
 			if (qualitySettings[i].graphicQuality == graphicQuality)
@@ -249,8 +249,7 @@ public class AIManager : MonoBehaviour
 	{
 		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			OvertakeAI overtakeAI = aiVehicles[i];
-			overtakeAI.SlowDown(slowDown);
+			aiVehicles[i].SlowDown(slowDown);
 		}
 	}
 
@@ -258,8 +257,7 @@ public class AIManager : MonoBehaviour
 	{
 		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			OvertakeAI overtakeAI = aiVehicles[i];
-			overtakeAI.SetDriving(m_Driving);
+			aiVehicles[i].SetDriving(m_Driving);
 		}
 	}
 
@@ -302,16 +300,14 @@ public class AIManager : MonoBehaviour
 	private IEnumerator Prepare()
 	{
 		currentQuality = GetQuality();
-		for (int j = 0; j < aiVehicles.Count; j++)
+		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			OvertakeAI overtakeAI = aiVehicles[j];
-			overtakeAI.Reposition();
+			aiVehicles[i].Reposition();
 		}
 		yield return Yielders.Get(0.5f);
 		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			OvertakeAI overtakeAI2 = aiVehicles[i];
-			overtakeAI2.ResetAI(currentQuality);
+			aiVehicles[i].ResetAI(currentQuality);
 		}
 	}
 
@@ -330,47 +326,47 @@ public class AIManager : MonoBehaviour
 		spawnpoints = new List<Transform>();
 		if (spawnpoints.Count == 0)
 		{
-			GameObject gameObject = GameObject.FindGameObjectWithTag("WaypointCircuit");
-			if ((bool)gameObject)
+			GameObject circuit = GameObject.FindGameObjectWithTag("WaypointCircuit");
+			if (circuit)
 			{
-				AISpawner[] componentsInChildren = gameObject.GetComponentsInChildren<AISpawner>();
-				for (int i = 0; i < componentsInChildren.Length; i++)
+				AISpawner[] spawners = circuit.GetComponentsInChildren<AISpawner>();
+				for (int i = 0; i < spawners.Length; i++)
 				{
-					for (int j = 0; j < componentsInChildren[i].spawnpoints.Count; j++)
+					for (int j = 0; j < spawners[i].spawnpoints.Count; j++)
 					{
-						spawnpoints.Add(componentsInChildren[i].spawnpoints[j].transform);
+						spawnpoints.Add(spawners[i].spawnpoints[j].transform);
 					}
 				}
 			}
 		}
-		Transform[] array = spawnpoints.ToArray();
-		Array.Sort(array, new TransformNameComparer());
-		spawnpoints = new List<Transform>(array);
+		Transform[] sortedSpawnpoints = spawnpoints.ToArray();
+		Array.Sort(sortedSpawnpoints, new TransformNameComparer());
+		spawnpoints = new List<Transform>(sortedSpawnpoints);
 		if (Application.isPlaying && spawnpoints.Count != toplamAISayisi)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			return;
 		}
 		if (aiVehicles.Count != spawnpoints.Count)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 			return;
 		}
-		VehicleAIControl[] componentsInChildren2 = base.transform.GetComponentsInChildren<VehicleAIControl>(true);
-		int num = -1;
+		VehicleAIControl[] aiControls = transform.GetComponentsInChildren<VehicleAIControl>(true);
+		int materialInd = -1;
 		for (int k = 0; k < aiVehicles.Count; k++)
 		{
 			OvertakeAI overtakeAI = aiVehicles[k];
-			aiVehicles[k].Init(componentsInChildren2[k].gameObject, spawnpoints[k]);
+			aiVehicles[k].Init(aiControls[k].gameObject, spawnpoints[k]);
 			if (k % kacFarkliAI == 0)
 			{
-				num++;
+				materialInd++;
 			}
-			if (num >= aiMaterials.Length)
+			if (materialInd >= aiMaterials.Length)
 			{
-				num = 0;
+				materialInd = 0;
 			}
-			overtakeAI.SetMaterialIndex(num);
+			overtakeAI.SetMaterialIndex(materialInd);
 		}
 		initialized = true;
 	}
@@ -380,17 +376,16 @@ public class AIManager : MonoBehaviour
 		totalSpawned = 0;
 		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			OvertakeAI overtakeAI = aiVehicles[i];
-			overtakeAI.ResetAI(currentQuality);
+			aiVehicles[i].ResetAI(currentQuality);
 		}
 		if (trackHasTunnel)
 		{
 			if (aiMaterial == null)
 			{
-				MeshRenderer componentInChildren = aiVehicles[0].m_gameObject.GetComponentInChildren<MeshRenderer>();
-				if ((bool)componentInChildren)
+				MeshRenderer aiMesh = aiVehicles[0].m_gameObject.GetComponentInChildren<MeshRenderer>();
+				if (aiMesh)
 				{
-					aiMaterial = componentInChildren.sharedMaterial;
+					aiMaterial = aiMesh.sharedMaterial;
 				}
 			}
 			StartCoroutine("CheckForTunnel");
@@ -412,11 +407,11 @@ public class AIManager : MonoBehaviour
 			Custom.DebugLog(levelIcinYapaZekaSayisiDoldu, Custom.DebugType.None);
 			return;
 		}
-		int num = 0;
-		int num2 = totalSpawned;
-		while (num < aiSayisi)
+		int spawned = 0;
+		int vehicleInd = totalSpawned;
+		while (spawned < aiSayisi)
 		{
-			if (num >= aiVehicles.Count)
+			if (spawned >= aiVehicles.Count)
 			{
 				Custom.DebugLog(waypointVeyaAIKalmadi, Custom.DebugType.None);
 				break;
@@ -425,11 +420,11 @@ public class AIManager : MonoBehaviour
 			{
 				break;
 			}
-			if (aiVehicles.Count > num2)
+			if (aiVehicles.Count > vehicleInd)
 			{
-				aiVehicles[num2].Spawn(playerTrackingInfo.laps);
-				num2++;
-				num++;
+				aiVehicles[vehicleInd].Spawn(playerTrackingInfo.laps);
+				vehicleInd++;
+				spawned++;
 			}
 			else
 			{
@@ -440,11 +435,11 @@ public class AIManager : MonoBehaviour
 		totalSpawned += aiSayisi;
 	}
 
-	public void RemoveAI(VehicleAIControl obj)
+	public void RemoveAI(VehicleAIControl aiControl)
 	{
 		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			if (aiVehicles[i].vehicleAIControl == obj)
+			if (aiVehicles[i].vehicleAIControl == aiControl)
 			{
 				aiVehicles[i].ResetAI(currentQuality);
 				break;
@@ -456,8 +451,7 @@ public class AIManager : MonoBehaviour
 	{
 		for (int i = 0; i < aiVehicles.Count; i++)
 		{
-			OvertakeAI overtakeAI = aiVehicles[i];
-			overtakeAI.ResetAI(currentQuality);
+			aiVehicles[i].ResetAI(currentQuality);
 		}
 	}
 
@@ -502,12 +496,12 @@ public class AIManager : MonoBehaviour
 	{
 		while (true)
 		{
-			float num = ((!playerInTunnel) ? 1f : 0.5f);
-			float @float = aiMaterial.GetFloat("_Light");
-			if (!Mathf.Approximately(@float, num))
+			float targetLight = !playerInTunnel ? 1f : 0.5f;
+			float currentLight = aiMaterial.GetFloat("_Light");
+			if (!Mathf.Approximately(currentLight, targetLight))
 			{
-				@float = Mathf.MoveTowards(@float, num, Time.deltaTime * tunnelLightSmooth);
-				aiMaterial.SetFloat("_Light", @float);
+				currentLight = Mathf.MoveTowards(currentLight, targetLight, Time.deltaTime * tunnelLightSmooth);
+				aiMaterial.SetFloat("_Light", currentLight);
 			}
 			yield return null;
 		}

@@ -110,7 +110,7 @@ public class CachedComponents : MonoBehaviour
 		Instance = this;
 		if (GameManager.Instance == null)
 		{
-			base.enabled = false;
+			enabled = false;
 			return;
 		}
 		CacheBehaviours();
@@ -121,7 +121,7 @@ public class CachedComponents : MonoBehaviour
 
 	private void ResetDubs()
 	{
-		if (!(dubaParent == null))
+		if (dubaParent != null)
 		{
 			dubs = dubaParent.GetComponentsInChildren<TrafficConeCollision>(true);
 			dubCount = dubs.Length;
@@ -139,23 +139,23 @@ public class CachedComponents : MonoBehaviour
 		}
 		vehicleCameraController.DoCameraSettings(vehicleBase.cameraSettings);
 		vehicleController.Clear();
-		bool flag = false;
+		bool playIntro = false;
 		if (vehicleBase.introData.snapshots.Count > 0)
 		{
-			introReplayer = ((Component)playerTransform).gameObject.GetComponent<IntroReplayer>();
+			introReplayer = playerTransform.gameObject.GetComponent<IntroReplayer>();
 			if (introReplayer != null)
 			{
 				introReplayer.PrepareIntro(vehicleBase.introData);
-				flag = true;
+				playIntro = true;
 			}
 		}
-		IntroRecorder introRecorder = ((Component)playerTransform).gameObject.GetComponent<IntroRecorder>();
-		if ((bool)introRecorder)
+		IntroRecorder introRecorder = playerTransform.gameObject.GetComponent<IntroRecorder>();
+		if (introRecorder)
 		{
-			introRecorder.enabled = !flag;
+			introRecorder.enabled = !playIntro;
 		}
-		vehicleCameraController.RoundInit(flag);
-		vehicleController.StartAuto(flag);
+		vehicleCameraController.RoundInit(playIntro);
+		vehicleController.StartAuto(playIntro);
 		Invoke("SetAssistState", 0.5f);
 	}
 
@@ -186,8 +186,7 @@ public class CachedComponents : MonoBehaviour
 		{
 			for (int i = 0; i < dubs.Length; i++)
 			{
-				TrafficConeCollision trafficConeCollision = dubs[i];
-				((Component)trafficConeCollision).gameObject.SetActive(true);
+				dubs[i].gameObject.SetActive(true);
 			}
 		}
 	}
@@ -217,24 +216,24 @@ public class CachedComponents : MonoBehaviour
 		}
 		if (cup != null)
 		{
-			((Component)cup).gameObject.SetActive(false);
+			cup.gameObject.SetActive(false);
 		}
 		if (bonusObj != null)
 		{
-			((Component)bonusObj).gameObject.SetActive(true);
+			bonusObj.gameObject.SetActive(true);
 		}
 		cupObj.SetActive(true);
 	}
 
 	public void CheckWonCup()
 	{
-		if (!(cup == null) && LevelManager.Instance.results.wonCup && LevelManager.Instance.results.cups.Count > 0)
+		if (cup != null && LevelManager.Instance.results.wonCup && LevelManager.Instance.results.cups.Count > 0)
 		{
 			cup.SetCup(LevelManager.Instance.results.cups[LevelManager.Instance.results.cups.Count - 1]);
-			((Component)cup).gameObject.SetActive(true);
+			cup.gameObject.SetActive(true);
 			if (bonusObj != null)
 			{
-				((Component)bonusObj).gameObject.SetActive(false);
+				bonusObj.gameObject.SetActive(false);
 			}
 			cupObj.SetActive(true);
 		}
@@ -271,34 +270,34 @@ public class CachedComponents : MonoBehaviour
 	private void CacheSpawnpoints()
 	{
 		spawnpoints = GameObject.FindGameObjectsWithTag("Respawn");
-		GameObject gameObject = (spawnpoints.Length == 0) ? null : spawnpoints[UnityEngine.Random.Range(0, spawnpoints.Length)];
-		if (gameObject == null)
+		GameObject playerSpawn = (spawnpoints.Length == 0) ? null : spawnpoints[UnityEngine.Random.Range(0, spawnpoints.Length)];
+		if (playerSpawn == null)
 		{
 			Debug.LogError("Spawnpoint yok, kontrol et tag: Spawnpoint");
 			return;
 		}
-		playerSpawnpoint = gameObject.transform;
-		List<GameObject> list = new List<GameObject>(spawnpoints);
-		list.Remove(gameObject);
-		spawnpoints = list.ToArray();
+		playerSpawnpoint = playerSpawn.transform;
+		List<GameObject> otherSpawnpoints = new List<GameObject>(spawnpoints);
+		otherSpawnpoints.Remove(playerSpawn);
+		spawnpoints = otherSpawnpoints.ToArray();
 	}
 
 	private void CacheWaypointsAndCheckpoints()
 	{
-		int num = 0;
+		int checkpointInd = 0;
 		waypointsParent = GameObject.FindGameObjectWithTag("WaypointCircuit");
 		if (waypointsParent != null)
 		{
-			WaypointTrigger[] componentsInChildren = waypointsParent.GetComponentsInChildren<WaypointTrigger>();
-			waypoints = new Transform[componentsInChildren.Length];
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			WaypointTrigger[] waypointTriggers = waypointsParent.GetComponentsInChildren<WaypointTrigger>();
+			waypoints = new Transform[waypointTriggers.Length];
+			for (int i = 0; i < waypointTriggers.Length; i++)
 			{
-				componentsInChildren[i].index = i;
-				waypoints[i] = ((Component)componentsInChildren[i]).transform;
-				CheckpointTrigger checkpointTrigger = ((Component)waypoints[i]).gameObject.GetComponent<CheckpointTrigger>();
+				waypointTriggers[i].index = i;
+				waypoints[i] = waypointTriggers[i].transform;
+				CheckpointTrigger checkpointTrigger = waypoints[i].gameObject.GetComponent<CheckpointTrigger>();
 				if (checkpointTrigger != null)
 				{
-					checkpointTrigger.SetIndex(num++, i);
+					checkpointTrigger.SetIndex(checkpointInd++, i);
 					checkpoints.Add(checkpointTrigger);
 					checkpointTrigger.enabled = false;
 				}
@@ -336,7 +335,7 @@ public class CachedComponents : MonoBehaviour
 		{
 			assist = GameObject.FindGameObjectWithTag("Assist");
 		}
-		if ((bool)assist)
+		if (assist)
 		{
 			bool active = GameManager.Instance.options.assist && !LevelManager.Instance.isBonusStage;
 			assist.SetActive(active);
@@ -375,28 +374,27 @@ public class CachedComponents : MonoBehaviour
 		{
 			AddRecorder(playerRecorder);
 		}
-		TrackingCarInfo component = player.GetComponent<TrackingCarInfo>();
-		playerTrackingInfo = component;
+		playerTrackingInfo = player.GetComponent<TrackingCarInfo>();
 		CreateLevelPrefabs();
 		vehicleCameraController.DoCameraSettings(vehicleBase.cameraSettings);
 		vehicleController.SetVehicleSpec(vehicleBase.currentSpec.technicSpec);
-		component.SetVehicleSpec(vehicleBase.currentSpec.technicSpec);
+		playerTrackingInfo.SetVehicleSpec(vehicleBase.currentSpec.technicSpec);
 	}
 
 	public void ActivateNextCheckpoint(int currentCheckpointInd)
 	{
 		checkpoints[currentCheckpointInd].enabled = false;
 		lastCheckpointInd = currentCheckpointInd;
-		int num = currentCheckpointInd + 1;
-		if (num >= checkpoints.Count)
+		int nextCheckpointInd = currentCheckpointInd + 1;
+		if (nextCheckpointInd >= checkpoints.Count)
 		{
 			if (checkpoints.Count == 1)
 			{
 				return;
 			}
-			num = 0;
+			nextCheckpointInd = 0;
 		}
-		checkpoints[num].enabled = true;
+		checkpoints[nextCheckpointInd].enabled = true;
 	}
 
 	public int GetNextCheckpointWaypointInd()
