@@ -54,12 +54,12 @@ public class Achievement {
 		this.socialPlatform = SocialPlatform.Both;
 	}
 	
-	public void Copy (Achievement obj) {
-		this.title = obj.title;
-		this.description = obj.description;
-		this.completed = obj.completed;
-		this.lastReportedDate = obj.lastReportedDate;
-		this.unachievedDescription = obj.unachievedDescription;
-		this.socialPlatform = obj.socialPlatform;
+	public void Copy (Achievement other) {
+		this.title = other.title;
+		this.description = other.description;
+		this.completed = other.completed;
+		this.lastReportedDate = other.lastReportedDate;
+		this.unachievedDescription = other.unachievedDescription;
+		this.socialPlatform = other.socialPlatform;
 	}
 }

@@ -24,8 +24,8 @@ public class AchievementsDB : ScriptableObject {
 
 	public void AddAchievementIfNotExist (Achievement achievement) {
 		for(var i = 0;i < achievements.Count;i++){
-			var achievementArr = achievements[i];
-			if(achievementArr.achievementId == achievement.achievementId){
+			var existing = achievements[i];
+			if(existing.achievementId == achievement.achievementId){
 				return;
 			}
 		}

@@ -52,15 +52,15 @@ public class AlphaTweener : VOTweener
         }
         if (mSr != null)
         {
-            Color a = mSr.color;
-            a.a = from;
-            mSr.color = a;
+            Color color = mSr.color;
+            color.a = from;
+            mSr.color = color;
         }
         if (mMat != null)
         {
-            Color a = mMat.color;
-            a.a = from;
-            mMat.color = a;
+            Color color = mMat.color;
+            color.a = from;
+            mMat.color = color;
         }
     }
 

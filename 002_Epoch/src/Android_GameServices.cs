@@ -122,12 +122,12 @@ public class Android_GameServices : GSObject {
 			UnityEngine.Social.LoadUsers(scores.ConvertAll(sc => sc.userID).ToArray(), users => {
 				foreach (IScore sc in scores) {
 					IUserProfile user = Array.Find(users, u => u.id == sc.userID);
-					LeaderboardUser l = new LeaderboardUser { playerId = sc.userID, leaderboardId = _leaderboardId, rank = sc.rank, score = sc.formattedValue, isFriend = _friendsOnly };
-					l.username = user != null ? user.userName : sc.userID;
+					LeaderboardUser row = new LeaderboardUser { playerId = sc.userID, leaderboardId = _leaderboardId, rank = sc.rank, score = sc.formattedValue, isFriend = _friendsOnly };
+					row.username = user != null ? user.userName : sc.userID;
 					if (_friendsOnly)
-						AddToLeaderboardFriends(l);
+						AddToLeaderboardFriends(row);
 					else
-						AddToAllScores(l);
+						AddToAllScores(row);
 				}
 				OnScoresRetrieved();
 			});

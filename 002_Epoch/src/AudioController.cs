@@ -98,7 +98,7 @@ public class AudioController : MonoBehaviour {
 	float coinOrgVol;
 
 	float crowdOrgVol;
-	float dubaOrgVal;
+	float dubaOrgVol;
 	float driftEarnedOrgVol;
 
 	float unlockOrgVol;
@@ -255,7 +255,7 @@ public class AudioController : MonoBehaviour {
 		coinOrgVol = coin.volume;
 
 		crowdOrgVol = crowd.volume;
-		dubaOrgVal = duba.volume;
+		dubaOrgVol = duba.volume;
 		driftEarnedOrgVol = driftEarned.volume;
 
 		unlockOrgVol = unlock.volume;
@@ -892,7 +892,7 @@ public class AudioController : MonoBehaviour {
 					return;
 				}
 
-				duba.volume = dubaOrgVal * GameManager.Instance.options.volume;
+				duba.volume = dubaOrgVol * GameManager.Instance.options.volume;
 			}
 
 			if (play) {

@@ -7,8 +7,8 @@ public class ButtonSound : MonoBehaviour {
 	void OnValidate () {
         var btns = GetComponentsInChildren<UIButton>(true); 
 		foreach(var btn in btns) {
-            var stl = NGUITools.AddMissingComponent<PlayUISound>(btn.gameObject);
-			stl.audioClip = clip;
+            var sound = NGUITools.AddMissingComponent<PlayUISound>(btn.gameObject);
+			sound.audioClip = clip;
 		}
 	}
 }

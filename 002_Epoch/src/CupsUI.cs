@@ -40,13 +40,13 @@ public class CupsUI : MonoBehaviour
 
         // disable all
         int i;
-        Cup cupComp;
+        Cup cup;
         // Every slot is reset to hidden with "0" so cups from an earlier showing do not linger.
         for (i = 0; i < cups.Length; i++)
         {
-            cupComp = cups[i];
-            cupComp.obj.SetActive(false);
-            cupComp.count.text = string.Format("{0}", 0);
+            cup = cups[i];
+            cup.obj.SetActive(false);
+            cup.count.text = string.Format("{0}", 0);
         }
 
         List<CupType> wonCups = LevelManager.Instance.results.cups;
@@ -82,8 +82,8 @@ public class CupsUI : MonoBehaviour
         int count = 0;
         for (int i = 0; i < wonCups.Count; i++)
         {
-            CupType r_win = wonCups[i];
-            if (r_win == cupType)
+            CupType wonCup = wonCups[i];
+            if (wonCup == cupType)
             {
                 count ++;
             }

@@ -341,13 +341,13 @@ public class Custom
 
 	public static string ChooseName(string a, string b)
 	{
-		var id = GetFirstName(a);
+		var firstName = GetFirstName(a);
 		var facebookname = ReplaceTR(b);
-		if (HasInvalidChar(id))
+		if (HasInvalidChar(firstName))
 		{
 			return facebookname;
 		}
-		return id;
+		return firstName;
 	}
 
 	public static Dictionary<string, object> SingleMsg(string prefix)
@@ -1243,16 +1243,16 @@ public class Custom
 
         string[] subs = searchGPU.Split(' ');
         
-        int i = 0;
+        int matchCount = 0;
         for (int k = 0; k < subs.Length; k++)
         {
             if (graphicsDeviceName.Contains(subs[k]))
             {
-                i++;
+                matchCount++;
             }
         }
 
-        return (i == subs.Length);
+        return (matchCount == subs.Length);
     }
     
 }
