@@ -14,13 +14,13 @@ public class GarageAcceptUpgradeButton : MenuButton
 
     public override void OnEnable()
     {
-        base.CancelInvoke("ParanYok");
+        CancelInvoke("ParanYok");
         this.currentVehicle = GarageBase.Instance.currentVehicle;
         this.lastLevel = GameManager.Instance.GetUserVehicleLastUpgradeInd(this.currentVehicle.vehicleId);
-        int num = this.lastLevel + 1;
+        int nextUpgradeInd = this.lastLevel + 1;
         if (this.lastLevel < this.currentVehicle.upgrades.Length - 1)
         {
-            this.upgradeSpec = this.currentVehicle.upgrades[num];
+            this.upgradeSpec = this.currentVehicle.upgrades[nextUpgradeInd];
             this.priceLabel.text = Custom.ToCurrency(this.upgradeSpec.price);
             return;
         }
@@ -29,7 +29,7 @@ public class GarageAcceptUpgradeButton : MenuButton
 
     public override void OnClick()
     {
-        base.CancelInvoke("ParanYok");
+        CancelInvoke("ParanYok");
         if (GarageBase.Instance.canUpgrade)
         {
             if (GameManager.Instance.UpgradeVehicle(this.currentVehicle.vehicleId, this.lastLevel + 1, this.upgradeSpec.price, this.upgradeSpec.priceType))
@@ -48,7 +48,7 @@ public class GarageAcceptUpgradeButton : MenuButton
             TopMsgUI.Instance.Message(TopMsgType.Error, "ERROR", "Insufficient funds", string.Empty, true);
             if (this.windowUI != null)
             {
-                base.Invoke("ParanYok", 1f);
+                Invoke("ParanYok", 1f);
                 return;
             }
             GarageUIManager.Instance.Upgrade(false);

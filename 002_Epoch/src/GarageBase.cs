@@ -31,7 +31,7 @@ public class GarageBase : MonoBehaviour
     private void OnEnable()
     {
         this.currentVehicleInd = 0;
-        this.onlyModeSpecialCars = (GameManager.Instance.currentModeCore != null);
+        this.onlyModeSpecialCars = GameManager.Instance.currentModeCore != null;
         this.CreateVehicles();
         Vehicle vehicle = GameManager.Instance.GetUserCurrentVehicleDetails();
         if (vehicle != null && this.currentVehicles != null && this.currentVehicles.Contains(vehicle))
@@ -67,12 +67,12 @@ public class GarageBase : MonoBehaviour
                     Custom.LogError(this.allVehicles[j].firstName + " " + this.allVehicles[j].lastName + " garaj prefabı yok");
                     continue;
                 }
-                GameObject gameObject = Custom.CreateObject(this.allVehicles[j].garagePrefab, this.vehiclesContainer);
-                gameObject.transform.localPosition = this.allVehicles[j].garagePrefab.transform.localPosition;
-                gameObject.transform.localRotation = this.allVehicles[j].garagePrefab.transform.localRotation;
-                this.allVehicles[j].garageObj = gameObject;
-                this.allVehicles[j].vehicleStyleScript = gameObject.GetComponent<SetVehicleStyle>();
-                gameObject.SetActive(false);
+                GameObject garageObj = Custom.CreateObject(this.allVehicles[j].garagePrefab, this.vehiclesContainer);
+                garageObj.transform.localPosition = this.allVehicles[j].garagePrefab.transform.localPosition;
+                garageObj.transform.localRotation = this.allVehicles[j].garagePrefab.transform.localRotation;
+                this.allVehicles[j].garageObj = garageObj;
+                this.allVehicles[j].vehicleStyleScript = garageObj.GetComponent<SetVehicleStyle>();
+                garageObj.SetActive(false);
             }
             this.vehiclesCreated = true;
         }
@@ -110,17 +110,17 @@ public class GarageBase : MonoBehaviour
             this.SetVehiclePaintStyle(VehiclePaintStyle.Color, GameManager.Instance.FindFreeVehicleColor(this.currentVehicle.vehicleId));
             return;
         }
-        UserVehicle userVehicleById = GameManager.Instance.GetUserVehicleById(this.currentVehicle.vehicleId);
-        if (userVehicleById != null)
+        UserVehicle userVehicle = GameManager.Instance.GetUserVehicleById(this.currentVehicle.vehicleId);
+        if (userVehicle != null)
         {
-            if (userVehicleById.currentPaintStyle == VehiclePaintStyle.Color)
+            if (userVehicle.currentPaintStyle == VehiclePaintStyle.Color)
             {
-                this.SetVehiclePaintStyle(VehiclePaintStyle.Color, userVehicleById.currentStyleId);
+                this.SetVehiclePaintStyle(VehiclePaintStyle.Color, userVehicle.currentStyleId);
                 return;
             }
-            if (userVehicleById.currentPaintStyle == VehiclePaintStyle.Sticker)
+            if (userVehicle.currentPaintStyle == VehiclePaintStyle.Sticker)
             {
-                this.SetVehiclePaintStyle(VehiclePaintStyle.Sticker, userVehicleById.currentStyleId);
+                this.SetVehiclePaintStyle(VehiclePaintStyle.Sticker, userVehicle.currentStyleId);
             }
         }
     }
@@ -134,25 +134,25 @@ public class GarageBase : MonoBehaviour
 
     public void NextVehicle()
     {
-        int num = this.currentVehicleInd + 1;
-        if (num >= this.currentVehicles.Count)
+        int nextVehicleInd = this.currentVehicleInd + 1;
+        if (nextVehicleInd >= this.currentVehicles.Count)
         {
-            num = 0;
+            nextVehicleInd = 0;
         }
         this.DisableCurrentVehicle();
-        this.currentVehicleInd = num;
+        this.currentVehicleInd = nextVehicleInd;
         this.EnableCurrentVehicle();
     }
 
     public void PrevVehicle()
     {
-        int num = this.currentVehicleInd - 1;
-        if (num < 0)
+        int prevVehicleInd = this.currentVehicleInd - 1;
+        if (prevVehicleInd < 0)
         {
-            num = this.currentVehicles.Count - 1;
+            prevVehicleInd = this.currentVehicles.Count - 1;
         }
         this.DisableCurrentVehicle();
-        this.currentVehicleInd = num;
+        this.currentVehicleInd = prevVehicleInd;
         this.EnableCurrentVehicle();
     }
 
@@ -200,8 +200,7 @@ public class GarageBase : MonoBehaviour
             {
                 return false;
             }
-            int userVehicleLastUpgradeInd = GameManager.Instance.GetUserVehicleLastUpgradeInd(this.currentVehicle.vehicleId);
-            return userVehicleLastUpgradeInd < this.currentVehicle.upgrades.Length - 1;
+            return GameManager.Instance.GetUserVehicleLastUpgradeInd(this.currentVehicle.vehicleId) < this.currentVehicle.upgrades.Length - 1;
         }
     }
 
@@ -221,15 +220,7 @@ public class GarageBase : MonoBehaviour
             }
             else
             {
-                Debug.LogError(string.Concat(new object[]
-                {
-                    this.currentVehicle.firstName,
-                    " ",
-                    this.currentVehicle.lastName,
-                    " => ",
-                    _paintStyleInd + 1,
-                    " sayıda stil yok."
-                }));
+                Debug.LogError(this.currentVehicle.firstName + " " + this.currentVehicle.lastName + " => " + (_paintStyleInd + 1) + " sayıda stil yok.");
             }
             return;
         }
@@ -247,15 +238,7 @@ public class GarageBase : MonoBehaviour
             }
             else
             {
-                Custom.LogError(string.Concat(new object[]
-                {
-                    this.currentVehicle.firstName,
-                    " ",
-                    this.currentVehicle.lastName,
-                    " => ",
-                    _paintStyleInd + 1,
-                    " sayıda renk yok."
-                }));
+                Custom.LogError(this.currentVehicle.firstName + " " + this.currentVehicle.lastName + " => " + (_paintStyleInd + 1) + " sayıda renk yok.");
             }
         }
     }

@@ -55,7 +55,7 @@ public class GaragePaintList : MonoBehaviour
 
     private void RefreshPaintObjects()
     {
-        TweenAlpha.Begin(base.gameObject, 0.15f, 1f, 0f);
+        TweenAlpha.Begin(gameObject, 0.15f, 1f, 0f);
         Custom.ClearNodes(this.colorGrid.transform);
         this.currentVehicle = GarageBase.Instance.currentVehicle;
         this.userVehicle = GameManager.Instance.GetUserVehicleById(this.currentVehicle.vehicleId);
@@ -63,23 +63,23 @@ public class GaragePaintList : MonoBehaviour
         this.stickers = this.currentVehicle.stickers;
         VehiclePaintStyle style = VehiclePaintStyle.Color;
         this.garagePaintStyleButtons = new List<GaragePaintStyleButton>();
-        int num = 0;
+        int buttonOrder = 0;
         int order = 0;
-        int num2 = 0;
+        int selectedStyleId = 0;
 
         for (int i = 0; i < this.colors.Length; i++)
         {
             if (this.userVehicle != null && this.userVehicle.currentPaintStyle == VehiclePaintStyle.Color && this.userVehicle.currentStyleId == i)
             {
-                order = num;
-                num2 = i;
+                order = buttonOrder;
+                selectedStyleId = i;
                 style = VehiclePaintStyle.Color;
             }
-            GameObject obj = Custom.CreateObject(this.colorPrefab, this.colorGrid.transform);
-            GaragePaintStyleButton component = obj.GetComponent<GaragePaintStyleButton>();
-            component.Set(i, VehiclePaintStyle.Color, num, this);
-            this.garagePaintStyleButtons.Add(component);
-            num++;
+            GameObject colorObj = Custom.CreateObject(this.colorPrefab, this.colorGrid.transform);
+            GaragePaintStyleButton colorButton = colorObj.GetComponent<GaragePaintStyleButton>();
+            colorButton.Set(i, VehiclePaintStyle.Color, buttonOrder, this);
+            this.garagePaintStyleButtons.Add(colorButton);
+            buttonOrder++;
 
         }
 
@@ -87,21 +87,21 @@ public class GaragePaintList : MonoBehaviour
         {
             if (this.userVehicle != null && this.userVehicle.currentPaintStyle == VehiclePaintStyle.Sticker && this.userVehicle.currentStyleId == i)
             {
-                order = num;
-                num2 = i;
+                order = buttonOrder;
+                selectedStyleId = i;
                 style = VehiclePaintStyle.Sticker;
             }
             GameObject stickerObj = Custom.CreateObject(this.stylePrefab, this.colorGrid.transform);
             UISprite stickerSprite = stickerObj.GetComponent<UISprite>();
             stickerSprite.atlas = this.stickers[i].btnAtlas;
             stickerSprite.spriteName = this.stickers[i].btnSprite;
-            GaragePaintStyleButton component2 = stickerObj.GetComponent<GaragePaintStyleButton>();
-            component2.Set(i, VehiclePaintStyle.Sticker, num, this);
-            num++;
-            this.garagePaintStyleButtons.Add(component2);
+            GaragePaintStyleButton stickerButton = stickerObj.GetComponent<GaragePaintStyleButton>();
+            stickerButton.Set(i, VehiclePaintStyle.Sticker, buttonOrder, this);
+            buttonOrder++;
+            this.garagePaintStyleButtons.Add(stickerButton);
         }
         this.colorGrid.repositionNow = true;
-        this.SelectPaint(style, num2, order);
+        this.SelectPaint(style, selectedStyleId, order);
     }
 
     public void SelectPaint(VehiclePaintStyle _styleType, int ind, int _order)
@@ -113,23 +113,23 @@ public class GaragePaintList : MonoBehaviour
             this.garagePaintStyleButtons[i].Activate(true);
         }
         this.garagePaintStyleButtons[_order].Activate(false);
-        int num = 0;
-        bool flag = false;
+        int price = 0;
+        bool isCurrentPaint = false;
         PriceType priceType = PriceType.Money;
         if (_styleType == VehiclePaintStyle.Color)
         {
             priceType = this.currentVehicle.colors[ind].priceType;
-            num = this.currentVehicle.colors[ind].price;
-            flag = (this.userVehicle != null && this.userVehicle.currentPaintStyle == _styleType && this.userVehicle.currentStyleId == ind);
+            price = this.currentVehicle.colors[ind].price;
+            isCurrentPaint = this.userVehicle != null && this.userVehicle.currentPaintStyle == _styleType && this.userVehicle.currentStyleId == ind;
         }
         else if (_styleType == VehiclePaintStyle.Sticker)
         {
             priceType = this.currentVehicle.stickers[ind].priceType;
-            num = this.currentVehicle.stickers[ind].price;
-            flag = (this.userVehicle != null && this.userVehicle.currentPaintStyle == _styleType && this.userVehicle.currentStyleId == ind);
+            price = this.currentVehicle.stickers[ind].price;
+            isCurrentPaint = this.userVehicle != null && this.userVehicle.currentPaintStyle == _styleType && this.userVehicle.currentStyleId == ind;
 
         }
-        if (flag)
+        if (isCurrentPaint)
         {
             this.paintButton.isEnabled = false;
             this.paintButtonText.text = Custom.GetLocalizeStr("PAINTED", string.Empty);
@@ -149,7 +149,7 @@ public class GaragePaintList : MonoBehaviour
             this.cashIcon.SetActive(priceType == PriceType.Money);
             this.coinIcon.SetActive(priceType == PriceType.Gold);
             this.paintButton.isEnabled = true;
-            this.priceLabel.text = Custom.ToCurrency(num);
+            this.priceLabel.text = Custom.ToCurrency(price);
             this.paintButtonText.text = Custom.GetLocalizeStr("PAINT", string.Empty);
             this.paintButtonTextTransform.localPosition = this.paintButtonTextOrgPosition;
         }
@@ -158,7 +158,7 @@ public class GaragePaintList : MonoBehaviour
 
     public bool Paint()
     {
-        bool flag = false;
+        bool painted = false;
         int price = 0;
         PriceType priceType = PriceType.Money;
         if (this.currentStyle == VehiclePaintStyle.Color)
@@ -176,20 +176,20 @@ public class GaragePaintList : MonoBehaviour
             GameManager.Instance.SetVehiclePaintStyle(this.currentVehicle.vehicleId, this.currentStyle, this.currentStyleId);
             this.RefreshPaintObjects();
             AudioController.Instance.Paint(true);
-            flag = true;
+            painted = true;
         }
         else if (GameManager.Instance.BuyVehiclePaintStyle(this.currentStyle, this.currentStyleId, price, priceType, this.currentVehicle.vehicleId))
         {
             this.RefreshPaintObjects();
             AudioController.Instance.Paint(true);
-            flag = true;
+            painted = true;
         }
         else
         {
-            flag = false;
+            painted = false;
         }
         this.colorGrid.repositionNow = true;
-        if (flag)
+        if (painted)
         {
             GarageUIManager.Instance.Paint(false);
         }
@@ -200,6 +200,6 @@ public class GaragePaintList : MonoBehaviour
         catch
         {
         }
-        return flag;
+        return painted;
     }
 }

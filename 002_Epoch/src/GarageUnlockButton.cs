@@ -5,9 +5,9 @@ public class GarageUnlockButton : MenuButton
     
     public override void OnClick()
     {
-        base.CancelInvoke("ParanYok");
-        bool flag = !GarageBase.Instance.isOwned;
-        if (!flag)
+        CancelInvoke("ParanYok");
+        bool canUnlock = !GarageBase.Instance.isOwned;
+        if (!canUnlock)
         {
             this.CannotUnlock();
             return;
@@ -35,7 +35,7 @@ public class GarageUnlockButton : MenuButton
         TopMsgUI.Instance.Message(TopMsgType.Error, "ERROR", "Insufficient funds", string.Empty, true);
         if (this.windowUI != null)
         {
-            base.Invoke("ParanYok", 1f);
+            Invoke("ParanYok", 1f);
         }
     }
 

@@ -24,10 +24,10 @@ public class GarageVehicleDefaultInfo : MonoBehaviour
         if (currentVehicle != null)
         {
             this.vehicleName.text = string.Format("{0} {1}", currentVehicle.firstName, currentVehicle.lastName);
-            int num = 0;
+            int level = 0;
             if (GarageBase.Instance.isOwned)
             {
-                num = GameManager.Instance.GetUserVehicleLastUpgradeLevel(currentVehicle.vehicleId);
+                level = GameManager.Instance.GetUserVehicleLastUpgradeLevel(currentVehicle.vehicleId);
                 if (this.upgradeButton != null)
                 {
                     this.upgradeButton.SetActive(true);
@@ -39,7 +39,7 @@ public class GarageVehicleDefaultInfo : MonoBehaviour
             }
             else
             {
-                num = currentVehicle.level;
+                level = currentVehicle.level;
                 if (this.upgradeButton != null)
                 {
                     this.upgradeButton.SetActive(false);
@@ -52,7 +52,7 @@ public class GarageVehicleDefaultInfo : MonoBehaviour
             }
             if (this.levelNum != null)
             {
-                this.levelNum.text = Custom.ToString(num, false, false);
+                this.levelNum.text = Custom.ToString(level, false, false);
             }
         }
     }
