@@ -10,20 +10,20 @@ public class GamePlayWindow : MonoBehaviour
 
 	private void OnEnable()
 	{
-		controlsWindow.SetActive(value: false);
-		gamepadWindow.SetActive(value: false);
+		controlsWindow.SetActive(false);
+		gamepadWindow.SetActive(false);
 		GoBack();
 	}
 
 	public void GoBack()
 	{
-		controlsWindow.SetActive(value: true);
-		gamepadWindow.SetActive(value: false);
+		controlsWindow.SetActive(true);
+		gamepadWindow.SetActive(false);
 	}
 
 	public void OpenGamepadSettings()
 	{
-		controlsWindow.SetActive(value: false);
-		gamepadWindow.SetActive(value: true);
+		controlsWindow.SetActive(false);
+		gamepadWindow.SetActive(true);
 	}
 }

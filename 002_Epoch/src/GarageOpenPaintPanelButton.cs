@@ -6,7 +6,7 @@ public class GarageOpenPaintPanelButton : MonoBehaviour
 
     private void Awake()
     {
-        this.button = base.GetComponent<UIButton>();
+        this.button = GetComponent<UIButton>();
     }
 
     private void OnEnable()

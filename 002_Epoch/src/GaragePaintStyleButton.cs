@@ -17,9 +17,9 @@ public class GaragePaintStyleButton : MonoBehaviour
         this.paintList = _paintList;
         this.id = _id;
         this.order = _order;
-        this.button = base.GetComponent<UIButton>();
+        this.button = GetComponent<UIButton>();
         this.paintStyle = _paintStyle;
-        this.sprite = base.GetComponent<UISprite>();
+        this.sprite = GetComponent<UISprite>();
         this.SetButtonColor();
     }
 
@@ -33,13 +33,13 @@ public class GaragePaintStyleButton : MonoBehaviour
                 color = GarageBase.Instance.currentVehicle.colors[this.id].buttonColor;
             }
             this.sprite.color = color;
-            this.button.defaultColor = (this.button.hover = (this.button.pressed = color));
+            this.button.defaultColor = this.button.hover = this.button.pressed = color;
             this.button.disabledColor = color;
             return;
         }
         if (this.paintStyle == VehiclePaintStyle.Sticker)
         {
-            this.button.defaultColor = (this.button.hover = (this.button.pressed = Color.white));
+            this.button.defaultColor = this.button.hover = this.button.pressed = Color.white;
             this.button.disabledColor = Color.white;
         }
     }

@@ -58,6 +58,6 @@ public class GarageUIManager : MonoBehaviour
     public void OnLevelLoading()
     {
         this.loadingScreen.SetActive(true);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 }

@@ -10,7 +10,7 @@ public class GarageUpgradeVehicleButton : MonoBehaviour
         {
             if (this.m_button == null)
             {
-                this.m_button = base.GetComponent<UIButton>();
+                this.m_button = GetComponent<UIButton>();
             }
             return this.m_button;
         }
