@@ -96,8 +96,7 @@ public class GSLeaderboardsUI : MonoBehaviour
         {
             for (int i = 0; i < history.size; i++)
             {
-                GameObject g = history[i];
-                g.SetActive(false);
+                history[i].SetActive(false);
             }
             history.Pop();
         }
@@ -127,15 +126,15 @@ public class GSLeaderboardsUI : MonoBehaviour
             if(_mode.trackInfos.Length == 1)
             {
                 //show users tab
-                Leaderboard l = GameManager.Instance.SelectLeaderboard(_mode.modeType.Type, _mode.leaderboardScoreTypes[0], _mode.trackInfos[0].trackObj.m_track.sceneName);
+                Leaderboard leaderboard = GameManager.Instance.SelectLeaderboard(_mode.modeType.Type, _mode.leaderboardScoreTypes[0], _mode.trackInfos[0].trackObj.m_track.sceneName);
                 
-                if(l == null)
+                if(leaderboard == null)
                 {
                     Debug.Log("Leaderboard yok: " + _mode.modeType.Type + " " + _mode.leaderboardScoreTypes[0] + " " + _mode.trackInfos[0].trackObj.m_track.sceneName);
                     return;
                 }
                 selectedScoreType = _mode.leaderboardScoreTypes[0];
-                ShowUsers(l.leaderboardId, Custom.GetLocalizeStr(_mode.title, string.Empty));
+                ShowUsers(leaderboard.leaderboardId, Custom.GetLocalizeStr(_mode.title, string.Empty));
              }
             else
             {
@@ -215,12 +214,12 @@ public class GSLeaderboardsUI : MonoBehaviour
 
     public void RefreshUsersList(bool _global)
     {
-        friendsOnly = (!_global) ? true : false;
+        friendsOnly = !_global;
         ShowUsers(selectedLeaderboardId, leaderboardTitle);
     }
 
     void LateUpdate()
     {
-        loadingLabel.gameObject.SetActive(GameManager.Instance.leaderboardUsers.Count == 0); ;
+        loadingLabel.gameObject.SetActive(GameManager.Instance.leaderboardUsers.Count == 0);
     }
 }

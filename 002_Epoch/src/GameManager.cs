@@ -134,8 +134,8 @@ public class GameManager : GameBase
 
 	public bool CanUseFreeProduct(MarketBedava freeProduct)
 	{
-		string name = Db.frees + freeProduct.enumTip;
-		return !ES2.Exists(name) || Custom.IsPassTime(ES2.Load<long>(name), houseAdCheckTime);
+		string key = Db.frees + freeProduct.enumTip;
+		return !ES2.Exists(key) || Custom.IsPassTime(ES2.Load<long>(key), houseAdCheckTime);
 	}
 
 	#endregion

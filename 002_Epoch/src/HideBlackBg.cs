@@ -16,7 +16,7 @@ public class HideBlackBg : MonoBehaviour {
 		}
 	}
 	
-	void OnReplaySatateChanged (ReplayState _state) {
+	void OnReplayStateChanged (ReplayState _state) {
 		
 		if (state == ReplayState.PlaybackFinished && _state == ReplayState.Playback){
 			Enable ();
@@ -28,12 +28,12 @@ public class HideBlackBg : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		Delegates.OnReplayStateChanged += OnReplaySatateChanged;
+		Delegates.OnReplayStateChanged += OnReplayStateChanged;
 		Enable ();
 	}
 
 	void OnDisable () {
-		Delegates.OnReplayStateChanged -= OnReplaySatateChanged;
+		Delegates.OnReplayStateChanged -= OnReplayStateChanged;
 		
 	}
 

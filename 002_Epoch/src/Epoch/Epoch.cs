@@ -7,8 +7,8 @@ namespace Epoch {
 		private static readonly DateTime epochStart = new DateTime(1970, 1, 1, 0, 0, 0);
 		private static readonly DateTimeOffset epochDateTimeOffset = new DateTimeOffset(1970, 1, 1, 0, 0, 0, TimeSpan.Zero);
 
-		public static DateTime FromUnix(int secondsSinceepoch) {
-			return epochStart.AddSeconds(secondsSinceepoch);
+		public static DateTime FromUnix(int secondsSinceEpoch) {
+			return epochStart.AddSeconds(secondsSinceEpoch);
 		}
 
 		public static DateTimeOffset FromUnix(int secondsSinceEpoch, int timeZoneOffsetInMinutes) {
