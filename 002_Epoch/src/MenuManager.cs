@@ -74,10 +74,10 @@ internal class MenuManager : MenuUIManager
 		{
 			_window.menuTree.Open(fromHistory, lastClickedNode);
 			AnimateBg(fromHistory);
-			if ((bool)_window.header)
+			if (_window.header)
 			{
-				header.SetActive(value: true);
-				_window.header.SetActive(value: true);
+				header.SetActive(true);
+				_window.header.SetActive(true);
 			}
 		}
 		else
@@ -135,10 +135,10 @@ internal class MenuManager : MenuUIManager
 		{
 			menuWindow.menuTree.Close(removeFromHistory, lastClickedNode);
 		}
-		if ((bool)menuWindow.header)
+		if (menuWindow.header)
 		{
-			menuWindow.header.SetActive(value: false);
-			header.SetActive(value: false);
+			menuWindow.header.SetActive(false);
+			header.SetActive(false);
 		}
 		ShowHideMenuObjs(menuWindow.objsToDeactive, show: true);
 		ShowHideMenuObjs(menuWindow.objsToActive, show: false);
@@ -176,18 +176,18 @@ internal class MenuManager : MenuUIManager
 		if (!direct && !GameManager.isRaced)
 		{
 			GameManager.menuHistory.Add(menuWindow);
-			MenuWindow menuWindow2 = new MenuWindow();
-			menuWindow2.objsToActive = new GameObject[1]
+			MenuWindow introWindow = new MenuWindow();
+			introWindow.objsToActive = new GameObject[1]
 			{
 				intro
 			};
-			menuWindow2.objsToDeactive = new GameObject[1]
+			introWindow.objsToDeactive = new GameObject[1]
 			{
 				mainMenuPanel
 			};
-			menuWindow2.isPopup = false;
-			menuWindow2.titleLocalizeKey = "intro";
-			OnMenuButtonClicked(menuWindow2, null);
+			introWindow.isPopup = false;
+			introWindow.titleLocalizeKey = "intro";
+			OnMenuButtonClicked(introWindow, null);
 			ResetBg();
 			lastBgScale = Vector3.one;
 		}
@@ -225,12 +225,12 @@ internal class MenuManager : MenuUIManager
 
 	public void GoToChallenges()
 	{
-		SelectGameModeButton[] array = Object.FindObjectsOfType<SelectGameModeButton>();
-		if (array != null && array.Length > 0)
+		SelectGameModeButton[] gameModeButtons = Object.FindObjectsOfType<SelectGameModeButton>();
+		if (gameModeButtons != null && gameModeButtons.Length > 0)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < gameModeButtons.Length; i++)
 			{
-				SelectGameModeButton selectGameModeButton = array[i];
+				SelectGameModeButton selectGameModeButton = gameModeButtons[i];
 				if (selectGameModeButton.mode == "Challenge")
 				{
 					selectGameModeButton.OnClick();
@@ -239,15 +239,14 @@ internal class MenuManager : MenuUIManager
 		}
 	}
 
-	private void AnimateBg(bool removeFromHistory)
+	private void AnimateBg(bool fromHistory)
 	{
-		bool flag = !removeFromHistory;
 		if (forceBgAnimateFwd)
 		{
 			forceBgAnimateFwd = false;
 			toBgScale = lastBgScale;
 		}
-		else if (flag)
+		else if (!fromHistory)
 		{
 			toBgScale = new Vector3(lastBgScale.x + 0.15f, lastBgScale.y + 0.15f, lastBgScale.z + 0.15f);
 		}
@@ -255,11 +254,11 @@ internal class MenuManager : MenuUIManager
 		{
 			toBgScale = new Vector3(lastBgScale.x - 0.15f, lastBgScale.y - 0.15f, lastBgScale.z - 0.15f);
 		}
-		Vector3 vector = toBgScale;
-		vector.x = Mathf.Clamp(vector.x, 1f, 1.3f);
-		vector.y = Mathf.Clamp(vector.x, 1f, 1.3f);
-		vector.z = Mathf.Clamp(vector.x, 1f, 1.3f);
-		toBgScale = vector;
+		Vector3 clampedScale = toBgScale;
+		clampedScale.x = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
+		clampedScale.y = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
+		clampedScale.z = Mathf.Clamp(clampedScale.x, 1f, 1.3f);
+		toBgScale = clampedScale;
 		lastBgScale = toBgScale;
 		TweenScale.Begin(baseBg, 0.4f, toBgScale);
 	}

@@ -79,7 +79,7 @@ public class MenuTree : WindowUI
             effectObjs.Insert(0, _node);
         }
 
-        objs = GetComponentsInChildren<MenuNode>(true) as MenuNode[];
+        objs = GetComponentsInChildren<MenuNode>(true);
         for (int i = 0; i < objs.Length; i++)
         {
             objs[i].Prepare();
@@ -129,14 +129,14 @@ public class MenuTree : WindowUI
 
     IEnumerator CloseAnimate(bool kucult, MenuNode _clickedNode)
     {
-        Vector3 val;
+        Vector3 targetScale;
         if (kucult)
-            val = min;
+            targetScale = min;
         else
-            val = max;
+            targetScale = max;
 
         TweenAlpha.Begin(gameObject, 0.3f, 0f, 0f);
-        TweenScale.Begin(gameObject, 0.3f, val);
+        TweenScale.Begin(gameObject, 0.3f, targetScale);
         yield return null;
         Invoke("Deactivate", 1f);
     }

@@ -50,16 +50,16 @@ internal class MenuUIManager : MonoBehaviour
 	{
 		baseBgTransform = baseBg.transform;
 		menuTitleObj = popupHeader;
-		if ((bool)menuTitleObj)
+		if (menuTitleObj)
 		{
 			menuTitleLocalize = menuTitleObj.GetComponentInChildren<UILabel>();
 		}
-		MenuTree[] componentsInChildren = base.transform.root.GetComponentsInChildren<MenuTree>(includeInactive: true);
-		if (componentsInChildren != null && componentsInChildren.Length > 0)
+		MenuTree[] menuTrees = transform.root.GetComponentsInChildren<MenuTree>(includeInactive: true);
+		if (menuTrees != null && menuTrees.Length > 0)
 		{
-			for (int i = 0; i < componentsInChildren.Length; i++)
+			for (int i = 0; i < menuTrees.Length; i++)
 			{
-				MenuTree menuTree = componentsInChildren[i];
+				MenuTree menuTree = menuTrees[i];
 				allWindows.Add(menuTree.window);
 			}
 		}
@@ -86,7 +86,7 @@ internal class MenuUIManager : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(localize_key) && menuTitleObj != null)
 		{
-			menuTitleObj.SetActive(value: false);
+			menuTitleObj.SetActive(false);
 		}
 		else if (menuTitleLocalize != null)
 		{
@@ -97,26 +97,26 @@ internal class MenuUIManager : MonoBehaviour
 	public void ShowSyncWindow()
 	{
 		Debug.Log("+++ MenuUIManager.ShowSyncWindow");
-		syncWindow.SetActive(value: true);
+		syncWindow.SetActive(true);
 	}
 
 	public void CloseSyncWindow()
 	{
 		Debug.Log("+++ MenuUIManager.CloseSyncWindow");
-		syncWindow.SetActive(value: false);
+		syncWindow.SetActive(false);
 	}
 
 	public void FindHistoryMenuTree()
 	{
 		for (int i = 0; i < GameManager.menuHistory.Count; i++)
 		{
-			MenuWindow menuWindow = GameManager.menuHistory[i];
+			MenuWindow historyWindow = GameManager.menuHistory[i];
 			for (int j = 0; j < allWindows.Count; j++)
 			{
-				MenuWindow menuWindow2 = allWindows[j];
-				if (!string.IsNullOrEmpty(menuWindow.titleLocalizeKey) && menuWindow.titleLocalizeKey.Equals(menuWindow2.titleLocalizeKey))
+				MenuWindow knownWindow = allWindows[j];
+				if (!string.IsNullOrEmpty(historyWindow.titleLocalizeKey) && historyWindow.titleLocalizeKey.Equals(knownWindow.titleLocalizeKey))
 				{
-					menuWindow.menuTree = menuWindow2.menuTree;
+					historyWindow.menuTree = knownWindow.menuTree;
 				}
 			}
 		}
