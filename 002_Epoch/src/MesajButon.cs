@@ -67,10 +67,10 @@ public class MesajButon : MonoBehaviour
 			serverForm.AddField("device_id", GameManager.Instance.profile.device_id);
 			serverForm.AddField("v", GameManager.Instance.appVersion);
 			serverForm.AddField("bundle", GameManager.Instance.bundle);
-			WWWForm wWWForm = new WWWForm();
-			wWWForm.AddField("data", serverForm.GetForm());
-			wWWForm.AddField("token", serverForm.GetToken(GameManager.Instance.serverSignature));
-			UnityWebRequest www = UnityWebRequest.Post("http://driveline.example/Message/server_msg.php", wWWForm);
+			WWWForm form = new WWWForm();
+			form.AddField("data", serverForm.GetForm());
+			form.AddField("token", serverForm.GetToken(GameManager.Instance.serverSignature));
+			UnityWebRequest www = UnityWebRequest.Post("http://driveline.example/Message/server_msg.php", form);
 			yield return www.Send();
 			if (!GameManager.Instance.CheckWWError(www, Custom.DebugType.ServerSync))
 			{
@@ -103,12 +103,11 @@ public class MesajButon : MonoBehaviour
 
 	private void GorulduEle()
 	{
-		List<Mesaj> list = new List<Mesaj>(mesajlar);
-		foreach (Mesaj item in list)
+		foreach (Mesaj mesaj in new List<Mesaj>(mesajlar))
 		{
-			if (!string.IsNullOrEmpty(item.id) && gorulduMesajlar.Contains(item.id))
+			if (!string.IsNullOrEmpty(mesaj.id) && gorulduMesajlar.Contains(mesaj.id))
 			{
-				mesajlar.Remove(item);
+				mesajlar.Remove(mesaj);
 			}
 		}
 	}
@@ -131,23 +130,23 @@ public class MesajButon : MonoBehaviour
 		}
 		else if (bedavaKazansinMi)
 		{
-			Mesaj mesaj2 = new Mesaj();
-			mesaj2.title = Custom.GetLocalizeStr("NEED COINS?");
-			mesaj2.msg = Custom.GetLocalizeStr("\n\nWould you like to earn free coins?");
-			mesaj2.url = null;
-			mesaj2.odul = 0;
-			mesaj2.positiveAction = FreeCoinPositiveAction;
-			mesaj2.negativeAction = FreeCoinNegativeAction;
-			mesaj2.positiveButtonTitle = "Yes";
-			mesaj2.negativeButtonTitle = "No";
-			mesaj2.hasAction = true;
-			mesajlar.Add(mesaj2);
+			Mesaj mesaj = new Mesaj();
+			mesaj.title = Custom.GetLocalizeStr("NEED COINS?");
+			mesaj.msg = Custom.GetLocalizeStr("\n\nWould you like to earn free coins?");
+			mesaj.url = null;
+			mesaj.odul = 0;
+			mesaj.positiveAction = FreeCoinPositiveAction;
+			mesaj.negativeAction = FreeCoinNegativeAction;
+			mesaj.positiveButtonTitle = "Yes";
+			mesaj.negativeButtonTitle = "No";
+			mesaj.hasAction = true;
+			mesajlar.Add(mesaj);
 		}
 	}
 
 	private void OnEnable()
 	{
-		mesajSayisi.SetActive(value: false);
+		mesajSayisi.SetActive(false);
 		mesajlar = new List<Mesaj>();
 		positiveAction = PositiveAction;
 		negativeAction = NegativeAction;
@@ -219,7 +218,7 @@ public class MesajButon : MonoBehaviour
 		mesajSayiLabel.text = Custom.ToString(mesajlar.Count);
 		if (!mesajVar)
 		{
-			mesajSayisi.SetActive(value: false);
+			mesajSayisi.SetActive(false);
 		}
 	}
 
