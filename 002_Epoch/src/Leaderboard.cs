@@ -15,11 +15,11 @@ public class Leaderboard {
 
 	public Leaderboard () { }
 	
-	public Leaderboard (String _mode, ScoreType _scoreType, String _sceneName, String _andorid_id = "", String _ios_id = "") {
+	public Leaderboard (String _mode, ScoreType _scoreType, String _sceneName, String _android_id = "", String _ios_id = "") {
 		this.mode = _mode;
 		this.scoreType = _scoreType;
 		this.sceneName = _sceneName;
-		this.androidId = _andorid_id;
+		this.androidId = _android_id;
 		this.iosId = _ios_id;
 	}
 }

@@ -28,23 +28,23 @@ public class LeaderboardModeButton : MonoBehaviour
 
     string FindLeaderboard()
     {
-        string objMode = string.Empty;
+        string modeName = string.Empty;
 
         if (LevelManager.Instance != null)
         {
-           objMode = GameManager.Instance.currentGameMode.ToString();
+           modeName = GameManager.Instance.currentGameMode.ToString();
         }
         else
         {
-            objMode = mode.Type.ToString();
+            modeName = mode.Type.ToString();
         }
 
-        title = objMode;
+        title = modeName;
 
         for (int i = 0; i < GameManager.Instance.leaderboards.Count; i++)
         {
             Leaderboard l = GameManager.Instance.leaderboards[i];
-            if (l.mode.Equals(objMode) && l.scoreType.Equals(ScoreType.Distance))
+            if (l.mode.Equals(modeName) && l.scoreType.Equals(ScoreType.Distance))
                 return l.leaderboardId;
         }
 

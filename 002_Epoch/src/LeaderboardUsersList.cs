@@ -57,8 +57,7 @@ public class LeaderboardUsersList : MonoBehaviour
                     continue;
 
                 GameObject node = Custom.CreateObject(leaderboardUserNode, grid.transform);
-                LeaderboardUserNode n = node.GetComponent<LeaderboardUserNode>();
-                n.Set(l);
+                node.GetComponent<LeaderboardUserNode>().Set(l);
 
                 //Custom creating used for prefabs of different scales
                 node.transform.localRotation = leaderboardUserNode.transform.localRotation;

@@ -45,21 +45,21 @@ public class LevelLoading : MonoBehaviour {
 			modeBg.mainTexture = rally;
 		}
 
-		string m = Custom.ToStringFormat(GameManager.Instance.statics.GetTotalCups(_type, string.Empty));
-		totalCupsGolge.text = m;
-		totalCups.text = m;
+		string text = Custom.ToStringFormat(GameManager.Instance.statics.GetTotalCups(_type, string.Empty));
+		totalCupsGolge.text = text;
+		totalCups.text = text;
 
-		m = Custom.ToDriftScore(GameManager.Instance.statics.GetBestDrift(_type, string.Empty));
-		bestDriftGolge.text = m;
-		bestDrift.text = m;
+		text = Custom.ToDriftScore(GameManager.Instance.statics.GetBestDrift(_type, string.Empty));
+		bestDriftGolge.text = text;
+		bestDrift.text = text;
 
-		m = Custom.ToDistanceScore(GameManager.Instance.statics.GetBestDistance(_type, string.Empty));
-		bestDistanceGolge.text = m;
-		bestDistance.text = m;
+		text = Custom.ToDistanceScore(GameManager.Instance.statics.GetBestDistance(_type, string.Empty));
+		bestDistanceGolge.text = text;
+		bestDistance.text = text;
 
-		m = Custom.ToStringFormat(GameManager.Instance.statics.GetTotalOvertake(_type, string.Empty));
-		totalOvertakeGolge.text = m;
-		totalOvertake.text = m;
+		text = Custom.ToStringFormat(GameManager.Instance.statics.GetTotalOvertake(_type, string.Empty));
+		totalOvertakeGolge.text = text;
+		totalOvertake.text = text;
 	}
 
 	void HideGarage() {

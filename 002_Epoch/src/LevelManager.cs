@@ -411,17 +411,17 @@ public partial class LevelManager : MonoBehaviour
 
         WaypointTrigger _firstWayPoint = _spawnpoint.GetComponent<WaypointTrigger>();
 
-        TrackingCarInfo _t = player.GetComponent<TrackingCarInfo>();
+        TrackingCarInfo _trackingInfo = player.GetComponent<TrackingCarInfo>();
 
         if (_firstWayPoint != null)
         {
-            _t.latestWaypointInd = _firstWayPoint.index;
-            _t.currentWaypointInd = _firstWayPoint.index;
+            _trackingInfo.latestWaypointInd = _firstWayPoint.index;
+            _trackingInfo.currentWaypointInd = _firstWayPoint.index;
         }
         else
         {
-            _t.latestWaypointInd = 0;
-            _t.currentWaypointInd = 0;
+            _trackingInfo.latestWaypointInd = 0;
+            _trackingInfo.currentWaypointInd = 0;
         }
     }
     #endregion

@@ -32,8 +32,8 @@ public class LockScrollView : UIDragScrollView {
 
 	void FindScrollView() {
 		if (getParentScrollView) {
-			UIParentScrollView _panel = GetComponentInParent<UIParentScrollView>();
-			if (_panel) scrollView = _panel.GetComponent<UIScrollView>();
+			UIParentScrollView _parentScrollView = GetComponentInParent<UIParentScrollView>();
+			if (_parentScrollView) scrollView = _parentScrollView.GetComponent<UIScrollView>();
 		}
 	}
 }

@@ -9,15 +9,15 @@ public class ManagerInit : MonoBehaviour
 
     void Awake()
     {
-        GameManager m = FindObjectOfType<GameManager>();
-        if (!m)
+        GameManager gameManager = FindObjectOfType<GameManager>();
+        if (!gameManager)
         {
-            GameObject g = Custom.CreateObject(prefab, null);
+            GameObject managerObj = Custom.CreateObject(prefab, null);
 
             if (defaultMode == "Demo")
-                g.GetComponent<GameManager>().CreateDemoGame();
+                managerObj.GetComponent<GameManager>().CreateDemoGame();
             else if (defaultMode == "Replay")
-                g.GetComponent<GameManager>().CreateReplayGame(g.GetComponent<GameManager>().currentReplayData);
+                managerObj.GetComponent<GameManager>().CreateReplayGame(managerObj.GetComponent<GameManager>().currentReplayData);
         }
     }
 }
