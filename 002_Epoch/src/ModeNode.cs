@@ -38,12 +38,12 @@ public class ModeNode : MenuButton
 		modeObj = _modeObj;
 		modeSetting = modeObj.modeCore;
 		title.text = modeSetting.title;
-		MenuTree component = GetComponent<MenuTree>();
-		if ((bool)component)
+		MenuTree menuTree = GetComponent<MenuTree>();
+		if (menuTree)
 		{
-			window = component.window;
+			window = menuTree.window;
 		}
-		if ((bool)objToActive)
+		if (objToActive)
 		{
 			window.objsToActive = new GameObject[1]
 			{

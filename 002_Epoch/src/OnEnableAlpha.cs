@@ -77,7 +77,7 @@ public class OnEnableAlpha : MonoBehaviour {
 	}
 	
 	public void Tween () {
-		TweenAlpha tweener = TweenAlpha.Begin (gameObject,duration, toAlpha, 0f) as TweenAlpha;
+		TweenAlpha tweener = TweenAlpha.Begin (gameObject,duration, toAlpha, 0f);
 		tweener.delay = delay;
 
 		if(hideOnFinished)

@@ -15,7 +15,7 @@ public class OyunlarimizHeaderButon : MonoBehaviour
 	public void Ayarla(VOOyun bizimOyun)
 	{
 		oyun = bizimOyun;
-		if (!string.IsNullOrEmpty(bizimOyun.market_url) && !(bizimOyun.icon == null))
+		if (!string.IsNullOrEmpty(bizimOyun.market_url) && bizimOyun.icon != null)
 		{
 			butonTexture.mainTexture = bizimOyun.icon;
 		}
