@@ -54,10 +54,10 @@ public class PivotVibration : MonoBehaviour
             return;
         }
 
-        float sin = Time.time * speed;
+        float swing = Time.time * speed;
         // The cosine is scaled by 180/PI, so it swings between about -57.3 and 57.3; the drift
         // tilt of 0.003 gives about ±0.17 degrees.
-        sin = (Mathf.Cos(sin) * 180) / Mathf.PI;
+        swing = (Mathf.Cos(swing) * 180) / Mathf.PI;
 
         if (LevelManager.Instance.isDrifting)
         {
@@ -87,7 +87,7 @@ public class PivotVibration : MonoBehaviour
 
         m_transform.localPosition = Vector3.Lerp(m_transform.localPosition, posDir, Time.deltaTime * hiz);
 
-        Quaternion endRot = Quaternion.Euler(orgEuler.x + direction.x * sin, orgEuler.y + direction.y * sin, orgEuler.z + direction.z * sin);
+        Quaternion endRot = Quaternion.Euler(orgEuler.x + direction.x * swing, orgEuler.y + direction.y * swing, orgEuler.z + direction.z * swing);
 
         // Slerp clamps t to 1; at 60 fps a speed of 53 gives about 0.88, so the rotation nearly
         // reaches endRot every frame.

@@ -20,11 +20,10 @@ public class QualityManager : MonoBehaviour {
         if (sceneLight != null)
             sceneLight.shadows = (quality != GraphicQuality.NORMAL)? LightShadows.None : LightShadows.Hard;
 
-        bool a = (quality == GraphicQuality.NORMAL);
+        bool showObjects = (quality == GraphicQuality.NORMAL);
         for (int i = 0; i < sceneObjects.Length; i++)
         {
-            GameObject g = sceneObjects[i];
-            g.SetActive(a);
+            sceneObjects[i].SetActive(showObjects);
         }
 	}
 }

@@ -8,9 +8,9 @@ public class RefreshCar : MonoBehaviour
 	private VehicleAIControl aiController;
 	private float wheelsOkTime;
 	private Rigidbody m_Rigidbody;
-	private GameObject myCollider;
+	private GameObject colliderObj;
 	private Transform myTransform;
-	private WaypointProgressTracker waypointProgresss;
+	private WaypointProgressTracker waypointProgress;
 	private TrackingCarInfo trackingCarInfo;
 	private VehicleController vehicleController;
 
@@ -29,27 +29,27 @@ public class RefreshCar : MonoBehaviour
 		isPlayer = trackingCarInfo.isPlayer;
 		if(!isPlayer)
 		{
-			waypointProgresss = GetComponent<WaypointProgressTracker>();
+			waypointProgress = GetComponent<WaypointProgressTracker>();
 		}
 		vehicleController = GetComponent<VehicleController>();
 		aiController = GetComponent<VehicleAIControl>();
-		Collider collid = null;
+		Collider carCollider = null;
 		if(isBoxCollider)
 		{
-			collid = GetComponentInChildren<BoxCollider>();
+			carCollider = GetComponentInChildren<BoxCollider>();
 		}
 		else
 		{
-			collid = GetComponentInChildren<MeshCollider>();
+			carCollider = GetComponentInChildren<MeshCollider>();
 		}
 		
-		if(collid == null)
+		if(carCollider == null)
 		{
 			Debug.LogError(gameObject.name + " arabada collider yok");
 		}
 		else 
 		{
-			myCollider = collid.gameObject;
+			colliderObj = carCollider.gameObject;
 		}	
 	}
 	void OnEnable()
@@ -134,22 +134,22 @@ public class RefreshCar : MonoBehaviour
 	{
 		wheelsOkTime = Time.time;
 		velocityOkTime = Time.time;
-		myCollider.layer = Layers.aiRefreshLayer;
+		colliderObj.layer = Layers.aiRefreshLayer;
 		Transform waypoint = CachedComponents.Instance.GetWaypoint(trackingCarInfo.currentWaypointInd);
 		myTransform.position = waypoint.position;
 		myTransform.rotation = waypoint.rotation;
 		m_Rigidbody.angularVelocity = Vector3.zero;
-		waypointProgresss.Refreshed();
+		waypointProgress.Refreshed();
 	}
 	
 	private void ResetAICollision()
 	{
-		myCollider.layer = Layers.aiLayer;
+		colliderObj.layer = Layers.aiLayer;
 	}
 	
 	private void ResetPlayerCollision()
 	{
-		myCollider.layer = Layers.playerLayer;
+		colliderObj.layer = Layers.playerLayer;
 	}
 
 	public void PlayerRefresh()
@@ -163,7 +163,7 @@ public class RefreshCar : MonoBehaviour
 		}
 		
 		CancelInvoke("ResetPlayerCollision");
-		myCollider.layer = Layers.playerRefreshLayer;
+		colliderObj.layer = Layers.playerRefreshLayer;
 		Invoke("ResetPlayerCollision", 5);
 		m_Rigidbody.angularVelocity = Vector3.zero;
 		m_Rigidbody.velocity = Vector3.zero;
