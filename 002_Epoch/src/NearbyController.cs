@@ -138,10 +138,10 @@ public class NearbyController : MonoBehaviour
         GameObject playerObj = new GameObject(player.Name);
         playerObj.transform.SetParent(lobbyPanel.transform, false);
 
-        NearbyPlayerController p = playerObj.AddComponent<NearbyPlayerController>();
-        p.playerName = player.Name;
-        p.vehicleId = Encoding.UTF8.GetString(data);
-        players.Add(player.EndpointId, p);
+        NearbyPlayerController playerController = playerObj.AddComponent<NearbyPlayerController>();
+        playerController.playerName = player.Name;
+        playerController.vehicleId = Encoding.UTF8.GetString(data);
+        players.Add(player.EndpointId, playerController);
     }
 
     void ShowLobbyPanel()
@@ -159,8 +159,8 @@ public class NearbyController : MonoBehaviour
         NearbyRoom.StopAll();
         currentRoom = null;
 
-        foreach (NearbyPlayerController p in players.Values)
-            Destroy(p.gameObject);
+        foreach (NearbyPlayerController playerController in players.Values)
+            Destroy(playerController.gameObject);
         players.Clear();
 
         foreach (string endpointId in new List<string>(discoveredRooms.Keys))

@@ -113,28 +113,28 @@ public class Oyunlarimiz : MonoBehaviour {
 				yield break;
 			}
 
-			Dictionary<string, object> _temp = response.data;
+			Dictionary<string, object> _data = response.data;
 			{
 				object _tempValue;
-				if (_temp.TryGetValue("oyunlar", out _tempValue)) {
+				if (_data.TryGetValue("oyunlar", out _tempValue)) {
 					oyunListesi = Json.decodeObject<List<VOOyun>>(_tempValue);
 				}
 			}
 			{
 				object _tempValue;
-				if (_temp.TryGetValue("interval", out _tempValue)) {
+				if (_data.TryGetValue("interval", out _tempValue)) {
 					interval = Custom.ToInt32(_tempValue);
 				}
 			}
 			{
 				object _tempValue;
-				if (_temp.TryGetValue("max_gosterim", out _tempValue)) {
+				if (_data.TryGetValue("max_gosterim", out _tempValue)) {
 					max_gosterim = Custom.ToInt32(_tempValue);
 				}
 			}
 			{
 				object _tempValue;
-				if (_temp.TryGetValue("otomatik_goster", out _tempValue)) {
+				if (_data.TryGetValue("otomatik_goster", out _tempValue)) {
 					otomatik_goster = (bool)_tempValue;
 				}
 			}

@@ -17,11 +17,11 @@ public class PlayerScoreUI : MonoBehaviour
     float lastDotTime;
 
     string dot = ".";
-    string str = string.Empty;
+    string placeholder = string.Empty;
 
     void OnEnable()
     {
-        str = string.Empty;
+        placeholder = string.Empty;
         timer = 0;
     }
 
@@ -29,13 +29,13 @@ public class PlayerScoreUI : MonoBehaviour
     {
         if (GameManager.Instance.leaderboardUsers.Count > 0)
         {
-            LeaderboardUser l = GameManager.Instance.leaderboardUsers[0];
-            if (l != null && l.playerId.Equals(GameManager.Instance.profile.gs_id))
+            LeaderboardUser topUser = GameManager.Instance.leaderboardUsers[0];
+            if (topUser != null && topUser.playerId.Equals(GameManager.Instance.profile.gs_id))
             {
                 transform.GetChild(0).gameObject.SetActive(true);
-                rank.text = string.Format("{0}.", l.rank);
-                username.text = l.username;
-                score.text = l.score;
+                rank.text = string.Format("{0}.", topUser.rank);
+                username.text = topUser.username;
+                score.text = topUser.score;
             }
             else
             {
@@ -53,26 +53,26 @@ public class PlayerScoreUI : MonoBehaviour
         if (GSLeaderboardsUI.Instance.progressFinished)
         {
             Hide();
-            str = "0";
+            placeholder = "0";
         }
         else
         {
             if(kacNokta == 3 && Time.time - 0.5f > lastDotTime)
             {
                 kacNokta = 0;
-                str = string.Empty;
+                placeholder = string.Empty;
             }
             else if(Time.time - 0.5f > lastDotTime)
             {
                 kacNokta++;
-                str += dot;
+                placeholder += dot;
                 lastDotTime = Time.time;
             }
         }
 
-        rank.text = str;
-        username.text = (!string.IsNullOrEmpty(GameManager.Instance.profile.gs_username)) ? GameManager.Instance.profile.gs_username : GameManager.Instance.profile.display_name;
-        score.text = str;
+        rank.text = placeholder;
+        username.text = !string.IsNullOrEmpty(GameManager.Instance.profile.gs_username) ? GameManager.Instance.profile.gs_username : GameManager.Instance.profile.display_name;
+        score.text = placeholder;
     }
 
     void Hide()

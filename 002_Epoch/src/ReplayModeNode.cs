@@ -49,10 +49,10 @@ public class ReplayModeNode : MonoBehaviour
 
         lapTrigger = GameObject.FindGameObjectWithTag("LapTrigger");
 
-        GameObject race = GameObject.FindGameObjectWithTag("Assist");
-        if (race != null)
+        GameObject assist = GameObject.FindGameObjectWithTag("Assist");
+        if (assist != null)
         {
-            race.SetActive(false);
+            assist.SetActive(false);
         }
 
 
@@ -206,12 +206,12 @@ public class ReplayModeNode : MonoBehaviour
         GameObject fakeAIVehicle = vehicleAI.prefab;
         Debug.Log(replayObj.vehicleId + " ai oluşacak");
 
-        GameObject _AI = Custom.CreateObject(fakeAIVehicle, null);
+        GameObject aiObj = Custom.CreateObject(fakeAIVehicle, null);
 
-        VehicleController vehicleController = _AI.GetComponent<VehicleController>();
+        VehicleController vehicleController = aiObj.GetComponent<VehicleController>();
         vehicleController.SwitchToReplayMode();
         
-        ObjectReplayer objectReplayer = _AI.GetComponent<ObjectReplayer>();
+        ObjectReplayer objectReplayer = aiObj.GetComponent<ObjectReplayer>();
 
         createdObjects.Add(objectReplayer);
 
@@ -240,24 +240,24 @@ public class ReplayModeNode : MonoBehaviour
         GameObject fakePlayerVehicle = vehicle.playerPrefab;
         Debug.Log(replayObj.vehicleId + " oluşacak");
 
-        GameObject _Player = Custom.CreateObject(fakePlayerVehicle, null);
+        GameObject playerObj = Custom.CreateObject(fakePlayerVehicle, null);
 
-        replayLevelManager.vehicleAudioController = _Player.GetComponent<VehicleAudioController>();
+        replayLevelManager.vehicleAudioController = playerObj.GetComponent<VehicleAudioController>();
 
-        VehicleController vehicleController = _Player.GetComponent<VehicleController>();
+        VehicleController vehicleController = playerObj.GetComponent<VehicleController>();
 
         vehicleController.SwitchToReplayMode();
 
-        ObjectReplayer objectReplayer = _Player.GetComponent<ObjectReplayer>();
+        ObjectReplayer objectReplayer = playerObj.GetComponent<ObjectReplayer>();
 
         createdObjects.Add(objectReplayer);
 
         if (replayObj.racerType == RacerType.Player)
         {
-            playerTransform = _Player.transform;
+            playerTransform = playerObj.transform;
         }
 
-        SetVehicleStyle setVehicleStyle = _Player.GetComponent<SetVehicleStyle>();
+        SetVehicleStyle setVehicleStyle = playerObj.GetComponent<SetVehicleStyle>();
         if (replayObj.vehicleStyle == VehiclePaintStyle.Color)
         {
             setVehicleStyle.SetColor(vehicle.colors[replayObj.vehicleStyleInd].color, vehicle.defaultMaterial, false);
