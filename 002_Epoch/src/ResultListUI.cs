@@ -97,9 +97,9 @@ public class ResultListUI : MonoBehaviour {
                 cup.SetActive(true);
             }
         } else if(cup && flag) {
-            var str            = LevelManager.Instance.results.wonCup && LevelManager.Instance.results.cups.Count > 0;
-            cup.SetActive(str);
-            flag.SetActive(!str);
+            var showCup        = LevelManager.Instance.results.wonCup && LevelManager.Instance.results.cups.Count > 0;
+            cup.SetActive(showCup);
+            flag.SetActive(!showCup);
         }
 
         // total money
@@ -145,8 +145,8 @@ public class ResultListUI : MonoBehaviour {
         scrollView.RestrictWithinBounds(true);
 
         for(int i = 0; i < LevelManager.Instance.results.nodes.Count; i++) {
-            GameObject   obj  = Custom.CreateObject(resultNode, grid.transform);
-            ResultNodeUI node = obj.GetComponentInChildren<ResultNodeUI>();
+            GameObject   nodeObj = Custom.CreateObject(resultNode, grid.transform);
+            ResultNodeUI node    = nodeObj.GetComponentInChildren<ResultNodeUI>();
             node.Set(LevelManager.Instance.results.nodes[i]);
             nodes.Add(node);
         }
@@ -157,8 +157,8 @@ public class ResultListUI : MonoBehaviour {
     }
 
     private void Spring(Vector3 pos) {
-        Vector3 d = new Vector3(pos.x, pos.y - yPadding, pos.z);
-        SpringPosition.Begin(grid.gameObject, -d, 8);
+        Vector3 paddedPos = new Vector3(pos.x, pos.y - yPadding, pos.z);
+        SpringPosition.Begin(grid.gameObject, -paddedPos, 8);
     }
 
     IEnumerator Animate() {

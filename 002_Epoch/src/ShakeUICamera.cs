@@ -65,15 +65,15 @@ public class ShakeUICamera : MonoBehaviour {
 		
 		float clampedTargetRot = Mathf.Clamp(targetRot, -0.03f, 0.03f);
 		
-		xx = Mathf.Lerp(xx, clampedTargetRot, Time.deltaTime * 10);
+		smoothedRot = Mathf.Lerp(smoothedRot, clampedTargetRot, Time.deltaTime * 10);
 		
-		Vector3 addPos = new Vector3(-xx, dirY, 0);
+		Vector3 addPos = new Vector3(-smoothedRot, dirY, 0);
 
 		m_transform.position = addPos;
 		
 	}
 	
 	
-	private float xx;
+	private float smoothedRot;
 	
 }

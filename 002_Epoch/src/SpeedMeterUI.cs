@@ -84,10 +84,10 @@ public class SpeedMeterUI : MonoBehaviour {
 
 		if (target.gearNum > -1 && target.gearNum < target.gearCount - 1)
 		{
-			float distance = target.curveSpeed - (target.gearFrames[target.gearNum].time);
-            float custonDistance = distance / vektorUzunluklari[target.gearNum];
+			float distance = target.curveSpeed - target.gearFrames[target.gearNum].time;
+            float gearFraction = distance / vektorUzunluklari[target.gearNum];
             
-			fillValue = gostergeUzunluk * custonDistance;
+			fillValue = gostergeUzunluk * gearFraction;
 			fillValue += minFillValue;
 		}
 		

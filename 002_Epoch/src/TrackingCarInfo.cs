@@ -407,10 +407,10 @@ public class TrackingCarInfo : MonoBehaviour
         // Height is dropped so only ground movement counts. A move from (0,5,0) to (3,0,4) adds 5.
         Vector3 position = new Vector3(myTransform.position.x, 0, myTransform.position.z);
         Vector3 lastPos = new Vector3(lastPosition.x, 0, lastPosition.z);
-        float sqrMagnitude = (position - lastPos).sqrMagnitude;
-        sqrMagnitude = Mathf.Sqrt(sqrMagnitude);
+        float stepLength = (position - lastPos).sqrMagnitude;
+        stepLength = Mathf.Sqrt(stepLength);
 
-        distanceTravelled += sqrMagnitude;
+        distanceTravelled += stepLength;
         lastPosition = myTransform.position;
 
         distanceRef.Value = Mathf.Round(distanceTravelled);
@@ -542,13 +542,12 @@ public class TrackingCarInfo : MonoBehaviour
             return;
         }
 
-        // Despite its name, this holds an angle in degrees between the car and the waypoint's
-        // direction, not a dot product.
-        float dot = Vector3.Angle(myTransform.forward, CachedComponents.Instance.GetWaypoint(currentWaypointInd).forward);
+        // This holds the angle in degrees between the car and the waypoint's direction.
+        float angle = Vector3.Angle(myTransform.forward, CachedComponents.Instance.GetWaypoint(currentWaypointInd).forward);
 
         // Wrong way needs a speed above 2 units/s (squared above 4) and a heading more than 100
         // degrees off the track direction.
-        isWrongWay = (m_rigidbody.velocity.sqrMagnitude > 4) && (dot > 100);
+        isWrongWay = (m_rigidbody.velocity.sqrMagnitude > 4) && (angle > 100);
 
         if (!isWrongWay)
         {
