@@ -127,15 +127,15 @@ public class StoreUIManager : MonoBehaviour
 			for(int i=0; i<StoreManager.Instance.products.Count; i++)
 			{
 				Debug.Log("+++++ " + i);
-				GameObject obj = (GameObject)Custom.CreateObject(productPrefab, grid.transform);
-				if(coinProducts.Contains(obj) == false)
+				GameObject productObj = Custom.CreateObject(productPrefab, grid.transform);
+				if(coinProducts.Contains(productObj) == false)
 				{
-					coinProducts.Add(obj);
+					coinProducts.Add(productObj);
 				}
-				obj.transform.localRotation = productPrefab.transform.localRotation;
-				obj.name = i + " " + productPrefab.name;
-				obj.GetComponent<StoreProductNode>().SetCoin(i, StoreManager.Instance.products[i]);
-				obj.SetActive(true);
+				productObj.transform.localRotation = productPrefab.transform.localRotation;
+				productObj.name = i + " " + productPrefab.name;
+				productObj.GetComponent<StoreProductNode>().SetCoin(i, StoreManager.Instance.products[i]);
+				productObj.SetActive(true);
 			}
 			EnableFreeProducts();
 			if(scrollView == null)

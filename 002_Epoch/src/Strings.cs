@@ -114,9 +114,9 @@ public class Strings{
 				};
 			}
 			
-			int caseVariable;
-			if(mErrorsSwitch.TryGetValue(server_msg, out caseVariable)){
-				switch (caseVariable){
+			int errorIndex;
+			if(mErrorsSwitch.TryGetValue(server_msg, out errorIndex)){
+				switch (errorIndex){
 				case 0:
 					return string.Empty;
 				case 1:

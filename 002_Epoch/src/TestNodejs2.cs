@@ -176,10 +176,10 @@ public class TestNodejs2 : MonoBehaviour
         dictData.Add("isim", "Test User");
         dictData.Add("bundle", "com.example.drivelinecrossover");
 
-        var hashedString = Json.encode(dictData);
+        var dataJson = Json.encode(dictData);
 
         ht.Add("data", dictData);
-        ht.Add("hash", Custom.GetHashSha256(hashedString + "SECRET_KEY_PLACEHOLDER"));
+        ht.Add("hash", Custom.GetHashSha256(dataJson + "SECRET_KEY_PLACEHOLDER"));
 
         NodeMsg msg = new NodeMsg(ht);
 

@@ -22,11 +22,11 @@ public class TrackDB : ScriptableObject {
         tracks = new Track[allTracks.tracks.Count];
         var i = 0;
         for (int j = 0; j < allTracks.tracks.Count; j++) {
-            var tV = allTracks.tracks[j];
-            tV.Init();
-            tracks[i++] = tV.m_track;
-            if (!tracksByName.ContainsKey(tV.m_track.sceneName)) {
-                tracksByName.Add(tV.m_track.sceneName, tV.m_track);
+            var trackObj = allTracks.tracks[j];
+            trackObj.Init();
+            tracks[i++] = trackObj.m_track;
+            if (!tracksByName.ContainsKey(trackObj.m_track.sceneName)) {
+                tracksByName.Add(trackObj.m_track.sceneName, trackObj.m_track);
             }
         }
 
@@ -42,8 +42,8 @@ public class TrackDB : ScriptableObject {
         var list = new List<TrackObj>();
         list = allTracks.tracks;
         for (int i = allTracks.tracks.Count - 1; i >= 0; i--) {
-            var tV = allTracks.tracks[i];
-            if (!tV) {
+            var trackObj = allTracks.tracks[i];
+            if (!trackObj) {
                 list.RemoveAt(i);
             }
         }

@@ -16,8 +16,7 @@ public class TrackObj : ScriptableObject {
 
 	public void Init () {
 		for(var i = 0; i < m_track.timers.Length;i++){
-			var ind = i;
-			var trackVal = m_track.timers[ind];
+			var trackVal = m_track.timers[i];
 
 			if( !m_track.timersByVehicleLevel.ContainsKey(trackVal.vehicleLevel) ){
 				m_track.timersByVehicleLevel.Add(trackVal.vehicleLevel,trackVal.val);
