@@ -37,7 +37,7 @@ public class RotationTweener : VOTweener{
 	}
 	
 	public void NewTween(Vector3 m_to, float m_duration, float m_delay = 0f, bool m_quaternionLerp = false, UITweener.Style m_style = UITweener.Style.Once, EventDelegate action = null){
-		tweener = TweenRotation.Begin (gameObject,m_duration, convertToQuaternion(m_to)) as TweenRotation;
+		tweener = TweenRotation.Begin (gameObject,m_duration, convertToQuaternion(m_to));
 		tweener.delay = m_delay;
 		tweener.style = m_style;
 		tweener.method = this.method;
@@ -47,7 +47,7 @@ public class RotationTweener : VOTweener{
 	}
 	
 	public void Tween(){
-		tweener = TweenRotation.Begin (gameObject,duration, convertToQuaternion(to)) as TweenRotation;
+		tweener = TweenRotation.Begin (gameObject,duration, convertToQuaternion(to));
 		tweener.delay = delay;
 		tweener.style = style;
 		tweener.method = method;
@@ -62,7 +62,7 @@ public class RotationTweener : VOTweener{
 		// -1 means use the configured delay. Pass 0 for no delay.
 		if(m_delay == -1f)
 			m_delay = delay;
-		tweener = TweenRotation.Begin (gameObject,duration, convertToQuaternion(from)) as TweenRotation;
+		tweener = TweenRotation.Begin (gameObject,duration, convertToQuaternion(from));
 		tweener.delay = m_delay;
 		tweener.style = style;
 		tweener.method = method;

@@ -31,7 +31,7 @@ public class ScaleTweener : VOTweener{
 	}
 	
 	public void NewTween(Vector3 m_to, float m_duration, float m_delay = 0f, UITweener.Style m_style = UITweener.Style.Once, EventDelegate action = null){
-		tweener = TweenScale.Begin (gameObject,m_duration, m_to) as TweenScale;
+		tweener = TweenScale.Begin (gameObject,m_duration, m_to);
 		tweener.delay = m_delay;
 		tweener.style = m_style;
 		tweener.method = method;
@@ -43,7 +43,7 @@ public class ScaleTweener : VOTweener{
 		// A pending Hide is cancelled so that re-showing during a hide countdown does not
 		// deactivate the object.
 		CancelInvoke(hideFunc);
-		tweener = TweenScale.Begin (gameObject,duration, to) as TweenScale;
+		tweener = TweenScale.Begin (gameObject,duration, to);
 		tweener.delay = delay;
 		tweener.style = style;
 		tweener.method = method;
@@ -63,7 +63,7 @@ public class ScaleTweener : VOTweener{
 	public void Reverse(float m_delay = -1f){
 		if(m_delay == -1f)
 			m_delay = delay;
-		tweener = TweenScale.Begin (gameObject,duration, from) as TweenScale;
+		tweener = TweenScale.Begin (gameObject,duration, from);
 		tweener.delay = m_delay;
 		tweener.method = method;
 		tweener.animationCurve = animationCurve;
