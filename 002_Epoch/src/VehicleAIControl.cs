@@ -322,12 +322,11 @@ public class VehicleAIControl : MonoBehaviour
         
         collideAIs = new Collider[5];
         collisionExists = false;
-        int hit = Physics.OverlapSphereNonAlloc(myTransform.position, 8, collideAIs, detectCollision, QueryTriggerInteraction.Ignore);
-        for(int i = 0; i < hit; i++)        
+        int hitCount = Physics.OverlapSphereNonAlloc(myTransform.position, 8, collideAIs, detectCollision, QueryTriggerInteraction.Ignore);
+        for(int i = 0; i < hitCount; i++)        
           {
 
-              Collider c = collideAIs[i];
-              GameObject theHit = c.gameObject;
+              GameObject theHit = collideAIs[i].gameObject;
                     Transform theHitTransform = theHit.transform;
                     // Skips colliders whose direct parent is this car, so the car does not avoid
                     // itself.
@@ -367,7 +366,7 @@ public class VehicleAIControl : MonoBehaviour
                         // Offsets to the side away from the other car. A car to the right (angle >
                         // 0) gives −m_LateralWanderDistance, −3 m with defaults. Mathf.Sign(0) is
                         // 1, so a car dead ahead also shifts it left.
-                        Vector3 relative = this.myTransform.InverseTransformPoint(((Collider)collideAIs[i]).gameObject.transform.position);
+                        Vector3 relative = this.myTransform.InverseTransformPoint(collideAIs[i].gameObject.transform.position);
                         float relativeAngle = Mathf.Atan2(relative.x, relative.z);
                         m_AvoidPathOffset = m_LateralWanderDistance*-Mathf.Sign(relativeAngle);
 
@@ -396,13 +395,13 @@ public class VehicleAIControl : MonoBehaviour
         if (LevelManager.Instance == null)
             return;
 
-        // isRacing is false in Started, Timeout and RoundFinished, so the overtake checks below
+        // notRacing is false in Started, Timeout and RoundFinished, so the overtake checks below
         // run only in those states.
-        bool isRacing = LevelManager.Instance.levelState != LevelState.Started && LevelManager.Instance.levelState != LevelState.Timeout && 
+        bool notRacing = LevelManager.Instance.levelState != LevelState.Started && LevelManager.Instance.levelState != LevelState.Timeout && 
             !(LevelManager.Instance.levelState == LevelState.RoundFinished);
 
         
-        if (!isRacing)
+        if (!notRacing)
         {
 
             if (overtaked == false && playerOnRadar == false)
@@ -511,10 +510,10 @@ public class VehicleAIControl : MonoBehaviour
 
                 case BrakeCondition.TargetDistance:                    
                     {
-                        Vector3 target = Target.position - myTransform.position;
+                        Vector3 toTarget = Target.position - myTransform.position;
                         // 0 at 100 m or more, 1 at the target. For example, 20 m gives 0.8, so
                         // desired speed = max − 0.95·0.8·max = 0.24·max.
-                        float distanceCautiousFactor = Mathf.InverseLerp(m_CautiousMaxDistance, 0, target.magnitude);
+                        float distanceCautiousFactor = Mathf.InverseLerp(m_CautiousMaxDistance, 0, toTarget.magnitude);
 
                         var spinningAngle = m_Rigidbody.angularVelocity.magnitude*m_CautiousAngularVelocityFactor;
                       

@@ -464,7 +464,7 @@ public class VehicleController : MonoBehaviour
 
         newExtremumVal = orgExtremumVal;
         frontFriction = wheels[0].wheelCollider.sidewaysFriction;
-        reverseTorquePerWheel = (reverseTorque / 4f);
+        reverseTorquePerWheel = reverseTorque / 4f;
 
         m_GearFrames = motorCurve.keys;
         m_GearCount = motorCurve.length;
@@ -616,9 +616,7 @@ public class VehicleController : MonoBehaviour
 
         frontFriction.extremumValue = newExtremumVal;
 
-        var forwardFric = frontFriction;
-
-        wheels[0].wheelCollider.sidewaysFriction = wheels[1].wheelCollider.sidewaysFriction = forwardFric;
+        wheels[0].wheelCollider.sidewaysFriction = wheels[1].wheelCollider.sidewaysFriction = frontFriction;
     }
 
     void EasyHandbrake()
@@ -674,9 +672,7 @@ public class VehicleController : MonoBehaviour
                 }
             }
 
-            float handBrakeTorque = handbrakeTorque;
-
-            wheels[2].wheelCollider.brakeTorque = wheels[3].wheelCollider.brakeTorque = handBrakeTorque;
+            wheels[2].wheelCollider.brakeTorque = wheels[3].wheelCollider.brakeTorque = handbrakeTorque;
             wheelData[2].isBraking = true;
             wheelData[3].isBraking = true;
         }
@@ -695,9 +691,7 @@ public class VehicleController : MonoBehaviour
 
         frontFriction.extremumValue = newExtremumVal;
 
-        var forwardFric = frontFriction;
-
-        wheels[0].wheelCollider.sidewaysFriction = wheels[1].wheelCollider.sidewaysFriction = forwardFric;
+        wheels[0].wheelCollider.sidewaysFriction = wheels[1].wheelCollider.sidewaysFriction = frontFriction;
     }
 
     [HideInInspector]
@@ -713,7 +707,7 @@ public class VehicleController : MonoBehaviour
 
     private float hizKesOran = 1f;
 
-    private float AccelerometerUpdateINterval = 1.0f / 6.0f;
+    private float AccelerometerUpdateInterval = 1.0f / 6.0f;
 
     private float LowPassKernelWidthInSeconds = 1.0f;
 
@@ -732,7 +726,7 @@ public class VehicleController : MonoBehaviour
     {
         orgExtremumVal = minExtremum;
 
-        m_CurveSpeed = (float)currentSpeedKMH / maxSpeed;
+        m_CurveSpeed = currentSpeedKMH / maxSpeed;
 
         if (autoStart && isPlayer)
         {
@@ -754,15 +748,15 @@ public class VehicleController : MonoBehaviour
         wheels[0].wheelCollider.steerAngle = steerAngle;
         wheels[1].wheelCollider.steerAngle = steerAngle;
 
-        Quaternion lastData;
-        Vector3 getPose;
+        Quaternion wheelRotation;
+        Vector3 wheelPosition;
 
         for (var i = 0; i < 4; i++)
         {
-            wheels[i].wheelCollider.GetWorldPose(out getPose, out lastData);
+            wheels[i].wheelCollider.GetWorldPose(out wheelPosition, out wheelRotation);
 
-            wheels[i].wheelMeshTransform.position = getPose;
-            wheels[i].wheelMeshTransform.rotation = lastData;
+            wheels[i].wheelMeshTransform.position = wheelPosition;
+            wheels[i].wheelMeshTransform.rotation = wheelRotation;
         }
 
         // Gearing
@@ -828,7 +822,7 @@ public class VehicleController : MonoBehaviour
                     {
                         wheelData[i].isBraking = true;
                         wheels[i].wheelCollider.motorTorque = 0f;
-                        wheels[i].wheelCollider.brakeTorque = (footbrakeTorque / 4f);
+                        wheels[i].wheelCollider.brakeTorque = footbrakeTorque / 4f;
                     }
                 }
                 else
@@ -909,9 +903,9 @@ public class VehicleController : MonoBehaviour
 
                     isVehicleBraking = false;
 
-                    var curve = motorCurve.Evaluate(m_CurveSpeed);
+                    var torqueFactor = motorCurve.Evaluate(m_CurveSpeed);
 
-                    wheelTorque = maxTorque / wheelCount * curve * accel * hizKesOran;
+                    wheelTorque = maxTorque / wheelCount * torqueFactor * accel * hizKesOran;
 
                     for (var i = 0; i < 4; i++)
                     {
@@ -1017,8 +1011,7 @@ public class VehicleController : MonoBehaviour
 
             if (wd.grounded)
             {
-                float sliSlip = wd.hit.sidewaysSlip;
-                avgSlip += sliSlip;
+                avgSlip += wd.hit.sidewaysSlip;
             }
         }
 
@@ -1198,9 +1191,9 @@ public class VehicleController : MonoBehaviour
         wd.downforceRatio = wd.hit.force * 0.9f / referenceDownforce;
         if (isIdle && !handbrakePressed)
         {
-            var c = curveSpeed * 1.7f;
-            if (c > 1f) c = 1f;
-            wd.downforceRatio *= c;
+            var speedFactor = curveSpeed * 1.7f;
+            if (speedFactor > 1f) speedFactor = 1f;
+            wd.downforceRatio *= speedFactor;
         }
     }
 
@@ -1264,7 +1257,7 @@ public class VehicleController : MonoBehaviour
     float LowPassFilterFactor;
     void Start()
     {
-        LowPassFilterFactor = AccelerometerUpdateINterval / LowPassKernelWidthInSeconds;
+        LowPassFilterFactor = AccelerometerUpdateInterval / LowPassKernelWidthInSeconds;
 
         Input.gyro.enabled = true;
         lowPassValue = Input.acceleration;
