@@ -320,9 +320,9 @@ public class VehicleAudioController : MonoBehaviour
         engineSound.set3DAttributes(RuntimeUtils.To3DAttributes(m_Transform, m_Rigidbody));
         prevGear = gearNum;
 
-        var val = 0f;
-        metalScrape.getValue(out val);
-        if (val > 0)
+        var currentScrape = 0f;
+        metalScrape.getValue(out currentScrape);
+        if (currentScrape > 0)
         {
             if (!collisionDetected)
             {
@@ -506,10 +506,10 @@ public class VehicleAudioController : MonoBehaviour
             var layer = col.gameObject.layer;
             var isOffroadOrCar = layer.Equals(Layers.offroad) || layer.Equals(Layers.car);
 
-            float relativeVelocity = col.relativeVelocity.sqrMagnitude;
+            float relativeSpeedSqr = col.relativeVelocity.sqrMagnitude;
             if (isOffroadOrCar)
             {
-                if (relativeVelocity >= 25f && Time.time - 1.3f >= lastCrashTime)
+                if (relativeSpeedSqr >= 25f && Time.time - 1.3f >= lastCrashTime)
                 {
                     lastCrashTime = Time.time;
 
@@ -529,7 +529,7 @@ public class VehicleAudioController : MonoBehaviour
             }
             else
             {
-                if (relativeVelocity >= 1000f && Time.time - 1.3f >= lastCrashTime)
+                if (relativeSpeedSqr >= 1000f && Time.time - 1.3f >= lastCrashTime)
                 {
                     lastCrashTime = Time.time;
 
@@ -610,8 +610,8 @@ public class VehicleAudioController : MonoBehaviour
         while (true)
         {
             m_ActualLerpTime += Time.deltaTime;
-            float val = m_ActualLerpTime * 100 / finishInSec / 100;
-            var gearVal = Mathf.Lerp(gearValue.start, gearValue.end, val);
+            float progress = m_ActualLerpTime * 100 / finishInSec / 100;
+            var gearVal = Mathf.Lerp(gearValue.start, gearValue.end, progress);
             gear.setValue(gearVal);
             yield return null;
         }

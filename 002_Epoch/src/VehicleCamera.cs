@@ -146,10 +146,10 @@ public class VehicleCamera : MonoBehaviour
         {
             var acceleration = currentVehicle.lowPassValue;
 
-            Quaternion lr = Quaternion.Euler(0, 0, -acceleration.x * 45f);
+            Quaternion tiltRotation = Quaternion.Euler(0, 0, -acceleration.x * 45f);
 
             pivotTilt.localRotation =
-                Quaternion.Lerp(pivotTilt.localRotation, lr, Time.deltaTime * 2f);
+                Quaternion.Lerp(pivotTilt.localRotation, tiltRotation, Time.deltaTime * 2f);
         }
         else
         {
@@ -161,10 +161,10 @@ public class VehicleCamera : MonoBehaviour
 
                 targetRotZ = Mathf.Clamp(targetRotZ, -maxRot, maxRot);
 
-                Quaternion q = Quaternion.Euler(0, 0, targetRotZ);
+                Quaternion tiltRotation = Quaternion.Euler(0, 0, targetRotZ);
 
                 pivotTilt.localRotation =
-                    Quaternion.Lerp(pivotTilt.localRotation, q, Time.deltaTime * 1.2f);
+                    Quaternion.Lerp(pivotTilt.localRotation, tiltRotation, Time.deltaTime * 1.2f);
             }
             else
             {

@@ -67,10 +67,10 @@ public class VehicleVisualsFX : MonoBehaviour
     #region Start
     private void Start()
     {
-        Transform getFX = Custom.SearchHierarchyForBone(m_transform, fxName, false);
-        if (getFX)
+        Transform fxTransform = Custom.SearchHierarchyForBone(m_transform, fxName, false);
+        if (fxTransform)
         {
-            electricalFx = getFX.GetComponent<MeshRenderer>();
+            electricalFx = fxTransform.GetComponent<MeshRenderer>();
             // sharedMaterial edits change the asset itself, so every renderer using it sees them,
             // and in the editor they persist after play mode.
             electricalFxMat = electricalFx.sharedMaterial;
@@ -81,13 +81,13 @@ public class VehicleVisualsFX : MonoBehaviour
 
         if (ingame)
         {
-            Transform getCar;
+            Transform kasaTransform;
             if (kirlenmeEfekti)
             {
-                getCar = Custom.SearchHierarchyForBone(m_transform, kasaName, false);
-                if (getCar)
+                kasaTransform = Custom.SearchHierarchyForBone(m_transform, kasaName, false);
+                if (kasaTransform)
                 {
-                    kasaMat = getCar.GetComponent<MeshRenderer>().sharedMaterial;
+                    kasaMat = kasaTransform.GetComponent<MeshRenderer>().sharedMaterial;
                 }
                 // This requires GameManager.Instance.currentTrack whenever dust is enabled.
                 dustColor = GameManager.Instance.currentTrack.dustColor;
@@ -190,9 +190,9 @@ public class VehicleVisualsFX : MonoBehaviour
     {
         if (upgradeFxMat != null)
         {
-            int hide = showUpgradeFx ? 1 : 0;
+            int targetVisibility = showUpgradeFx ? 1 : 0;
             // The glow fades toward 1 while shown and toward 0 afterwards.
-            float val = Mathf.Lerp(upgradeFxMat.GetFloat(visibilityName), hide, Time.deltaTime * 5);
+            float val = Mathf.Lerp(upgradeFxMat.GetFloat(visibilityName), targetVisibility, Time.deltaTime * 5);
             upgradeFxMat.SetFloat(visibilityName, val);
             if (showUpgradeFx)
             {
@@ -285,22 +285,22 @@ public class VehicleVisualsFX : MonoBehaviour
             return;
         }
 
-        Vector3 dir = col.relativeVelocity;
+        Vector3 relativeVelocity = col.relativeVelocity;
         // Relative speeds under 5 (25 squared) spawn nothing.
-        if (dir.sqrMagnitude < 25)
+        if (relativeVelocity.sqrMagnitude < 25)
         {
             return;
         }
 
-        GameObject obj = col.gameObject;
-        string tag = obj.tag;
-        int layer = obj.layer;
+        GameObject other = col.gameObject;
+        string otherTag = other.tag;
+        int layer = other.layer;
 
         if (layer.Equals(Layers.offroad) || layer.Equals(Layers.car))
         {
             // Particles come from a pool keyed by the other object's tag; the result is null when
             // none is available.
-            GameObject particle = (GameObject)LevelFX.Instance.GetPooledParticle(tag);
+            GameObject particle = LevelFX.Instance.GetPooledParticle(otherTag);
 
             if (particle != null)
             {
@@ -308,9 +308,9 @@ public class VehicleVisualsFX : MonoBehaviour
                 // The last contact point places the particle.
                 int lastContact = col.contacts.Length - 1;
 
-                Transform t = particle.transform;
-                t.position = col.contacts[lastContact].point;
-                t.rotation = Quaternion.LookRotation(col.contacts[lastContact].normal);
+                Transform particleTransform = particle.transform;
+                particleTransform.position = col.contacts[lastContact].point;
+                particleTransform.rotation = Quaternion.LookRotation(col.contacts[lastContact].normal);
 
                 particle.SetActive(true);
             }
