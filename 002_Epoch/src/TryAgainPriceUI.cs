@@ -10,9 +10,9 @@ public class TryAgainPriceUI : MonoBehaviour
     private void OnEnable()
     {
 
-		PriceGroup price = LevelManager.Instance.CalculateTryAgainPrice ();
+		PriceGroup tryAgainPrice = LevelManager.Instance.CalculateTryAgainPrice ();
 		// The money icon appears only for money prices. Other price types show the bare amount.
-		moneyIcon.SetActive (price.type.Equals (PriceType.Money));
-		this.price.text = Custom.ToString(price.amount);
+		moneyIcon.SetActive (tryAgainPrice.type.Equals (PriceType.Money));
+		this.price.text = Custom.ToString(tryAgainPrice.amount);
     }
 }

@@ -42,7 +42,7 @@ public class TweenSetter : MonoBehaviour {
 
 		for (int i = 0; i < labels.Length; i++)
 		{
-			UILabel label = (UILabel)labels[i];
+			UILabel label = labels[i];
 			label.text = text;
 
 			// A fontSize of 0 or less keeps each label's own size.
@@ -55,7 +55,7 @@ public class TweenSetter : MonoBehaviour {
 		Cache();
 		for (int i = 0; i < labels.Length; i++)
 		{
-			UILabel label = (UILabel)labels[i];
+			UILabel label = labels[i];
 			label.text = Custom.GetLocalizeStr(localizeKey, replacements);
 		}
 	}
@@ -64,7 +64,7 @@ public class TweenSetter : MonoBehaviour {
 		Cache();
 		for (int i = 0; i < tweens.Length; i++)
 		{
-			VOTweener tween = (VOTweener)tweens[i];
+			VOTweener tween = tweens[i];
 			// manual only matters on the next enable, since the tweeners read it in OnEnable.
 			tween.SetCommonValues(duration, delay, manual);
 		}

@@ -67,8 +67,8 @@ public class UIFollowTarget : MonoBehaviour
 	{
 		if (followPlayer)
 		{
-			GameObject p = GameObject.FindGameObjectWithTag("Player");
-			if (p == null)
+			GameObject player = GameObject.FindGameObjectWithTag("Player");
+			if (player == null)
 			{
 				enabled = false;
 				return;
@@ -130,16 +130,16 @@ public class UIFollowTarget : MonoBehaviour
 		if (!followPlayer)
 			visible = pos.z > 0f && pos.x > 0f && pos.x < 1f && pos.y > 0f && pos.y < 1f;
 		
-		bool vs = hideObj ? false : visible;
+		bool show = hideObj ? false : visible;
 		
-		SetVisible(vs);
+		SetVisible(show);
 
 
-		if (vs)
+		if (show)
 		{
 			// Update the position
-			Vector3 localPos = mUICamera.ViewportToWorldPoint(pos);
-			m_transform.position = Vector3.Lerp(m_transform.position, localPos, Time.deltaTime * followDamp);
+			Vector3 worldPos = mUICamera.ViewportToWorldPoint(pos);
+			m_transform.position = Vector3.Lerp(m_transform.position, worldPos, Time.deltaTime * followDamp);
 
 			// Round the position to the nearest pixel
 			pos = m_transform.localPosition;

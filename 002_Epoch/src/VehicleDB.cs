@@ -98,23 +98,23 @@ public class VehicleDB : ScriptableObject {
     }
 
 	void RemoveNullObjects () {
-		var list = new List<VehicleObj>();
-		list = new List<VehicleObj>(vehicles.userVehicles);
+		var userVehicleList = new List<VehicleObj>();
+		userVehicleList = new List<VehicleObj>(vehicles.userVehicles);
 		for(var i = 0 ; i < vehicles.userVehicles.Length; i++) {
-			var a = vehicles.userVehicles[i];
-			if(!a) list.Remove(a);
+			var userVehicle = vehicles.userVehicles[i];
+			if(!userVehicle) userVehicleList.Remove(userVehicle);
 		}
-		vehicles.userVehicles = list.ToArray();
+		vehicles.userVehicles = userVehicleList.ToArray();
 
-		var list2 = new List<VehicleAIObj>();
-		list2 = new List<VehicleAIObj>(vehicles.aiVehicles);
+		var aiVehicleList = new List<VehicleAIObj>();
+		aiVehicleList = new List<VehicleAIObj>(vehicles.aiVehicles);
 		for(var i = 0 ; i < vehicles.aiVehicles.Length; i++) {
 			var ai = vehicles.aiVehicles[i];
 			if(ai == null || ai.self == null || ai.self.prefab == null) {
-				list2.Remove(ai);
+				aiVehicleList.Remove(ai);
 				}
 		}
-		vehicles.aiVehicles = list2.ToArray();
+		vehicles.aiVehicles = aiVehicleList.ToArray();
 		
 		
 	}

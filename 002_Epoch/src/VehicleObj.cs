@@ -32,10 +32,10 @@ public class VehicleObj : ScriptableObject {
 
     public void InitializeSpecs (List<VehicleLevelSpec> vehicleLevels) {
         if(vehicle.upgrades.Length > 0){
-            int ii = 0;
+            int upgradeInd = 0;
             for(int i = vehicle.level;i<vehicle.maxUpgradeLevel;i++){
                 try{
-                vehicle.upgrades[ii++].technicSpec.Clone(vehicleLevels[i]);
+                vehicle.upgrades[upgradeInd++].technicSpec.Clone(vehicleLevels[i]);
                 }catch{
                     Debug.Log(vehicle.vehicleId+" hata");
                 }

@@ -72,7 +72,7 @@ public class WaypointProgressTracker : MonoBehaviour
     /// </summary>
     public void Set()
     {
-        List<Transform> alligningWaypointsList = new List<Transform>();
+        List<Transform> aligningWaypointsList = new List<Transform>();
         
         int myInd = GetComponent<TrackingCarInfo>().currentWaypointInd;
         if (myInd == -1)
@@ -93,18 +93,18 @@ public class WaypointProgressTracker : MonoBehaviour
             {
                 wNum = 0;
             }
-            if (alligningWaypointsList.Contains(CachedComponents.Instance.waypoints[wNum]))
+            if (aligningWaypointsList.Contains(CachedComponents.Instance.waypoints[wNum]))
             {
                 break;
             }
-            alligningWaypointsList.Add(CachedComponents.Instance.waypoints[wNum]);
+            aligningWaypointsList.Add(CachedComponents.Instance.waypoints[wNum]);
             wNum++;
             if (wNum >= CachedComponents.Instance.waypoints.Length)
             {
                 wNum = 0;
             }
         }
-        circuit.CreatePath(this, alligningWaypointsList);
+        circuit.CreatePath(this, aligningWaypointsList);
         setted = true;
         Setted();
     }
