@@ -497,11 +497,11 @@ public class AIManager : MonoBehaviour
 		while (true)
 		{
 			float targetLight = !playerInTunnel ? 1f : 0.5f;
-			float currentLight = aiMaterial.GetFloat("_Light");
+			float currentLight = aiMaterial.GetFloat(lightVal);
 			if (!Mathf.Approximately(currentLight, targetLight))
 			{
 				currentLight = Mathf.MoveTowards(currentLight, targetLight, Time.deltaTime * tunnelLightSmooth);
-				aiMaterial.SetFloat("_Light", currentLight);
+				aiMaterial.SetFloat(lightVal, currentLight);
 			}
 			yield return null;
 		}

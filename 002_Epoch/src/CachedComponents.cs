@@ -156,7 +156,7 @@ public class CachedComponents : MonoBehaviour
 		}
 		vehicleCameraController.RoundInit(playIntro);
 		vehicleController.StartAuto(playIntro);
-		Invoke("SetAssistState", 0.5f);
+		Invoke(setAssistState, 0.5f);
 	}
 
 	public void OnRoundReady(bool stop = false)

@@ -46,8 +46,6 @@ public class Custom
 
 	public static string Time2String(float time)
 	{
-		time = time;
-
 		TimeSpan sp = TimeSpan.FromSeconds(time);
 		string strTime = String.Empty;
 

@@ -14,7 +14,7 @@ public class GarageAcceptUpgradeButton : MenuButton
 
     public override void OnEnable()
     {
-        CancelInvoke("ParanYok");
+        CancelInvoke(ParanYokFunc);
         this.currentVehicle = GarageBase.Instance.currentVehicle;
         this.lastLevel = GameManager.Instance.GetUserVehicleLastUpgradeInd(this.currentVehicle.vehicleId);
         int nextUpgradeInd = this.lastLevel + 1;
@@ -29,7 +29,7 @@ public class GarageAcceptUpgradeButton : MenuButton
 
     public override void OnClick()
     {
-        CancelInvoke("ParanYok");
+        CancelInvoke(ParanYokFunc);
         if (GarageBase.Instance.canUpgrade)
         {
             if (GameManager.Instance.UpgradeVehicle(this.currentVehicle.vehicleId, this.lastLevel + 1, this.upgradeSpec.price, this.upgradeSpec.priceType))
@@ -48,7 +48,7 @@ public class GarageAcceptUpgradeButton : MenuButton
             TopMsgUI.Instance.Message(TopMsgType.Error, "ERROR", "Insufficient funds", string.Empty, true);
             if (this.windowUI != null)
             {
-                Invoke("ParanYok", 1f);
+                Invoke(ParanYokFunc, 1f);
                 return;
             }
             GarageUIManager.Instance.Upgrade(false);

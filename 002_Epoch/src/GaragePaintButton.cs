@@ -9,7 +9,7 @@ public class GaragePaintButton : MenuButton
             TopMsgUI.Instance.Message(TopMsgType.Error, "ERROR", "Insufficient funds", string.Empty, true);
             if (this.windowUI != null)
             {
-                Invoke("ParanYok", 1f);
+                Invoke(ParanYokFunc, 1f);
                 return;
             }
             GarageBase.Instance.DefaultVehicleStyle();

@@ -5,7 +5,7 @@ public class GarageUnlockButton : MenuButton
     
     public override void OnClick()
     {
-        CancelInvoke("ParanYok");
+        CancelInvoke(ParanYokFunc);
         bool canUnlock = !GarageBase.Instance.isOwned;
         if (!canUnlock)
         {
@@ -35,7 +35,7 @@ public class GarageUnlockButton : MenuButton
         TopMsgUI.Instance.Message(TopMsgType.Error, "ERROR", "Insufficient funds", string.Empty, true);
         if (this.windowUI != null)
         {
-            Invoke("ParanYok", 1f);
+            Invoke(ParanYokFunc, 1f);
         }
     }
 

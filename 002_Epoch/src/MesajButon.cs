@@ -229,7 +229,7 @@ public class MesajButon : MonoBehaviour
 
 	private void RateNegativeAction()
 	{
-		Invoke("RateNegativePopup", 0.2f);
+		Invoke(rate_neg_msg, 0.2f);
 		ES2.Save(Custom.UtcTimestampNow(), "rateus");
 	}
 
